@@ -1,0 +1,62 @@
+using System;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+
+using Outlook = Microsoft.Office.Interop.Outlook;
+
+using ObroVik.AddIns.olTemplatePhrases.Localization;
+
+namespace olTemplatePhrases
+{
+    /// <summary>
+    /// Values are single bits, so one template can combine states, for example Active | Favorite =
+    /// 5.
+    /// </summary>
+    [Flags]
+    [ComVisible(false)]
+    public enum TemplateStatus
+    {
+        Active = 1,
+        Deleted = 2,
+        Favorite = 4,
+        Shared = 8,
+        Export = 16,
+        Import = 32,
+        Recent = 64,
+        Virtual = 128
+    }
+
+    enum ADXMailStatus
+    {
+        msUnknown,
+        msNewMail,
+        msReply,
+        msReplyAll,
+        msForward
+    }
+
+    public enum ProgressCommand 
+    { 
+        cmdNone, 
+        cmdParamChanged, 
+        cmdTerminateThread 
+    };
+
+    [ComVisible(false)]
+    public delegate void ProgressMethod(ProgressEventArgs e);
+    
+    [ComVisible(false)]
+    public delegate void SetProgressValue(int pValue, int maxValue);
+
+    public struct ProgressValueParams
+    {
+        /// <summary>
+        /// The string is marshalled inline in a fixed 60-character buffer, and longer text is cut
+        /// to fit.
+        /// </summary>
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 60)]
+        public string Text;
+        public int MaxValue;
+        public int Position;
+    }    
+}
