@@ -1,6 +1,6 @@
 namespace DevExpress.UserSkins {
-    public class TP15 {
-        public TP15() {
+    public class ABSkin2015 {
+        public ABSkin2015() {
         }
         /// <summary>
         /// Each getter builds a new array per call, so a caller that edits the result changes

@@ -4,13 +4,10 @@ using System.Windows.Forms;
 using System.Reflection;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using ObroVik.MSO;
-using ObroVik.Base;
 using Microsoft.Win32;
-using Ixnenex.ADXTemplateLib.Logging;
-using IUtils = ObroVik.OL.IUtils;
-using Ixnenex.OutlookTemplates;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.olTemplatePhrases;
+using Localization = ObroVik.AddIns.olTemplatePhrases.Localization;
 
 namespace olTemplatePhrases
 {

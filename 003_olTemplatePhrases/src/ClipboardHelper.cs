@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Text;
 using System.Runtime.InteropServices;
-using Ixnenex.ADXTemplateLib.Logging;
-using Ixnenex.OutlookTemplates;
 
 namespace olTemplatePhrases
 {

@@ -92,7 +92,7 @@ namespace olTemplatePhrases
 			{
 				if (!threadInfoStack.WorkingVersion)
 				{
-					this.userControl.Var1 = 16;
+					this.userControl.IsReadFile = 16;
 					AddinManager.Getinstance().TaskPaneItem.Enabled = false;
 				}
 				else
@@ -106,11 +106,11 @@ namespace olTemplatePhrases
 						this.userControl.TrialDays = threadInfoStack.TrialDays;					
 					}
 
-					// Zero remaining trial days counts as expired, giving the same Var1 as a
+					// Zero remaining trial days counts as expired, giving the same IsReadFile as a
 					// non-working version, but the task pane item stays enabled.
 					if (!threadInfoStack.ActivatedVersion && threadInfoStack.TrialDays <= 0)
 					{
-						this.userControl.Var1 = 16;
+						this.userControl.IsReadFile = 16;
 					}
 				}
 			}

@@ -297,7 +297,7 @@ namespace olTemplatePhrases
                         {
                             // The limitation preset goes together with disabling paste and the
                             // creation of new templates and folders.
-                            userControl.Var1 = MASTERPLUS_LIMITATION_PRESET;
+                            userControl.IsReadFile = MASTERPLUS_LIMITATION_PRESET;
                             userControl.buttonPaste.Enabled = false;
                             userControl.contextItemNewTemplate.Enabled = false;
                             userControl.contextItemNewFolder.Enabled = false;
@@ -308,7 +308,7 @@ namespace olTemplatePhrases
                 else
                 {
                     // ограничения
-                    userControl.Var1 = MASTERPLUS_LIMITATION_PRESET;
+                    userControl.IsReadFile = MASTERPLUS_LIMITATION_PRESET;
                     userControl.buttonPaste.Enabled = false;
                     userControl.contextItemNewTemplate.Enabled = false;
                     userControl.contextItemNewFolder.Enabled = false;
@@ -322,12 +322,12 @@ namespace olTemplatePhrases
             using (AdxThreadInfo threadInfo = new AdxThreadInfo(olTemplatePhrases.Consts.GetThreadInfoProperties()))
             {
                 // The About form can change activation, so activation is read again after it
-                // closes. Activation resets Var1 to 0 and hides the activate button.
+                // closes. Activation resets IsReadFile to 0 and hides the activate button.
                 threadInfo.ShowAboutForm(false);
                 if (threadInfo.ActivatedVersion)
                 {
                     userControl.ShowActivateButton(false);
-                    userControl.Var1 = 0;
+                    userControl.IsReadFile = 0;
                 }
                 else
                 {

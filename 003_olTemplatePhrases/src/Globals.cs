@@ -23,7 +23,13 @@ namespace olTemplatePhrases
         Export = 16,
         Import = 32,
         Recent = 64,
-        Virtual = 128
+        Virtual = 128,
+        /// <summary>
+        /// The favourites of a shared database are written as Favorite | Shared, so every write
+        /// to the favourites table of a shared file goes through this value.
+        /// </summary>
+        SharedProtected = Favorite | Shared,
+        SharedFavorite = 256
     }
 
     enum ADXMailStatus

@@ -7,10 +7,9 @@ using System.Threading;
 namespace olTemplatePhrases
 {
 	/// <summary>
-	/// Static facade over one shared InfoLog kept for the life of the process; every call forwards
-	/// to it.
+	/// Facade over one shared InfoLog kept for the life of the process; every call forwards to it.
 	/// </summary>
-	internal class Logger
+	internal partial class Logger
 	{
 		/// <summary>
 		/// Keeps at most 10000 log lines; older lines are dropped from the end as new ones are
@@ -26,7 +25,7 @@ namespace olTemplatePhrases
 		{
 			_infoLog.AddSystemInfo(info);
 		}
-		internal static void AddMessage(String mes)
+		internal void AddMessage(String mes)
 		{
 			_infoLog.AddMessage(mes);
 		}

@@ -7,6 +7,7 @@ using ObroVik.OL;
 using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.olTemplatePhrases;
+using Localization = ObroVik.AddIns.olTemplatePhrases.Localization;
 using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace olTemplatePhrases

@@ -11,6 +11,7 @@ using DevExpress.XtraTreeList.Nodes;
 using ObroVik.AddIns;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.olTemplatePhrases;
+using Localization = ObroVik.AddIns.olTemplatePhrases.Localization;
 
 
 namespace olTemplatePhrases

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Office.Core;
-using Ixnenex.Common.Interop;
 using ObroVik.OL;
 using ObroVik.AddIns.Common.OL;
 using ObroVik.NativeMethods;

@@ -1,7 +1,3 @@
-using Ixnenex.OutlookTemplates.Common.Files;
-using Ixnenex.OutlookTemplates.Common.Settings.CommandLine;
-using Ixnenex.OutlookTemplates.Shared;
-using Ixnenex.OutlookTemplates.Shared.Logging;
 using System.Data.SQLite;
 
 namespace olTemplatePhrases

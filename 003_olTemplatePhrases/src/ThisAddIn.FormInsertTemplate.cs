@@ -45,18 +45,18 @@ namespace olTemplatePhrases {
 			this.AcceptButton = rootTemplate.ButtonOK;
 			this.CancelButton = rootTemplate.ButtonCancel;
 			userControl = new ucMainFormNew();
-			// Var1 gets 16 both when this is not a working version and when an unactivated trial
+			// IsReadFile gets 16 both when this is not a working version and when an unactivated trial
 			// has no days left. Only the first case also disables the task pane item.
 			using (var threadInfo = new ObroVik.AddIns.Common.AdxThreadInfo(Consts.GetThreadInfoProperties())) {
 				if (!threadInfo.WorkingVersion) {
-					userControl.Var1 = 16;
+					userControl.IsReadFile = 16;
 					AddinManager.Getinstance().TaskPaneItem.Enabled = false;
 				} else {
 					if (threadInfo.ActivatedVersion) {
 						rootTemplate.ShowActivateButton = false;
 					}
 					if (!threadInfo.ActivatedVersion && threadInfo.TrialDays <= 0) {
-						userControl.Var1 = 16;
+						userControl.IsReadFile = 16;
 					}
 				}
 			}

@@ -11,11 +11,6 @@ using System.Windows.Forms.VisualStyles;
 using System.Threading;
 using System.Linq;
 
-using Ablebits.Common;
-using Ablebits.Common.Recipients;
-using Ablebits.Common.UI;
-using Ablebits.NativeAPI;
-using Ablebits.Office.TemplatesPane;
 
 using ObroVik.AddIns;
 using ObroVik.AddIns.Common;

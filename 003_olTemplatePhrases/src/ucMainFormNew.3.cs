@@ -18,7 +18,7 @@ namespace olTemplatePhrases
         /// </summary>
         internal void DoNewTemplate()
         {
-            if (var1 == 16) { using (ObroVik.AddIns.Common.AdxThreadInfo info = new ObroVik.AddIns.Common.AdxThreadInfo(Consts.GetThreadInfoProperties())) { info.ShowTrialForm(); } }
+            if (IsReadFile == 16) { using (ObroVik.AddIns.Common.AdxThreadInfo info = new ObroVik.AddIns.Common.AdxThreadInfo(Consts.GetThreadInfoProperties())) { info.ShowTrialForm(); } }
 
             // The context menu's Enabled state is the single gate here, so ribbon and keyboard
             // calls obey the same rule as the menu.
@@ -774,7 +774,7 @@ namespace olTemplatePhrases
 
         private void doEditTemplateOrFolder()
         {
-            if (var1 == 16) { using (ObroVik.AddIns.Common.AdxThreadInfo info = new ObroVik.AddIns.Common.AdxThreadInfo(Consts.GetThreadInfoProperties())) { info.ShowTrialForm(); } }
+            if (IsReadFile == 16) { using (ObroVik.AddIns.Common.AdxThreadInfo info = new ObroVik.AddIns.Common.AdxThreadInfo(Consts.GetThreadInfoProperties())) { info.ShowTrialForm(); } }
             if (!buttonEdit.Enabled) return;
 
             DevExpress.XtraTreeList.Nodes.TreeListNode focusedNode = this.getFocusedNode();

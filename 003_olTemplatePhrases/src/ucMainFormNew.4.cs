@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using ObroVik.AddIns;
-using olTemplatePhrases.Properties;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.olTemplatePhrases;
 using ObroVik.NativeMethods;
@@ -12,11 +11,9 @@ using DDEX = Microsoft.Office.Interop.Outlook;
 using WORD = Microsoft.Office.Interop.Word;
 using System.IO;
 using System.Runtime.InteropServices;
-using Ixnenex.OTLib;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.Commands;
 using DevExpress.XtraEditors;
-using NativeAPI;
 using Microsoft.Win32;
 using System.Reflection;
 using System.ComponentModel;
@@ -29,7 +26,7 @@ namespace olTemplatePhrases
   {
     private void doDeleteFolderOrTemplate()
     {
-      if (var1 == 16)
+      if (IsReadFile == 16)
       {
         using (var adxThreadInfo = new ObroVik.AddIns.Common.AdxThreadInfo(Consts.GetThreadInfoProperties()))
         {
@@ -614,7 +611,7 @@ namespace olTemplatePhrases
     private void doPasteTemplate()
     {
       AddinManager.Logger.AddMessage("-> DoPasteTemplate() start");
-      if (var1 == 16)
+      if (IsReadFile == 16)
       {
         using (var adxThreadInfo = new ObroVik.AddIns.Common.AdxThreadInfo(Consts.GetThreadInfoProperties()))
         {

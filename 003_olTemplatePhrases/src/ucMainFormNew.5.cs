@@ -20,6 +20,7 @@ using ObroVik.AddIns.Common;
 using ContextMenu = System.Windows.Forms.ContextMenu;
 using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.olTemplatePhrases;
+using Localization = ObroVik.AddIns.olTemplatePhrases.Localization;
 
 namespace olTemplatePhrases
 {
@@ -698,7 +699,7 @@ namespace olTemplatePhrases
         if (threadInfo.ActivatedVersion)
         {
           this.ShowActivateButton(false);
-          this.Var1 = 0;
+          this.IsReadFile = 0;
         }
         else
         {

@@ -9,7 +9,6 @@ using System.Drawing;
 using System.IO;
 
 using Outlook = Microsoft.Office.Interop.Outlook;
-using olTemplatePhrases.Properties;
 using ObroVik.MSO;
 using AdxControls = ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.olTemplatePhrases;
@@ -19,6 +18,7 @@ using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.Commands;
 using DevExpress.XtraRichEdit.Services;
 using System.Threading;
+using Localization = ObroVik.AddIns.olTemplatePhrases.Localization;
 
 namespace olTemplatePhrases
 {
@@ -48,6 +48,11 @@ namespace olTemplatePhrases
         private int dpi = -1;
         private float dpiFactor = 1.0f;
         private int trialDays = -1;
+        /// <summary>
+        /// The licence state: 16 limits the pane (no preview, paste or copy; no new, edit, rename
+        /// or delete), 0 allows everything.
+        /// </summary>
+        internal int IsReadFile = 0;
         private bool isStandalone;
         internal Outlook._Inspector _inspector;
 

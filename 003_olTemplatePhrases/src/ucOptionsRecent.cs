@@ -6,6 +6,7 @@
   using System.Runtime.InteropServices;
   using ObroVik.AddIns.Common;
   using System.Collections.Generic;
+  using Localization = ObroVik.AddIns.olTemplatePhrases.Localization;
 
 namespace olTemplatePhrases 
 {
