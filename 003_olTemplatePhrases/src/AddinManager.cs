@@ -54,6 +54,11 @@ namespace olTemplatePhrases
     private const string CursorMarker = "~%CURSOR";
     private const string InsertRecipientMarker = "~%INSERT_RECIPIENT_";
 
+    /// <summary>
+    /// The Word bookmark that holds the signature block the host puts into a new mail.
+    /// </summary>
+    private const string SignatureBookmark = "_MailAutoSig";
+
     private readonly ADXAddinModule module;
     private readonly ADXOutlookAppEvents events;
     private static AddinManager instance;
@@ -1355,6 +1360,78 @@ namespace olTemplatePhrases
       }
     }
 
+    /// <summary>
+    /// Reads the contacts of the user's default Contacts folder. Progress counts the folder's items,
+    /// and Cancel is checked after each one. Items that are not contacts, such as distribution
+    /// lists, are passed over.
+    /// </summary>
+    private List<OlContact> accessContacts(ProgressEventArgs ex)
+    {
+      List<OlContact> ContactArr = new List<OlContact>();
+
+      Outlook._NameSpace olNS = (module.HostApplication as Outlook._Application).Session;
+      if (olNS != null)
+      {
+        try
+        {
+          Outlook.MAPIFolder olFolder = olNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+          try
+          {
+            Outlook.Items olItems = olFolder.Items;
+            try
+            {
+              ex.MaxValue = olItems.Count;
+              Logger.AddMessage("        accessContacts load items count = " + olItems.Count.ToString());
+
+              for (int i = 1; i <= olItems.Count; i++)
+              {
+                ex.UpdatePosition(i);
+
+                object o = olItems[i];
+                try
+                {
+                  Outlook.ContactItem contact = o as Outlook.ContactItem;
+                  if (contact != null)
+                  {
+                    OlContact item;
+                    item.EntryId = contact.EntryID;
+                    item.FullName = contact.FullName;
+                    item.FirstName = contact.FirstName;
+                    item.LastName = contact.LastName;
+                    item.Email1Address = contact.Email1Address;
+                    item.Email2Address = contact.Email2Address;
+                    item.Email3Address = contact.Email3Address;
+
+                    ContactArr.Add(item);
+                  }
+                }
+                finally
+                {
+                  Marshal.ReleaseComObject(o);
+                }
+                if (ex.Cancel)
+                  break;
+              }
+            }
+            finally
+            {
+              Marshal.ReleaseComObject(olItems);
+            }
+          }
+          finally
+          {
+            Marshal.ReleaseComObject(olFolder);
+          }
+        }
+        finally
+        {
+          Marshal.ReleaseComObject(olNS);
+        }
+      }
+
+      return ContactArr;
+    }
+
     private List<OlContact> accessContactsGAL(ProgressEventArgs ex)
     {
       List<OlContact> ContactArr = new List<OlContact>();
@@ -1477,6 +1554,68 @@ namespace olTemplatePhrases
         }
       }
       return ContactArr;
+    }
+
+    /// <summary>
+    /// ~%CLEAR_SIGNATURE is a line macro: the paragraphs of the filled template that start with it
+    /// are deleted, so it is never pasted. When there was one, the signature block in the mail
+    /// being written (the range of the SignatureBookmark bookmark) is emptied. A mail without that
+    /// bookmark is left as it is.
+    /// </summary>
+    private void doCLEAR_SIGNATURE(RichEditControl control, Word._Document activeDoc)
+    {
+      bool found = false;
+      int i = 0;
+      while (i < control.Document.Paragraphs.Count)
+      {
+        var paragraph = control.Document.Paragraphs[i].Range;
+        if (control.Document.GetText(paragraph).Trim().StartsWith(Macros.CLEAR_SIGNATURE, StringComparison.Ordinal))
+        {
+          control.Document.Delete(paragraph);
+          found = true;
+        }
+        else
+          i++;
+      }
+      if (!found)
+        return;
+
+      try
+      {
+        Word.Bookmarks bookmarks = activeDoc.Bookmarks;
+        try
+        {
+          if (bookmarks.Exists(SignatureBookmark))
+          {
+            object name = SignatureBookmark;
+            Word.Bookmark bookmark = bookmarks.Item(ref name);
+            try
+            {
+              Word.Range range = bookmark.Range;
+              try
+              {
+                range.Text = "";
+              }
+              finally
+              {
+                Marshal.ReleaseComObject(range);
+              }
+            }
+            finally
+            {
+              Marshal.ReleaseComObject(bookmark);
+            }
+          }
+        }
+        finally
+        {
+          Marshal.ReleaseComObject(bookmarks);
+        }
+      }
+      catch (Exception e)
+      {
+        Logger.AddException("doCLEAR_SIGNATURE", e);
+      }
     }
 
     /// <summary>

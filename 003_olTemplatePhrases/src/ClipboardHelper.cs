@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Text;
 using System.Runtime.InteropServices;
+using ObroVik.AddIns.Common;
 
 namespace olTemplatePhrases
 {

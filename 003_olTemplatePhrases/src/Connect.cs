@@ -9,6 +9,7 @@ using ObroVik.OL;
 using System.Data.SQLite;
 using ObroVik.AddIns.olTemplatePhrases;
 using ObroVik.AddIns.Common;
+using ObroVik.AddIns.Common.OL;
 using ObroVik.MSO;
 
 namespace olTemplatePhrases

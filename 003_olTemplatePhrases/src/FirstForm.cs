@@ -6,6 +6,7 @@ using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.olTemplatePhrases;
 using ObroVik.AddIns.olTemplatePhrases.Localization;
 using ObroVik.AddIns.Templates;
+using ObroVik.NativeMethods;
 
 namespace olTemplatePhrases
 {

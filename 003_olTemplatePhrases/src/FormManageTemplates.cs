@@ -15,8 +15,6 @@ namespace olTemplatePhrases
 	using ObroVik.AddIns.Common.OL;
 	using ObroVik.AddIns.Templates;
 	using ObroVik.AddIns.Templates.CustomControls;
-	using ObroVik.AddIns.Templates.OL;
-	using ObroVik.AddIns.Common.Business;
 
 	[System.Runtime.InteropServices.ComVisible(false)]
 	public class FormManageTemplates : AdvancedForm 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.ComponentModel.Design;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Styles;

@@ -588,7 +588,7 @@ namespace olTemplatePhrases
                 return;
             }
 
-            if (adxOutlookUtils.Application.appVersion >= 15)
+            if (adxOutlookUtils.Application.appVersion >= OutlookVersion.ol_2013)
             {
                 if (!AddinManager.Getinstance().Module.RibbonControlExecute("MessageFormatHtml"))
                 {
@@ -841,7 +841,7 @@ namespace olTemplatePhrases
         /// </summary>
         private void doFROM_ACCOUNT(_MailItem mail, string text)
         {
-            if (adxOutlookUtils.Application.appVersion >= 12)
+            if (adxOutlookUtils.Application.appVersion >= OutlookVersion.ol_2007)
             {
                 NameSpace nameSpace = null;
                 object accounts = null;
@@ -902,7 +902,7 @@ namespace olTemplatePhrases
                                     }
                                     else
                                     {
-                                        if (adxOutlookUtils.Application.appVersion >= 14)
+                                        if (adxOutlookUtils.Application.appVersion >= OutlookVersion.ol_2010)
                                         {
                                             recipientTarget = nameSpace.CreateRecipient(text);
                                             if (recipientTarget.Resolve())

@@ -3,22 +3,12 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Runtime.InteropServices.ComTypes;
 using Word = Microsoft.Office.Interop.Word;
+using ObroVik.AddIns.Common;
 
 namespace olTemplatePhrases
 {
 	internal static class Utils
 	{
-		#region import methods from the native libraries
-		[DllImport("user32.dll")]
-		public static extern int GetClipboardFormatName(uint format, [Out] StringBuilder lpszFormatName, int cchMaxCount);
-
-		[DllImport("kernel32.dll")]
-		public static extern System.IntPtr GlobalLock(System.IntPtr hMem);
-
-		[DllImport("kernel32.dll")]
-		public static extern System.IntPtr GlobalFree(System.IntPtr hMem);
-		#endregion
-
 		/// <summary>
 		/// Walks the formats the data object offers and returns the first whose registered
 		/// clipboard name is "Rich Text Format".
@@ -44,7 +34,7 @@ namespace olTemplatePhrases
 				{
 					// The buffer holds 255 characters and at most 254 are requested, leaving room
 					// for the terminator.
-					GetClipboardFormatName((uint)rgelt[0].cfFormat, s, 254);
+					Win32ClipboardAPI.GetClipboardFormatName((uint)rgelt[0].cfFormat, s, 254);
 					//WordXP = Rich Text Format
 					if (s.ToString() == "Rich Text Format")
 					{
@@ -81,7 +71,7 @@ namespace olTemplatePhrases
 
 				//Use the Marshal class to return the data from the pointer as a ASCII string
 
-				IntPtr ptr = GlobalLock(theSTGMedium.unionmember);
+				IntPtr ptr = Win32MemoryAPI.GlobalLock(theSTGMedium.unionmember);
 				try
 				{
 					// The RTF is read as an ANSI string up to the first null byte.
@@ -89,7 +79,7 @@ namespace olTemplatePhrases
 				}
 				finally
 				{
-					GlobalFree(ptr);
+					Win32MemoryAPI.GlobalFree(ptr);
 				}
 			}
 			return result;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Columns;
-using DevExpress.XtraTreeList.Drawing;
 using DevExpress.Utils.Drawing;
 
 
@@ -15,7 +14,6 @@ using ObroVik.AddIns.Styles;
 using ObroVik.AddIns.Common;
 using DevExpress.XtraEditors.Repository;
 using ObroVik.AddIns.Common.OL;
-using DevExpress.XtraTreeList.Localization;
 
 namespace olTemplatePhrases
 {

@@ -21,20 +21,13 @@ using ObroVik.OL;
 using ObroVik.MSO;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraRichEdit.API.Native;
-using DevExpress.XtraRichEdit.API.Word;
-using DevExpress.XtraBars;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.Services;
 using DevExpress.XtraEditors;
-using DevExpress.XtraRichEdit.Forms;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraPrinting;
-using DevExpress.XtraBars.Localization;
-using DevExpress.XtraRichEdit.Model;
 using DevExpress.XtraTreeList;
 using System.Data.SQLite;
 using System.Drawing.Drawing2D;
-using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraTreeList.ViewInfo;
 
 namespace olTemplatePhrases

@@ -725,6 +725,12 @@ namespace ObroVik.AddIns.olTemplatePhrases.Localization {
             }
         }
         
+        internal static string labelSmartTagText {
+            get {
+                return ResourceManager.GetString("labelSmartTagText", resourceCulture);
+            }
+        }
+        
         internal static string labelTemplateNameText {
             get {
                 return ResourceManager.GetString("labelTemplateNameText", resourceCulture);

@@ -4,11 +4,13 @@ using System.Reflection;
 using Office = Microsoft.Office.Core;
 using Outlook = Microsoft.Office.Interop.Outlook;
 
-using ObroVik.AddIns.Common.OL;
-
-namespace olTemplatePhrases
+namespace ObroVik.AddIns.Common.OL
 {
-	class OutlookUtils
+	/// <summary>
+	/// The host application, its version and its UI culture, set once by Initialize when the
+	/// add-in starts and read through Application.
+	/// </summary>
+	public class adxOutlookUtils
 	{
 		public CultureInfo OutlookCulture;
 		public CultureInfo EnglishCulture;
@@ -16,11 +18,11 @@ namespace olTemplatePhrases
         // set the numeral equal to this value to receive user interface (UI) strings in English
         public static int ENGLISH_US_LCID = 1033;
 
-		public static OutlookUtils Instance = new OutlookUtils();
+		public static adxOutlookUtils Application = new adxOutlookUtils();
 
-		public static OutlookVersion AppVersion = OutlookVersion.ol_2003;
+		public OutlookVersion appVersion = OutlookVersion.ol_2003;
 
-		public Outlook._Application OutlookApp = null;
+		public Outlook._Application outlookApp = null;
 
 		/// <summary>
 		/// Returns the text after the first underscore of the enum name, so ol_2003 gives "2003"; a
@@ -38,9 +40,18 @@ namespace olTemplatePhrases
 			return version;
 		}
 
-		public void Initialize(Outlook._Application OutlookApp)
+		/// <summary>
+		/// Reads the version and cultures of the host application. The profile the host runs
+		/// under does not change them.
+		/// </summary>
+		public static void Initialize(Outlook._Application outlookApp, string profileName)
 		{
-			this.OutlookApp = OutlookApp;
+			Application.Initialize(outlookApp);
+		}
+
+		private void Initialize(Outlook._Application OutlookApp)
+		{
+			this.outlookApp = OutlookApp;
 
 			// get outlook's language in use
 			OutlookCulture = new CultureInfo(OutlookApp.LanguageSettings.get_LanguageID(Office.MsoAppLanguageID.msoLanguageIDUI));
@@ -54,15 +65,15 @@ namespace olTemplatePhrases
 			// no dot makes IndexOf return -1 and Substring throw.
 			appVersion = appVersion.Substring(0, appVersion.IndexOf("."));
 
-			AppVersion = OutlookVersion.ol_2003;
-			Type appVersionType = AppVersion.GetType();
+			this.appVersion = OutlookVersion.ol_2003;
+			Type appVersionType = this.appVersion.GetType();
 			// Enum.Parse accepts a plain number such as "15" even when no member has that value,
 			// so the IsDefined check below is what falls back to ol_2003.
-			AppVersion = (OutlookVersion)Enum.Parse(appVersionType, appVersion);
+			this.appVersion = (OutlookVersion)Enum.Parse(appVersionType, appVersion);
 
-			if (!Enum.IsDefined(appVersionType, AppVersion))
+			if (!Enum.IsDefined(appVersionType, this.appVersion))
 			{
-				AppVersion = OutlookVersion.ol_2003;
+				this.appVersion = OutlookVersion.ol_2003;
 			}
 		}
 
@@ -72,8 +83,8 @@ namespace olTemplatePhrases
 			{
 				// Read by late binding rather than through the interop property, and converted
 				// with Convert.ToString, so a null result becomes an empty string.
-				return Convert.ToString(OutlookApp.GetType().InvokeMember
-					("Version", BindingFlags.GetProperty, null, OutlookApp, null));
+				return Convert.ToString(outlookApp.GetType().InvokeMember
+					("Version", BindingFlags.GetProperty, null, outlookApp, null));
 			}
 		}
 
@@ -81,8 +92,8 @@ namespace olTemplatePhrases
 		{
 			get
 			{
-				return OutlookApp.Name + " " +
-					OutlookUtils.VersionName(OutlookUtils.AppVersion);
+				return outlookApp.Name + " " +
+					adxOutlookUtils.VersionName(appVersion);
 			}
 		}
 	}
