@@ -210,9 +210,9 @@ namespace olTemplatePhrases
             // textBoxName
             // 
             this.textBoxName.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.textBoxName.Location = new Point(110, 10);
+            this.textBoxName.Location = new Point(120, 10);
             this.textBoxName.Name = "textBoxName";
-            this.textBoxName.Size = new Size(364, 22);
+            this.textBoxName.Size = new Size(354, 22);
             this.textBoxName.TabIndex = 1;
             this.textBoxName.TextChanged += new EventHandler(this.onTextBoxName_TextChanged);
             // 
@@ -227,7 +227,7 @@ namespace olTemplatePhrases
             // comboBoxShortcut
             // 
             this.comboBoxShortcut.IsDropDown = true;
-            this.comboBoxShortcut.Location = new Point(110, 40);
+            this.comboBoxShortcut.Location = new Point(120, 40);
             this.comboBoxShortcut.Name = "comboBoxShortcut";
             this.comboBoxShortcut.Size = new Size(160, 22);
             this.comboBoxShortcut.TabIndex = 3;
@@ -243,9 +243,9 @@ namespace olTemplatePhrases
             // textBoxSmartTag
             // 
             this.textBoxSmartTag.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.textBoxSmartTag.Location = new Point(110, 70);
+            this.textBoxSmartTag.Location = new Point(120, 70);
             this.textBoxSmartTag.Name = "textBoxSmartTag";
-            this.textBoxSmartTag.Size = new Size(364, 22);
+            this.textBoxSmartTag.Size = new Size(354, 22);
             this.textBoxSmartTag.TabIndex = 5;
             // 
             // richEditText

@@ -176,6 +176,7 @@ namespace olTemplatePhrases
                 this.OptionsSearch.Commit();
                 this.OptionsRecent.Commit();
                 this.OptionsConfirmations.Commit();
+                this.OptionsOther.Commit();
 
                 // Read after the Commit calls, so it sees any log setting they stored.
                 AddinManager.Logger.Enabled = Settings.SaveAdxLog;
