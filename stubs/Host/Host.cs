@@ -70,7 +70,7 @@ namespace OutlookHost
         /// </summary>
         public void Start()
         {
-            ComRelease.Install();
+            ComInterop.Install();
             Application = new Outlook.ApplicationClass("Outlook host stand-in", Version, "Outlook");
             fillSession();
             MainWindow = new ExplorerWindow(this);

@@ -21,14 +21,17 @@ namespace ObroVik.NativeMethods
 		private static extern IntPtr SetThreadDpiAwarenessContext(IntPtr dpiContext);
 
 		/// <summary>
-		/// Shows the common dialog with the thread switched to the given awareness, so the system
-		/// scales the dialog, and switches the thread back when it closes.
+		/// Shows the common dialog under the thread's own awareness.
 		/// </summary>
 		public static DialogResult ShowDialogEx(this CommonDialog dialog)
 		{
 			return dialog.ShowDialog();
 		}
 
+		/// <summary>
+		/// Shows the common dialog with the thread switched to the given awareness, so the system
+		/// scales the dialog, and switches the thread back when it closes.
+		/// </summary>
 		public static DialogResult ShowDialogEx(this CommonDialog dialog, DPIAwarenessContext context)
 		{
 			IntPtr previous = SetThreadDpiAwarenessContext(new IntPtr((int)context));
