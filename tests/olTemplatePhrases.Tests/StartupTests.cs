@@ -1,0 +1,92 @@
+using System.IO;
+using System.Linq;
+using ObroVik.AddIns.Common.OL;
+using ObroVik.MSO;
+using Xunit;
+
+namespace olTemplatePhrases.Tests
+{
+    /// <summary>
+    /// The add-in's start in the host: AddinModule -> AddinManager -> AddinInitialize ->
+    /// AddinStartupComplete -> initForms -> the pane; and the rules of that path.
+    /// </summary>
+    public class StartupTests
+    {
+        [Fact]
+        public void TheHostStartsTheAddinWithItsLimitedPaneOnTheExplorer()
+        {
+            AddinSession.Clean();
+            // The main window shows the pane when the user asked for it while reading.
+            Ui.Run(() => Settings.ShowWhenReading = true);
+            using (AddinSession session = AddinSession.Start())
+            {
+                // First start: the built-in database is written after the warning about the missing one.
+                Assert.Single(session.StartMessages);
+                Assert.True(Ui.Run(() => SQLiteAccessor.tablesExist()));
+
+                ucMainFormNew pane = session.PaneOf(session.Host.Explorer);
+                Assert.NotNull(pane);
+                Assert.Equal(0, Ui.Run(() => pane.TabTemplates.Nodes.Count));
+                // The licence stand-in refuses: the pane is limited and disabled.
+                Assert.Equal(16, Ui.Run(() => pane.IsReadFile));
+                Assert.Equal(0x10, session.Manager.LicenseState);
+                Assert.False(Ui.Run(() => session.Manager.TaskPaneItem.Enabled));
+
+                // A compose window gets a pane of its own.
+                OutlookHost.ComposeWindow mail = Ui.Run(() => session.Host.NewMail());
+                Assert.True(Ui.WaitUntil(() => session.PaneOf(mail.Inspector) != null));
+                Assert.NotSame(pane, session.PaneOf(mail.Inspector));
+            }
+        }
+
+        [Fact]
+        public void AnOldTemplatesFileMakesTheStartRecreateTheDatabase()
+        {
+            AddinSession.Clean();
+            using (AddinSession.Start()) { }
+            string database = Ui.Run(() => Settings.TemplatesDatabase);
+            Templates tree = new Templates();
+            tree.Add(new TemplateItem { Name = "Kept?" });
+            Ui.Run(() => tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, database)));
+            File.WriteAllText(Consts.TemplatesFileName, "<templates />");
+
+            using (AddinSession session = AddinSession.Start())
+            {
+                Assert.Empty(session.StartMessages);
+                Templates copy = new Templates();
+                Ui.Run(() => copy.LoadTreeFromSql(new TemplateInfo(TemplateStatus.Active, database)));
+                Assert.Empty(copy);
+            }
+        }
+
+        [Fact]
+        public void AnUnsupportedHostVersionGetsTheWarningAndNoPane()
+        {
+            AddinSession.Clean();
+            using (AddinSession session = AddinSession.Start("0.0.0.0"))
+            {
+                Assert.Equal(OutlookVersion.UNSUPPORTED, adxOutlookUtils.Application.appVersion);
+                Assert.Contains(session.StartMessages, m => m.Contains("0.0") || m.Contains(ObroVik.AddIns.olTemplatePhrases.Localization.strings.ProductName));
+                Assert.False(Ui.WaitUntil(() => session.Manager.TaskPaneItem.FormInstanceCount > 0, 1500));
+            }
+        }
+
+        [Fact]
+        public void OnVersion14AndLaterQuitRunsTheShutdownSteps()
+        {
+            AddinSession.Clean();
+            Ui.Run(() => Settings.SaveAdxLog = true);
+            AddinSession session = AddinSession.Start();
+            string log = Consts.TemplatesPath + ObroVik.AddIns.olTemplatePhrases.Localization.strings.ProductNameShort + ".log";
+            Ui.Run(() =>
+            {
+                session.Host.Module.OutlookShutdownBehavior = OutlookShutdownBehavior.PerformAdditinalClosingSteps;
+                File.Delete(log);
+            });
+            session.Dispose();
+
+            // The host raised only Quit; the add-in ran its own shutdown and finalize steps.
+            Assert.Contains("AddinModule_AddinFinalize", File.ReadAllText(log));
+        }
+    }
+}
