@@ -2425,6 +2425,15 @@ namespace olTemplatePhrases
         ribbonButton.OnClick += new ADXRibbonOnAction_EventHandler(ribbonButtonManage_OnClick);
         ribbonButton.Description = "TemplatePhrases";
         ribbonButton.Glyph = AddinImages.template_phrases;
+
+        ADXRibbonButton ribbonButtonOptions = new ADXRibbonButton(module.GetContainer());
+        group.Controls.Add(ribbonButtonOptions);
+        ribbonButtonOptions.Caption = ui.CommandBarButtonOptionsCaption;
+        ribbonButtonOptions.Id = "IXNENEX.OUTLOOK.RIBBON.TAB.GroupReplies.ButtonOptions";
+        ribbonButtonOptions.ScreenTip = ui.ribbonButtonOptionsScreenTip;
+        ribbonButtonOptions.SuperTip = ui.ribbonButtonOptionsSuperTip;
+        ribbonButtonOptions.Ribbons = ObroVik.MSO.ADXRibbons.msrOutlookExplorer;
+        ribbonButtonOptions.OnClick += new ADXRibbonOnAction_EventHandler(ribbonButtonOptions_OnClick);
         ribbonCreated = true;
       }
     }
@@ -2505,6 +2514,11 @@ namespace olTemplatePhrases
 
     public void GetRibbonContextMenu(ADXRibbonContextMenu menu)
     {
+      ADXRibbonButton contextButton = new ADXRibbonButton(menu.Container);
+      menu.Controls.Add(contextButton);
+      contextButton.Caption = ui.btnNewPopupCaption;
+      contextButton.ScreenTip = ui.btnNewPopupTooltip;
+      contextButton.OnClick += new ADXRibbonOnAction_EventHandler(oncontextRibbonButtonClick);
     }
 
     private void oncontextRibbonButtonClick(object sender, IRibbonControl control, bool pressed)

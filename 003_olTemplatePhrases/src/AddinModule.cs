@@ -200,6 +200,7 @@ namespace olTemplatePhrases
             if (manager != null)
             {
                 manager.GetRibbonTab(this.adxRibbonTab1);
+                manager.GetRibbonContextMenu(this.colRibbonContextMenu);
             }
         }
 

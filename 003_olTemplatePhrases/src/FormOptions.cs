@@ -180,6 +180,9 @@ namespace olTemplatePhrases
 
                 // Read after the Commit calls, so it sees any log setting they stored.
                 AddinManager.Logger.Enabled = Settings.SaveAdxLog;
+                // The panes take the committed settings (doSettingsChanged), and the panes of read
+                // items are shown or hidden as ShowWhenReading now says.
+                AddinManager.Getinstance().TryShowPane( Settings.ShowWhenReading );
 
                 // The templates database is switched only when the chosen path differs from the
                 // stored one and the file exists. Otherwise the stored path stays and no reload is
@@ -229,13 +232,6 @@ namespace olTemplatePhrases
         {
             saveSettings = true;
             Settings.OptionsPageIndex = this.tabControl.ActiveTabIndex;
-
-            bool oldValue = Settings.ShowWhenReading;
-
-            if( !oldValue && Settings.ShowWhenReading )
-            { AddinManager.Getinstance().TryShowPane( true ); }
-            else if( oldValue && !Settings.ShowWhenReading )
-            { AddinManager.Getinstance().TryShowPane( false ); }
         }
 
         /// <summary>

@@ -36,6 +36,9 @@ namespace olTemplatePhrases {
         var fi = new FileInfo(FileName);
         // A missing file leaves Templates, Favorites and Recent null and adds no nodes.
         if(fi.Exists) {
+          // A file that is not a templates database cannot be loaded: the catch below says so.
+          if(!SQLiteAccessor.tablesExist(new TemplateInfo(TemplateStatus.Shared, fileName)))
+            throw new InvalidDataException(fileName);
           Templates = new Templates(fileName);
           Favorites = new Templates(fileName);
           Recent = new Templates(fileName);

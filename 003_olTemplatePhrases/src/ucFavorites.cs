@@ -607,11 +607,14 @@ namespace olTemplatePhrases
                         {
                             Templates phrases = null;
                             long parentFolderID = -1;
-                            if (dropNode.ParentNode == null)
+                            SharedItem assignedBase = Owner.ConnectedBases.GetItem(new TemplateInfo(dropNode.Tag).FileName);
+                            // As in the Above case, directly under a base's root folder the item
+                            // goes into that base's top list.
+                            if (dropNode.ParentNode == null || dropNode.ParentNode == assignedBase.SharedFavoriteNode)
                             {
                                 if (new TemplateInfo(dragFavorite).Status.HasFlag(TemplateStatus.Shared))
                                 {
-                                    phrases = Owner.ConnectedBases.GetItem(new TemplateInfo(dropNode).FileName).Favorites;
+                                    phrases = assignedBase.Favorites;
                                 }
                                 else
                                 {
@@ -624,8 +627,7 @@ namespace olTemplatePhrases
                                     FolderItem dropItem = null;
                                     if (new TemplateInfo(dragFavorite).Status.HasFlag(TemplateStatus.Shared))
                                     {
-                                        dropItem = (FolderItem)Owner.ConnectedBases.GetItem(new TemplateInfo(dropNode).FileName).
-                                            Favorites.LookForItem((dropNode.ParentNode.Tag as FolderItem).ID);
+                                        dropItem = (FolderItem)assignedBase.Favorites.LookForItem((dropNode.ParentNode.Tag as FolderItem).ID);
                                     }
                                     else
                                     {

@@ -34,18 +34,21 @@ namespace olTemplatePhrases
         }
       }
       //
-      if (!buttonDelete.Enabled || !buttonDelete.Visible)
+      if (!buttonDelete.Enabled)
         return;
       var focusedNode = getFocusedNode();
       if (focusedNode == null)
         return;
       // Shared database roots are never deleted; the database is only disconnected, and the
-      // confirmation dialog is skipped.
+      // confirmation dialog is skipped. The Delete button is hidden on them, so its visibility
+      // is checked only for other nodes.
       if (ConnectedBases.IsSharedRootNode(focusedNode) || ConnectedBases.IsSharedRootFavoriteNode(focusedNode))
       {
         doRemoveSharedTemplates(new TemplateInfo(focusedNode.Tag).FileName);
         return;
       }
+      if (!buttonDelete.Visible)
+        return;
       var dlgResult = DialogResult.Yes;
       // Holds the dialog's "don't show again" checkbox. It is saved only when the user answers
       // Yes, so a No answer never turns the prompt off.
@@ -147,6 +150,9 @@ namespace olTemplatePhrases
       if (destination != null)
       {
         favItem = destination.Items.AddNewChildTemplate(item);
+        // The copy goes first in its list, as its node and its row do.
+        destination.Items.Remove(favItem);
+        destination.Items.Insert(0, favItem);
         var nodeDestination = TabFavorites.FindNodeByID(destination.ID);
         if (nodeDestination != null)
         {
@@ -169,6 +175,8 @@ namespace olTemplatePhrases
         {
           var srcItem = ConnectedBases.GetItem(item.info.FileName);
           favItem = srcItem.Favorites.AddNewChildTemplate(item);
+          srcItem.Favorites.Remove(favItem);
+          srcItem.Favorites.Insert(0, favItem);
           favItem.info = new TemplateInfo(TemplateStatus.Favorite | TemplateStatus.Shared, item.info.FileName);
           // The favorites root for a shared database is created lazily, when the first favorite
           // from it is added. Its caption is copied from that database's root node in the
@@ -203,6 +211,8 @@ namespace olTemplatePhrases
         else
         {
           favItem = favorites.AddNewChildTemplate(item);
+          favorites.Remove(favItem);
+          favorites.Insert(0, favItem);
           node = TabFavorites.AppendNode(null);
           node.TreeList.SetNodeIndex(node, 0);
           node.Tag = favItem;
@@ -519,8 +529,9 @@ namespace olTemplatePhrases
           File.Delete(saveFile.FileName);
         SQLiteAccessor.CreateDatabase(new TemplateInfo(TemplateStatus.Export, saveFile.FileName));
         var Items = new Templates();
-        var folder = Items.AddChildFolder(state as FolderItem);
-        folder.info = (state as FolderItem).info;
+        // Added as it is: AddChildFolder would make the folder a top-level one in the tree too,
+        // and its next save would move it there.
+        Items.Add(state);
         Items.SaveTreeToSql(new TemplateInfo(TemplateStatus.Export, saveFile.FileName));
         showExportMessage();
       });

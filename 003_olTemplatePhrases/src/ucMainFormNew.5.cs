@@ -45,6 +45,7 @@ namespace olTemplatePhrases
         // do not stack duplicate items.
         templates.Clear();
         templates.LoadTreeFromSql(new TemplateInfo(TemplateStatus.Active, ""));
+        templates.SortBy(3);
         TabTemplates.BuildTree(templates);
 
         // Shared databases are re-attached from Settings.SharingList after the local tree, so

@@ -17,6 +17,7 @@ namespace olTemplatePhrases
     {
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ucMainFormNew));
             this.panelRoot = new ObroVik.AddIns.AdxControls.Panel();
             this.panelTop = new ObroVik.AddIns.AdxControls.Panel();
@@ -51,7 +52,7 @@ namespace olTemplatePhrases
             this.contextItemNewFolder1 = new ObroVik.AddIns.AdxControls.ContextMenuItem();
             this.contextSeparatorShared = new ObroVik.AddIns.AdxControls.ContextMenuSeparator();
             this.contextItemAddSharedTemplates1 = new ObroVik.AddIns.AdxControls.ContextMenuItem();
-            this.timerPreviewPane = new System.Windows.Forms.Timer();
+            this.timerPreviewPane = new System.Windows.Forms.Timer(this.components);
             this.openFile = new System.Windows.Forms.OpenFileDialog();
             this.saveFile = new System.Windows.Forms.SaveFileDialog();
             this.contextSeparator2 = new ObroVik.AddIns.AdxControls.ContextMenuSeparator();

@@ -593,6 +593,9 @@ namespace olTemplatePhrases
             try
             {
                 templates.LoadTreeFromSql(new TemplateInfo(TemplateStatus.Active, ""));
+                // The load lists the top-level folders before the templates; their stored
+                // positions give the order the tree shows.
+                templates.SortBy(3);
                 TabTemplates.BuildTree(templates);
             }
             catch (Exception e)

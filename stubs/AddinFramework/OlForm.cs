@@ -157,6 +157,8 @@ namespace ObroVik.OL
         internal void Attach(ADXOlFormsCollectionItem item, object window, Control regionPanel, DockStyle dock)
         {
             Item = item;
+            // The region first takes the form's own size: its height at the bottom, its width at the side.
+            Size design = ClientSize;
             if (window is Outlook._Inspector)
                 InspectorObj = window;
             else
@@ -184,6 +186,10 @@ namespace ObroVik.OL
 
             region = regionPanel;
             region.Dock = dock;
+            if (dock == DockStyle.Bottom)
+                region.Height = design.Height + grip.Height;
+            else
+                region.Width = design.Width + grip.Width;
             region.Controls.Add(container);
             region.Controls.Add(grip);
 

@@ -129,11 +129,15 @@ namespace ObroVik.MSO
         }
     }
 
+    /// <summary>The add-in's controls in the context menus of the ribbons it is on (the host shows them on a right-click).</summary>
     public class ADXRibbonContextMenu : ADXRibbonComponent
     {
         public ADXRibbonContextMenu(IContainer container) : base(container)
         {
+            Controls = new ADXRibbonControlCollection();
         }
+
+        public ADXRibbonControlCollection Controls { get; private set; }
     }
 
     public abstract class ADXCommandBarControl : Component

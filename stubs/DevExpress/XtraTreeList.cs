@@ -403,11 +403,14 @@ namespace DevExpress.XtraTreeList
             Invalidate();
         }
 
-        /// <summary>KeyDown comes before the tree's own keyboard navigation, which a handler can stop with Handled.</summary>
+        /// <summary>
+        /// KeyDown comes before the tree's own keyboard navigation, which a handler can stop with Handled. Left and
+        /// Right (expand, collapse, to the parent or first child) are the KeyDown handlers' alone.
+        /// </summary>
         protected override void OnKeyDown(KeyEventArgs e)
         {
             KeyDown?.Invoke(this, e);
-            if (!e.Handled)
+            if (!e.Handled && e.KeyCode != Keys.Left && e.KeyCode != Keys.Right)
                 base.OnKeyDown(e);
         }
 
@@ -538,9 +541,10 @@ namespace DevExpress.XtraTreeList
             return new Rectangle(0, node.View.Bounds.Y, ClientSize.Width, ItemHeight);
         }
 
+        /// <summary>The node of the row at the point, its indent included (Mono's HitTest finds no node there).</summary>
         internal TreeListNode NodeAt(Point pt)
         {
-            return HitTest(pt).Node?.Tag as TreeListNode;
+            return GetNodeAt(pt)?.Tag as TreeListNode;
         }
 
         /// <summary>Runs a change of the node structure without taking the TreeView's selection changes as focus changes.</summary>

@@ -1,11 +1,13 @@
 // Stand-in for the Outlook host: a compose (or read) window, the inspector of one mail. To, CC, BCC and Subject
-// follow the mail item both ways; the body editor is the mail's Word document (DocumentClass over the editor);
-// on the right the region panel where the add-in's task pane docks. Keys go to the host's keyboard handling.
+// follow the mail item both ways; the body editor is the mail's Word document (DocumentClass over the editor),
+// whose right-click menu shows the add-in's context menu buttons; the region panel where the add-in's task pane
+// docks (at the bottom or on the right). Keys go to the host's keyboard handling.
 using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
+using ObroVik.MSO;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Word = Microsoft.Office.Interop.Word;
 
@@ -23,10 +25,11 @@ namespace OutlookHost
         {
             this.host = host;
             Mail = mail;
-            Size = new Size(1050, 760);
+            Size = new Size(1050, 1000);
 
             Body = new RichTextBox { Dock = DockStyle.Fill, Text = mail.Body, ReadOnly = mail.Sent, AcceptsTab = true };
             Body.TextChanged += (s, e) => mail.Body = Body.Text;
+            Body.ContextMenuStrip = bodyMenu();
             Document = new Word.DocumentClass(Body);
 
             TableLayoutPanel fields = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 2, AutoSize = true };
@@ -110,6 +113,25 @@ namespace OutlookHost
         {
             host.Activate(Inspector);
             host.Module.RibbonControlExecute(idMso);
+        }
+
+        /// <summary>The body's right-click menu: the add-in's buttons in the mail editor's context menu.</summary>
+        private ContextMenuStrip bodyMenu()
+        {
+            ContextMenuStrip menu = new ContextMenuStrip();
+            menu.Opening += (s, e) =>
+            {
+                menu.Items.Clear();
+                foreach (ADXRibbonContextMenu context in host.Module.GetContainer().Components.OfType<ADXRibbonContextMenu>())
+                {
+                    if ((context.Ribbons & ADXRibbons.msrWordDocument) == 0)
+                        continue;
+                    foreach (ADXRibbonButton button in context.Controls.OfType<ADXRibbonButton>())
+                        menu.Items.Add(button.Caption, null, (x, y) => { host.Activate(Inspector); button.RaiseClick(); }).ToolTipText = button.ScreenTip;
+                }
+                e.Cancel = menu.Items.Count == 0;
+            };
+            return menu;
         }
 
         private void showAttachments()

@@ -4,6 +4,7 @@
 // commands (Reply, Reply all, Forward, Paste, ...) after the add-in's handlers for them.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -71,6 +72,7 @@ namespace OutlookHost
         public void Start()
         {
             ComInterop.Install();
+            HostClipboard.Install();
             Application = new Outlook.ApplicationClass("Outlook host stand-in", Version, "Outlook");
             fillSession();
             MainWindow = new ExplorerWindow(this);
@@ -383,12 +385,43 @@ namespace OutlookHost
                 return false;
             RichTextBox rich = target as RichTextBox;
             if (rtf != null && rich != null)
-                rich.SelectedRtf = rtf;
+                insertRtf(rich, rtf);
             else if (text != null)
                 target.SelectedText = text;
             else
                 return false;
             return true;
+        }
+
+        /// <summary>
+        /// Puts the rich text in place of the selection, caret after it. Mono's editor misplaces every paragraph
+        /// but the first when rich text goes into the middle of a text, so the text goes in plain and then takes
+        /// the font and colour of each run of the rich text.
+        /// </summary>
+        private static void insertRtf(RichTextBox editor, string rtf)
+        {
+            using (RichTextBox source = new RichTextBox())
+            {
+                source.SelectedRtf = rtf;
+                int at = editor.SelectionStart;
+                editor.SelectedText = source.Text;
+                for (int i = 0, run; i < source.TextLength; i += run)
+                {
+                    source.Select(i, 1);
+                    Font font = source.SelectionFont;
+                    Color color = source.SelectionColor;
+                    for (run = 1; i + run < source.TextLength; run++)
+                    {
+                        source.Select(i + run, 1);
+                        if (!font.Equals(source.SelectionFont) || color != source.SelectionColor)
+                            break;
+                    }
+                    editor.Select(at + i, run);
+                    editor.SelectionFont = font;
+                    editor.SelectionColor = color;
+                }
+                editor.Select(at + source.TextLength, 0);
+            }
         }
 
         private static string folderOf(object window)

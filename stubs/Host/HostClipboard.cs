@@ -1,9 +1,14 @@
 // Stand-in for the Outlook host: the host's clipboard is the system clipboard through the standard Win32 calls
 // (under Mono the Win32 stand-in, the same clipboard the add-in's ClipboardHelper saves, fills and restores).
 // Text is CF_UNICODETEXT; rich text is the registered "Rich Text Format", one byte per character.
+// Mono's WinForms Clipboard class uses the X selection instead; Install points it at this same clipboard, as
+// WinForms' Clipboard is on Windows, so every program part sees one clipboard.
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Windows.Forms;
+using HarmonyLib;
 
 namespace OutlookHost
 {
@@ -23,6 +28,44 @@ namespace OutlookHost
         [DllImport("kernel32.dll")] private static extern IntPtr GlobalLock(IntPtr memory);
         [DllImport("kernel32.dll")] private static extern bool GlobalUnlock(IntPtr memory);
         [DllImport("kernel32.dll")] private static extern UIntPtr GlobalSize(IntPtr memory);
+
+        private static bool installed;
+
+        /// <summary>Patches once per process Mono's Clipboard reads and writes (all go through these two methods).</summary>
+        internal static void Install()
+        {
+            if (installed)
+                return;
+            Harmony harmony = new Harmony("OutlookHost.HostClipboard");
+            harmony.Patch(typeof(Clipboard).GetMethod("GetDataObject", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(bool) }, null),
+                new HarmonyMethod(typeof(HostClipboard).GetMethod(nameof(getDataObjectPrefix), BindingFlags.NonPublic | BindingFlags.Static)));
+            harmony.Patch(typeof(Clipboard).GetMethod("SetDataObjectImpl", BindingFlags.NonPublic | BindingFlags.Static),
+                new HarmonyMethod(typeof(HostClipboard).GetMethod(nameof(setDataObjectPrefix), BindingFlags.NonPublic | BindingFlags.Static)));
+            installed = true;
+        }
+
+        /// <summary>The clipboard's text and rich text; the X primary selection (middle-button paste) stays Mono's.</summary>
+        private static bool getDataObjectPrefix(bool primary_selection, ref IDataObject __result)
+        {
+            string text, rtf;
+            if (primary_selection)
+                return true;
+            DataObject data = new DataObject();
+            Read(out text, out rtf);
+            if (text != null)
+                data.SetData(DataFormats.UnicodeText, text);
+            if (rtf != null)
+                data.SetData(DataFormats.Rtf, rtf);
+            __result = data;
+            return false;
+        }
+
+        private static bool setDataObjectPrefix(object data)
+        {
+            IDataObject given = data as IDataObject ?? new DataObject(data);
+            Write(given.GetData(DataFormats.UnicodeText, true) as string ?? "", given.GetData(DataFormats.Rtf) as string);
+            return false;
+        }
 
         private static uint rtfFormat
         {

@@ -38,14 +38,21 @@ namespace olTemplatePhrases.Tests
             }
         }
 
+        /// <summary>
+        /// Runs the action on the UI thread and waits for it; a test whose action hangs (behind a
+        /// dialog nobody answers) fails instead of stopping the run.
+        /// </summary>
         public static T Run<T>(Func<T> action)
         {
-            return (T)anchor.Invoke(action);
+            // Called on the UI thread itself (a condition of WaitUntil), it runs the action in place.
+            if (!anchor.InvokeRequired)
+                return action();
+            return (T)End(anchor.BeginInvoke(action), 60000);
         }
 
         public static void Run(Action action)
         {
-            anchor.Invoke(action);
+            Run<object>(() => { action(); return null; });
         }
 
         /// <summary>Starts the action on the UI thread without waiting, for an action that opens a dialog.</summary>
@@ -55,11 +62,11 @@ namespace olTemplatePhrases.Tests
         }
 
         /// <summary>Waits for the started action to end, answering nothing.</summary>
-        public static void End(IAsyncResult started, int timeoutMilliseconds = 20000)
+        public static object End(IAsyncResult started, int timeoutMilliseconds = 20000)
         {
             if (!started.AsyncWaitHandle.WaitOne(timeoutMilliseconds))
-                throw new TimeoutException("The action on the UI thread did not end; open forms: " + string.Join(", ", Run(() => Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name).ToArray())));
-            anchor.EndInvoke(started);
+                throw new TimeoutException("The action on the UI thread did not end; open forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : " (hidden)"))));
+            return anchor.EndInvoke(started);
         }
 
         /// <summary>Runs the window messages on the UI thread until the condition holds.</summary>
@@ -109,7 +116,8 @@ namespace olTemplatePhrases.Tests
         {
             Ui.Run(() =>
             {
-                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(Consts.AddinRegistryKey, false);
+                string settingsKey = (string)typeof(Settings).GetField("SettingsKey", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(settingsKey, false);
                 if (Directory.Exists(Consts.TemplatesPath))
                     Directory.Delete(Consts.TemplatesPath, true);
                 Directory.CreateDirectory(Consts.TemplatesPath);
@@ -129,7 +137,8 @@ namespace olTemplatePhrases.Tests
                 session.Host = new Host(version);
                 session.Host.Start();
             });
-            while (!started.AsyncWaitHandle.WaitOne(50))
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (!started.AsyncWaitHandle.WaitOne(50) && DateTime.Now < end)
             {
                 Ui.Run(() =>
                 {

@@ -129,6 +129,14 @@ namespace olTemplatePhrases
 
         public static bool tablesExist()
         {
+            return tablesExist(new TemplateInfo(TemplateStatus.Active, ""));
+        }
+
+        /// <summary>
+        /// Whether the database the info names holds the tables of a templates database.
+        /// </summary>
+        public static bool tablesExist(TemplateInfo info)
+        {
             lock (lockedObject)
             {
                 bool res = false;
@@ -137,7 +145,7 @@ namespace olTemplatePhrases
                 SQLiteConnection connection = null;
                 try
                 {
-                    connection = getConnection(new TemplateInfo(TemplateStatus.Active, ""), true);
+                    connection = getConnection(info, true);
                     connection.Open();
 
                     SQLiteCommand command = new SQLiteCommand(tables_exists, connection);

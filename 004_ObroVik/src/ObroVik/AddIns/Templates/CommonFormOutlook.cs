@@ -55,6 +55,19 @@ namespace ObroVik.AddIns.Templates
 			return owner == null ? this.ShowDialog() : this.ShowDialog(owner);
 		}
 
+		/// <summary>
+		/// F1 asks for the form's help (HelpRequested), as the system's help message does.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData == Keys.F1)
+			{
+				OnHelpRequested(new HelpEventArgs(Control.MousePosition));
+				return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
 		protected override void WndProc(ref Message m)
 		{
 			if (m.Msg == WM_DPICHANGED && (m.WParam.ToInt32() & 0xFFFF) != this.dpi)

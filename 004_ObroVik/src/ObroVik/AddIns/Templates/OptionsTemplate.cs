@@ -40,8 +40,8 @@ namespace ObroVik.AddIns.Templates
 			this.innerPanel = new System.Windows.Forms.Panel { Dock = DockStyle.Fill };
 			this.bottomPanel = new System.Windows.Forms.Panel { Dock = DockStyle.Bottom, Height = 58 };
 
-			this.buttonOK = new System.Windows.Forms.Button { Name = "buttonOK", Size = new Size(87, 27), DialogResult = DialogResult.OK };
-			this.buttonCancel = new System.Windows.Forms.Button { Name = "buttonCancel", Size = new Size(87, 27), DialogResult = DialogResult.Cancel, Text = Localization.ui.textCancel };
+			this.buttonOK = new DialogButton { Name = "buttonOK", Size = new Size(87, 27), DialogResult = DialogResult.OK };
+			this.buttonCancel = new DialogButton { Name = "buttonCancel", Size = new Size(87, 27), DialogResult = DialogResult.Cancel, Text = Localization.ui.textCancel };
 			this.buttonOK.Click += (sender, e) => raise(AdxOkClick);
 			this.buttonCancel.Click += (sender, e) => raise(AdxCancelClick);
 			this.panelButtons = new FlowLayoutPanel { Dock = DockStyle.Right, FlowDirection = FlowDirection.RightToLeft, AutoSize = true, WrapContents = false, Padding = new Padding(0, 14, 8, 0) };
@@ -59,6 +59,24 @@ namespace ObroVik.AddIns.Templates
 			this.bottomPanel.Controls.Add(this.panelButtons);
 			this.Controls.Add(this.innerPanel);
 			this.Controls.Add(this.bottomPanel);
+		}
+
+		/// <summary>
+		/// A button that raises its Click before it hands its DialogResult to the form, so the
+		/// form's closing sees what the Adx events did.
+		/// </summary>
+		private class DialogButton : System.Windows.Forms.Button
+		{
+			protected override void OnClick(EventArgs e)
+			{
+				DialogResult result = this.DialogResult;
+				this.DialogResult = DialogResult.None;
+				base.OnClick(e);
+				this.DialogResult = result;
+				Form form = this.FindForm();
+				if (form != null)
+					form.DialogResult = result;
+			}
 		}
 
 		private LinkLabel addBarLink(string text, LinkLabelLinkClickedEventHandler click)

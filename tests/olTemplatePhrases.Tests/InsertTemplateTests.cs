@@ -1,0 +1,292 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList.Nodes;
+using OutlookHost;
+using Xunit;
+
+namespace olTemplatePhrases.Tests
+{
+    /// <summary>
+    /// Inserting a template into the mail being written, each way the user does it: the pane's paste,
+    /// the mail macros, a keyboard shortcut, the default templates, copy, the inline reply.
+    /// </summary>
+    public class InsertTemplateTests
+    {
+        [Fact]
+        public void PasteFillsTheTemplateInAtTheCursorAndTheUserKeepsTheClipboard()
+        {
+            AddinSession.Clean();
+            using (AddinSession session = AddinSession.Start())
+            {
+                Insert.Save(Insert.Template("Hello", "Dear ~%TO,\nabout ~%SUBJECT:~%CURSOR thanks"));
+                ComposeWindow mail = Insert.NewMail(session);
+                Ui.Run(() =>
+                {
+                    mail.To.Text = "Anna Berg";
+                    mail.Subject.Text = "Plans";
+                    Clipboard.SetText("[mine]");
+                });
+
+                Assert.Equal("Dear Anna Berg,\nabout Plans: thanks\n\n-- \nAlex Morgan", Insert.BodyAfter(mail, () => Insert.Paste(session.PaneOf(mail.Inspector), "Hello")));
+                // The caret is where ~%CURSOR was, and the user's own paste there gets the user's clipboard.
+                Assert.Equal("Dear Anna Berg,\nabout Plans:[mine] thanks\n\n-- \nAlex Morgan", Insert.BodyAfter(mail, () => Ui.Run(() => session.Host.KeyDown(Keys.Control | Keys.V))));
+            }
+        }
+
+        [Fact]
+        public void EnterDoubleClickAndThePasteStripPasteTheFocusedTemplateToo()
+        {
+            AddinSession.Clean();
+            using (AddinSession session = AddinSession.Start())
+            {
+                Insert.Save(Insert.Template("Other", "other"), Insert.Template("Hi", "hi "));
+                ComposeWindow mail = Insert.NewMail(session);
+                ucMainFormNew pane = session.PaneOf(mail.Inspector);
+                Insert.Focus(pane, "Hi");
+                CustomDXTreeList tree = (CustomDXTreeList)pane.TabTemplates.Tree;
+
+                Insert.BodyAfter(mail, () => Insert.Raise(tree, "OnKeyDown", new KeyEventArgs(Keys.Return)));
+                Insert.BodyAfter(mail, () => Insert.Raise(tree, "OnDoubleClick", EventArgs.Empty));
+                int row = Ui.Run(() => tree.ViewInfo.RowsInfo[tree.FocusedNode].Bounds.Y);
+                Assert.Equal("hi hi hi \n\n-- \nAlex Morgan", Insert.BodyAfter(mail, () => Insert.Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 4, row + 4, 0))));
+            }
+        }
+
+        [Fact]
+        public void MailMacrosSetTheMailsFieldsAndLeaveOnlyTheText()
+        {
+            AddinSession.Clean();
+            using (AddinSession session = AddinSession.Start())
+            {
+                Insert.Save(Insert.Template("Order", "~%FILLSUBJECT=Order ~%SUBJECT\n~%ADDCC=Ben Carter\n~%SET_HIGH_IMPORTANCE\n"
+                    + "~%REQUEST_READ_RECEIPT\n~%REQUEST_DELIVERY_RECEIPT\n~%FROM_ACCOUNT=alex.morgan@example.com\n"
+                    + "~%BEHALF_OF_NAME=Sales Team\n~%SWITCH_TO_HTML\n~%CLEAR_SIGNATURE\nHello ~%TO, about ~%SUBJECT"));
+                ComposeWindow mail = Insert.NewMail(session);
+                Ui.Run(() =>
+                {
+                    mail.To.Text = "Anna Berg";
+                    mail.Subject.Text = "1042";
+                    mail.Mail.BodyFormat = Microsoft.Office.Interop.Outlook.OlBodyFormat.olFormatPlain;
+                });
+
+                // ~%CLEAR_SIGNATURE emptied the signature that the mail started with.
+                Assert.Equal("Hello Anna Berg, about Order 1042\n\n", Insert.BodyAfter(mail, () => Insert.Paste(session.PaneOf(mail.Inspector), "Order")));
+                Ui.Run(() =>
+                {
+                    Assert.Equal("Order 1042", mail.Subject.Text);
+                    Assert.Equal("Ben Carter", mail.CC.Text);
+                    Assert.Equal(Microsoft.Office.Interop.Outlook.OlImportance.olImportanceHigh, mail.Mail.Importance);
+                    Assert.True(mail.Mail.ReadReceiptRequested && mail.Mail.OriginatorDeliveryReportRequested);
+                    Assert.Equal("alex.morgan@example.com", mail.Mail.SendUsingAccount.SmtpAddress);
+                    Assert.Equal("Sales Team", mail.Mail.SentOnBehalfOfName);
+                    Assert.Equal(Microsoft.Office.Interop.Outlook.OlBodyFormat.olFormatHTML, mail.Mail.BodyFormat);
+                });
+            }
+        }
+
+        [Fact]
+        public void ACtrlShiftDigitShortcutInsertsItsTemplate()
+        {
+            AddinSession.Clean();
+            using (AddinSession session = AddinSession.Start())
+            {
+                Insert.Save(Insert.Template("Thanks", "Thanks for ~%SUBJECT. ", 2));
+                ComposeWindow mail = Insert.NewMail(session);
+                Ui.Run(() => mail.Subject.Text = "the offer");
+
+                Assert.Equal("Thanks for the offer. \n\n-- \nAlex Morgan", Insert.BodyAfter(mail, () => Assert.True(Ui.Run(() => session.Host.KeyDown(Keys.Control | Keys.Shift | Keys.D1)))));
+            }
+        }
+
+        [Fact]
+        public void ShortcutsInsertNothingWithoutTheirTemplateOrIntoASentMail()
+        {
+            AddinSession.Clean();
+            Ui.Run(() => Settings.ShowWhenReading = true);
+            using (AddinSession session = AddinSession.Start())
+            {
+                Insert.Save(Insert.Template("Thanks", "Thanks. ", 2));
+                ComposeWindow mail = Insert.NewMail(session);
+                // No template has Ctrl+Shift+2: the key goes on to the host.
+                Assert.False(Ui.Run(() => session.Host.KeyDown(Keys.Control | Keys.Shift | Keys.D2)));
+
+                ComposeWindow received = Ui.Run(() => session.Host.Open(session.Host.Inbox[0]));
+                Ui.WaitUntil(() => session.PaneOf(received.Inspector) != null);
+                Insert.Lift(session, session.PaneOf(received.Inspector));
+                string body = Ui.Run(() => received.Body.Text);
+                Assert.True(Ui.Run(() => session.Host.KeyDown(Keys.Control | Keys.Shift | Keys.D1)));
+                Insert.Paste(session.PaneOf(received.Inspector), "Thanks");
+                Insert.Settle();
+                Assert.Equal(body, Ui.Run(() => received.Body.Text));
+                Assert.Equal("\n\n-- \nAlex Morgan", Ui.Run(() => mail.Body.Text));
+            }
+        }
+
+        [Fact]
+        public void DefaultTemplatesGoIntoNewMailRepliesAndForwards()
+        {
+            AddinSession.Clean();
+            using (AddinSession session = AddinSession.Start())
+            {
+                Insert.Save(Insert.Template("New", "Hello,", 12), Insert.Template("Re", "Hi ~%TO,", 13),
+                    Insert.Template("All", "Hi all (~%CC),", 14), Insert.Template("Fw", "FYI:", 15));
+                Ui.Run(() => session.Manager.LicenseState = 0);
+                OutlookHost.Host host = session.Host;
+                Func<Func<ComposeWindow>, string> firstLine = open =>
+                {
+                    ComposeWindow window = Ui.Run(open);
+                    Ui.WaitUntil(() => window.Body.Text.Split('\n')[0].Length > 0);
+                    return Ui.Run(() => window.Body.Text.Split('\n')[0]);
+                };
+
+                Assert.Equal("Hello,", firstLine(() => host.NewMail()));
+                Assert.Equal("Hi Anna Berg,", firstLine(() => host.Reply(host.Inbox[0])));
+                Assert.Equal("Hi all (Ben Carter),", firstLine(() => host.ReplyAll(host.Inbox[0])));
+                Assert.Equal("FYI:", firstLine(() => host.Forward(host.Inbox[0])));
+            }
+        }
+
+        [Fact]
+        public void CtrlCCopiesTheTemplateForAnotherProgramsPaste()
+        {
+            AddinSession.Clean();
+            using (AddinSession session = AddinSession.Start())
+            {
+                Insert.Save(Insert.Template("Address", "12 Long Road\nSpringfield"));
+                ComposeWindow mail = Insert.NewMail(session);
+                ucMainFormNew pane = session.PaneOf(mail.Inspector);
+                Insert.Focus(pane, "Address");
+
+                Insert.Raise(pane.TabTemplates.Tree, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.C));
+                Assert.Equal("12 Long Road\nSpringfield", Ui.Run(() => Clipboard.GetText()));
+            }
+        }
+
+        [Fact]
+        public void AnInlineReplyGetsThePaneItsDefaultTemplateAndPastes()
+        {
+            AddinSession.Clean();
+            using (AddinSession.Start())
+                Insert.Save(Insert.Template("Re", "Hi ~%TO,", 13), Insert.Template("Sign", "Regards"));
+            Ui.Run(() => Settings.SaveAdxLog = true);
+            try {
+            using (AddinSession session = AddinSession.Start())
+            {
+                OutlookHost.Host host = session.Host;
+                Ui.Run(() => session.Manager.LicenseState = 0);
+                // The main window shows no pane while the user only reads.
+                Assert.False(Ui.Run(() => host.MainWindow.RegionPanel.Visible));
+
+                Ui.Run(() => host.ReplyInline(host.Inbox[1]));
+                RichTextBox editor = host.MainWindow.InlineEditor;
+                Ui.WaitUntil(() => editor.Text.StartsWith("Hi Dana Evans,\n"));
+                Assert.StartsWith("Hi Dana Evans,\n", Ui.Run(() => editor.Text));
+                ucMainFormNew pane = session.PaneOf(host.Explorer);
+                Assert.True(Ui.Run(() => host.MainWindow.RegionPanel.Visible && !pane.IsStandalone));
+
+                Insert.Lift(session, pane);
+                Ui.Run(() => editor.Select(editor.Text.IndexOf('\n'), 0));
+                Insert.Paste(pane, "Sign");
+                Ui.WaitUntil(() => editor.Text.StartsWith("Hi Dana Evans,Regards\n"));
+                Assert.StartsWith("Hi Dana Evans,Regards\n", Ui.Run(() => editor.Text));
+            }
+            } finally { System.IO.File.Copy(Consts.TemplatesPath + "Template Phrases.log", "/tmp/insert-inline.log", true); }
+        }
+    }
+
+    /// <summary>The steps the insert tests share.</summary>
+    internal static class Insert
+    {
+        /// <summary>A template as the user makes it; ShortCutIndex 2 to 11 is Ctrl+Shift+1 to 0, 12 to 15 a default template.</summary>
+        public static TemplateItem Template(string name, string text, int shortCutIndex = -1)
+        {
+            return new TemplateItem { ID = Guid.NewGuid(), Name = name, Text = text, ShortCutIndex = shortCutIndex };
+        }
+
+        /// <summary>Saves the templates into the add-in's database; the panes made after this show them.</summary>
+        public static void Save(params TemplateItem[] templates)
+        {
+            Ui.Run(() =>
+            {
+                Templates tree = new Templates();
+                foreach (TemplateItem template in templates)
+                    tree.Add(template);
+                tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, Settings.TemplatesDatabase));
+            });
+        }
+
+        /// <summary>A new mail, with its pane as a bought copy has it (not limited, enabled).</summary>
+        public static ComposeWindow NewMail(AddinSession session)
+        {
+            ComposeWindow mail = session.NewMail();
+            Lift(session, session.PaneOf(mail.Inspector));
+            return mail;
+        }
+
+        /// <summary>Lifts the licence limit of the pane, as NewMail does for a new mail's pane.</summary>
+        public static void Lift(AddinSession session, ucMainFormNew pane)
+        {
+            Ui.Run(() =>
+            {
+                pane.IsReadFile = 0;
+                session.Manager.LicenseState = 0;
+                session.Manager.TaskPaneItem.Enabled = true;
+            });
+        }
+
+        /// <summary>Focuses the template in the pane's tree; the toolbar follows the licence state that the test lifted.</summary>
+        public static void Focus(ucMainFormNew pane, string name)
+        {
+            Ui.Run(() =>
+            {
+                pane.TabTemplates.FocusedNode = pane.TabTemplates.Nodes.Cast<TreeListNode>().First(n => ((BaseTemplateItem)n.Tag).Name == name);
+                pane.DoEnableTreeTemplatesToolbarAndContextMenu(pane.TabTemplates.FocusedNode);
+            });
+        }
+
+        /// <summary>Focuses the template and clicks Paste; the dialogs action answers what the paste asks for while it runs.</summary>
+        public static void Paste(ucMainFormNew pane, string name, Action dialogs = null)
+        {
+            Focus(pane, name);
+            IAsyncResult clicked = Ui.Begin(() => pane.buttonPaste.PerformClick());
+            if (dialogs != null)
+                dialogs();
+            Ui.End(clicked);
+        }
+
+        /// <summary>Runs the action and returns the mail's body once it changed.</summary>
+        public static string BodyAfter(ComposeWindow mail, Action action)
+        {
+            string before = Ui.Run(() => mail.Body.Text);
+            action();
+            Ui.WaitUntil(() => mail.Body.Text != before);
+            return Ui.Run(() => mail.Body.Text);
+        }
+
+        /// <summary>Raises an input event of a control as the user's key or mouse does.</summary>
+        public static void Raise(Control control, string onEvent, EventArgs e)
+        {
+            Ui.Run(() => typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e }));
+        }
+
+        /// <summary>Lets the posted messages of what the test did run.</summary>
+        public static void Settle()
+        {
+            Ui.WaitUntil(() => false, 700);
+        }
+
+        /// <summary>
+        /// Waits for the progress form and activates it, as the window manager does when it comes up (the test
+        /// display has none); it then does its work and closes.
+        /// </summary>
+        public static void ActivateProgress()
+        {
+            ProgressForm form = null;
+            Assert.True(SpinWait.SpinUntil(() => (form = Ui.Run(() => Application.OpenForms.OfType<ProgressForm>().FirstOrDefault(f => f.Visible))) != null, 20000));
+            Ui.Run(() => typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty }));
+        }
+    }
+}

@@ -1,0 +1,395 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using HarmonyLib;
+using ObroVik.AddIns.Templates;
+using Xunit;
+using Strings = ObroVik.AddIns.olTemplatePhrases.Localization.strings;
+
+namespace olTemplatePhrases.Tests
+{
+    /// <summary>
+    /// The Options dialog and its pages, the Manage Templates window, the licence and help dialogs,
+    /// the details window and the log; and the rules they rest on. Links are not opened: the
+    /// test's own patch records what Process.Start was asked to open.
+    /// </summary>
+    public class OptionsAndDialogsTests
+    {
+        [Fact]
+        public void OptionsFromThePaneAreCommittedAndAppliedOnOk()
+        {
+            Fresh();
+            string other = Consts.TemplatesPath + "other.data";
+            Ui.Run(() =>
+            {
+                string main = Settings.TemplatesDatabase;
+                Settings.TemplatesDatabase = other;
+                Templates tree = new Templates();
+                tree.Add(new TemplateItem { Name = "Elsewhere" });
+                tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, other));
+                Settings.TemplatesDatabase = main;
+            });
+            using (AddinSession session = AddinSession.Start())
+            {
+                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                Assert.Null(session.PaneOf(session.Host.Explorer));
+                IAsyncResult shown = Ui.Begin(() => Field<ToolStripItem>(pane, "contextItemOptions").PerformClick());
+                FormOptions options = WaitFor<FormOptions>();
+                Ui.Run(() =>
+                {
+                    Find<CheckBox>(options, "checkShowWhenReading").Checked = true;
+                    Find<RadioButton>(options, "radioButtonRight").Checked = true;
+                    Find<Control>(options, "textBoxTemplatesPath").Text = other;
+                    Find<Button>(options, "buttonOK").PerformClick();
+                });
+                Ui.End(shown);
+
+                // The pane reloaded from the chosen database, the main window got its pane, and a
+                // new mail's pane docks on the right.
+                Assert.Equal(new[] { "Elsewhere" }, Ui.Run(() => pane.TabTemplates.Nodes.Select(n => Convert.ToString(n.GetValue(0))).ToArray()));
+                Assert.Equal(other, Ui.Run(() => Settings.TemplatesDatabase));
+                Assert.NotNull(session.PaneOf(session.Host.Explorer));
+                Assert.Equal(DockStyle.Right, Ui.Run(() => session.NewMail().RegionPanel.Dock));
+            }
+        }
+
+        [Fact]
+        public void AnOptionCommittedFromTheRibbonIsReadBackAfterARestart()
+        {
+            Fresh();
+            using (AddinSession session = AddinSession.Start())
+            {
+                IAsyncResult shown = ClickRibbon(session, "Options");
+                FormOptions options = WaitFor<FormOptions>();
+                Ui.Run(() =>
+                {
+                    Find<CheckBox>(options, "checkDontShowDelete").Checked = true;
+                    Find<Button>(options, "buttonOK").PerformClick();
+                });
+                Ui.End(shown);
+            }
+            using (AddinSession session = AddinSession.Start())
+            {
+                IAsyncResult shown = ClickRibbon(session, "Options");
+                FormOptions options = WaitFor<FormOptions>();
+                Assert.True(Ui.Run(() => Find<CheckBox>(options, "checkDontShowDelete").Checked));
+                Ui.Run(() => Find<Button>(options, "buttonCancel").PerformClick());
+                Ui.End(shown);
+            }
+        }
+
+        [Fact]
+        public void CancelLeavesTheSettingsAsTheyWere()
+        {
+            Fresh();
+            using (AddinSession session = AddinSession.Start())
+            {
+                string database = Ui.Run(() => Settings.TemplatesDatabase);
+                IAsyncResult shown = ClickRibbon(session, "Options");
+                FormOptions options = WaitFor<FormOptions>();
+                Ui.Run(() =>
+                {
+                    Find<CheckBox>(options, "checkShowWhenReading").Checked = true;
+                    Find<CheckBox>(options, "checkDontShowAttach").Checked = true;
+                    Find<CheckBox>(options, "checkSaveAdxLog").Checked = true;
+                    Find<Control>(options, "textBoxTemplatesPath").Text = "/nowhere/templates.data";
+                    Find<Button>(options, "buttonCancel").PerformClick();
+                });
+                Ui.End(shown);
+                Assert.Equal(new object[] { false, false, false, database },
+                    Ui.Run(() => new object[] { Settings.ShowWhenReading, Settings.DontShowAttach, Settings.SaveAdxLog, Settings.TemplatesDatabase }));
+            }
+        }
+
+        [Fact]
+        public void ADatabasePathThatCannotBeUsedKeepsTheDialogOpen()
+        {
+            Fresh();
+            using (AddinSession session = AddinSession.Start())
+            {
+                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                string database = Ui.Run(() => Settings.TemplatesDatabase);
+                // Ctrl+O in the pane's tree.
+                IAsyncResult shown = Ui.Begin(() => KeyDown(pane.TabTemplates.Tree, Keys.O | Keys.Control));
+                FormOptions options = WaitFor<FormOptions>();
+                Ui.Begin(() =>
+                {
+                    Find<Control>(options, "textBoxTemplatesPath").Text = Consts.TemplatesPath + "missing.data";
+                    Find<Button>(options, "buttonOK").PerformClick();
+                });
+                Assert.Contains(ObroVik.AddIns.olTemplatePhrases.Localization.messages.msgPathNotExist, MessageText());
+                Ui.WaitUntil(() => false, 300);
+                Assert.True(Ui.Run(() => options.Visible && Find<Control>(options, "textBoxTemplatesPath").Visible));
+
+                Ui.Run(() => Find<Button>(options, "buttonCancel").PerformClick());
+                Ui.End(shown);
+                Assert.Equal(database, Ui.Run(() => Settings.TemplatesDatabase));
+            }
+        }
+
+        [Fact]
+        public void ManageIsRefusedWithTheTrialFormThatRefusesActivation()
+        {
+            Fresh();
+            using (AddinSession session = AddinSession.Start())
+            {
+                Links.Opened.Clear();
+                IAsyncResult shown = ClickRibbon(session, "Manage Templates");
+                trialForm trial = WaitFor<trialForm>();
+                Assert.Contains(ObroVik.AddIns.Templates.Localization.ui.textTrialExpired, Ui.Run(() => TextOf(trial)));
+                Ui.Run(() => ClickLink(Find<LinkLabel>(trial, null)));
+                Assert.Equal(new[] { Strings.ProductBuyPage }, Links.Opened);
+
+                Ui.Begin(() =>
+                {
+                    Find<Control>(trial, "textBoxCode").Text = "1234-5678";
+                    Find<Button>(trial, "buttonActivate").PerformClick();
+                });
+                Assert.Contains(ObroVik.AddIns.Templates.Localization.ui.msgActivationFailed, MessageText());
+                Ui.Answer<trialForm>(DialogResult.Cancel);
+                Ui.End(shown);
+                Assert.False(Ui.Run(() => Application.OpenForms.OfType<FormManageTemplates>().Any()));
+            }
+        }
+
+        [Fact]
+        public void TheManageWindowHostsTheStandalonePaneWithItsKeys()
+        {
+            Fresh();
+            using (AddinSession session = AddinSession.Start())
+            {
+                Links.Opened.Clear();
+                // The window as the Manage button opens it once the licence check has passed.
+                DialogResult result = DialogResult.None;
+                IAsyncResult shown = Ui.Begin(() =>
+                {
+                    using (FormManageTemplates manage = new FormManageTemplates())
+                        result = manage.ShowDialogEx();
+                });
+                FormManageTemplates form = WaitFor<FormManageTemplates>();
+                Assert.True(Ui.Run(() => form.userControl.IsStandalone && form.userControl.Parent != null));
+                Ui.Run(() => form.userControl.IsReadFile = 0);
+
+                Ui.Begin(() => KeyDown(form.userControl.TabTemplates.Tree, Keys.Insert));
+                Ui.Answer<FormAddTemplateRibbon>(DialogResult.Cancel);
+                Ui.Run(() => KeyDown(form.userControl.TabTemplates.Tree, Keys.F1));
+                Assert.Equal(new[] { Strings.ProductHelpLink + "?hostversion=16" }, Links.Opened);
+                Ui.Run(() => KeyDown(form.userControl.TabTemplates.Tree, Keys.Escape));
+                Ui.End(shown);
+                Assert.Equal(DialogResult.Cancel, result);
+            }
+        }
+
+        [Fact]
+        public void ThePaneMenuOpensTheLogoHelpAndSupportLinksAndAbout()
+        {
+            Fresh();
+            using (AddinSession session = AddinSession.Start())
+            {
+                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                Links.Opened.Clear();
+                Ui.Run(() =>
+                {
+                    Field<ToolStripItem>(pane, "contextItem1").PerformClick();
+                    Field<ToolStripItem>(pane, "contextItemHelp").PerformClick();
+                });
+
+                // About shows the version and, while not activated, the activation; its Support
+                // button opens the support mail.
+                IAsyncResult shown = Ui.Begin(() => Field<ToolStripItem>(pane, "contextItemAbout").PerformClick());
+                aboutForm about = WaitFor<aboutForm>();
+                Assert.Contains(Consts.ProductVersion.ToString(), Ui.Run(() => TextOf(about)));
+                Assert.NotNull(Ui.Run(() => Find<Button>(about, "buttonActivate")));
+                Ui.Run(() => Find<Button>(about, "buttonSupport").PerformClick());
+                Ui.End(shown);
+
+                Assert.Equal(3, Links.Opened.Count);
+                Assert.Equal(new[] { Strings.ProductLogoLink, Strings.ProductHelpLink }, Links.Opened.Take(2));
+                Assert.StartsWith("mailto:" + Strings.SupportMailAddress, Links.Opened[2]);
+                Assert.True(Ui.Run(() => Field<Control>(pane, "buttonActivate").Visible));
+            }
+        }
+
+        [Fact]
+        public void TheSupportLinkCarriesTheProductHostAndLocale()
+        {
+            Fresh();
+            using (AddinSession session = AddinSession.Start())
+            {
+                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                Links.Opened.Clear();
+                Ui.Run(() => Field<ToolStripItem>(pane, "contextItemSupport").PerformClick());
+
+                string link = Assert.Single(Links.Opened);
+                string[] parts = link.Split('?', '&');
+                Assert.Equal("mailto:" + Strings.SupportMailAddress, parts[0]);
+                string product = Strings.ProductName + " version " + Consts.ProductVersion + ObroVik.AddIns.Templates.Localization.ui.textTrialSuffix;
+                Assert.Equal("subject=" + product + "/16.0.0.0", Uri.UnescapeDataString(parts[1]));
+                string[] body = Uri.UnescapeDataString(parts[2]).Split('\n');
+                Assert.Equal("body=" + Strings.ProductName + " (" + Consts.ProductVersion + ObroVik.AddIns.Templates.Localization.ui.textTrialSuffix + ")", body[0]);
+                Assert.StartsWith(session.Host.Application.Name + " 2016", body[1]);
+                Assert.Contains("(16.0.0.0)", body[1]);
+                Assert.EndsWith("Locale - " + System.Globalization.CultureInfo.CurrentUICulture.EnglishName, body[1]);
+                Assert.Equal(Environment.OSVersion.VersionString + ", User locale - " + System.Globalization.CultureInfo.CurrentCulture.EnglishName, body[2]);
+            }
+        }
+
+        [Fact]
+        public void CtrlAltShiftIShowsTheDetailsOfTheFocusedTemplate()
+        {
+            Fresh();
+            TemplateItem item = new TemplateItem { Name = "Greeting", Text = "Hello" };
+            Ui.Run(() =>
+            {
+                Templates tree = new Templates();
+                tree.Add(item);
+                tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, Settings.TemplatesDatabase));
+            });
+            using (AddinSession session = AddinSession.Start())
+            {
+                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                Ui.Run(() => pane.TabTemplates.FocusedNode = pane.TabTemplates.FindNodeByID(item.ID));
+                IAsyncResult shown = Ui.Begin(() => KeyDown(pane.TabTemplates.Tree, Keys.I | Keys.Control | Keys.Alt | Keys.Shift));
+                FormDetails details = WaitFor<FormDetails>();
+                string[] lines = Ui.Run(() => Find<ListBox>(details, "listBoxDetails").Items.Cast<object>().Select(Convert.ToString).ToArray());
+                Ui.Answer<FormDetails>(DialogResult.OK);
+                Ui.End(shown);
+                Assert.Contains("Name: Greeting", lines);
+                Assert.Contains("ID: " + item.ID, lines);
+                Assert.Contains("Used count: 0", lines);
+            }
+        }
+
+        [Fact]
+        public void TheLogIsWrittenUnderTheTemplatesFolderOnlyWhileItIsOn()
+        {
+            Fresh();
+            string log = Consts.TemplatesPath + Strings.ProductNameShort + ".log";
+            using (AddinSession session = AddinSession.Start())
+                SetLogOption(session, true);
+            Assert.Contains("AddinModule_AddinFinalize", Ui.Run(() => File.ReadAllText(log)));
+
+            using (AddinSession session = AddinSession.Start())
+            {
+                SetLogOption(session, false);
+                Ui.Run(() => File.Delete(log));
+                session.NewMail();
+            }
+            Assert.False(Ui.Run(() => File.Exists(log)));
+        }
+
+        // ---- helpers ----
+
+        /// <summary>Clean, and the settings under the key the add-in keeps them in forgotten too.</summary>
+        private static void Fresh()
+        {
+            Links.Install();
+            string key = (string)typeof(Settings).GetField("SettingsKey", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Ui.Run(() => Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key, false));
+            AddinSession.Clean();
+        }
+
+        private static void SetLogOption(AddinSession session, bool on)
+        {
+            IAsyncResult shown = ClickRibbon(session, "Options");
+            FormOptions options = WaitFor<FormOptions>();
+            Ui.Run(() =>
+            {
+                Find<CheckBox>(options, "checkSaveAdxLog").Checked = on;
+                Find<Button>(options, "buttonOK").PerformClick();
+            });
+            Ui.End(shown);
+        }
+
+        private static IAsyncResult ClickRibbon(AddinSession session, string caption)
+        {
+            return Ui.Begin(() => session.Host.MainWindow.AddinStrip.Items.Cast<ToolStripItem>().First(i => i.Text == caption).PerformClick());
+        }
+
+        private static T WaitFor<T>() where T : Form
+        {
+            T form = null;
+            Assert.True(Ui.WaitUntil(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible)) != null), "No " + typeof(T).Name + " opened");
+            return form;
+        }
+
+        /// <summary>The control of type T with that name (any, when name is null) in the form.</summary>
+        private static T Find<T>(Control root, string name) where T : Control
+        {
+            return AllControls(root).OfType<T>().First(c => name == null || c.Name == name);
+        }
+
+        private static IEnumerable<Control> AllControls(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(AllControls));
+        }
+
+        private static string TextOf(Form form)
+        {
+            return string.Join(" ", AllControls(form).Select(c => c.Text));
+        }
+
+        /// <summary>The text of the message box that opens next, answered with OK.</summary>
+        private static string MessageText()
+        {
+            string text = null;
+            Ui.Answer<MessageBoxForm>(DialogResult.OK, box => text = TextOf(box));
+            return text;
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static void ClickLink(LinkLabel link)
+        {
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+        }
+
+        /// <summary>
+        /// A key pressed in a control as the message loop hands it on: first the command keys of
+        /// the control and its forms, then the key-down of the form (key preview) and the control.
+        /// </summary>
+        private static void KeyDown(Control control, Keys keyData)
+        {
+            Message message = Message.Create(control.Handle, 0x0100, (IntPtr)(int)(keyData & Keys.KeyCode), IntPtr.Zero);
+            MethodInfo processCmdKey = typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic);
+            if ((bool)processCmdKey.Invoke(control, new object[] { message, keyData }))
+                return;
+            KeyEventArgs args = new KeyEventArgs(keyData);
+            Form form = control.FindForm();
+            if (form != null && form.KeyPreview)
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { args });
+            if (!args.Handled)
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+        }
+
+        /// <summary>Records the links the add-in asks the system to open, and opens none.</summary>
+        private static class Links
+        {
+            public static readonly List<string> Opened = new List<string>();
+            private static bool installed;
+
+            public static void Install()
+            {
+                if (installed)
+                    return;
+                new Harmony("olTemplatePhrases.Tests.Links").Patch(typeof(Process).GetMethod(nameof(Process.Start), new[] { typeof(string) }),
+                    new HarmonyMethod(typeof(Links).GetMethod(nameof(start), BindingFlags.Static | BindingFlags.NonPublic)));
+                installed = true;
+            }
+
+            private static bool start(string __0, ref Process __result)
+            {
+                Opened.Add(__0);
+                __result = null;
+                return false;
+            }
+        }
+    }
+}
