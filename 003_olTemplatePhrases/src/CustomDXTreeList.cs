@@ -1194,6 +1194,17 @@ namespace olTemplatePhrases
             return new CustomDXTreeListViewInfo(this);
         }
 
+        /// <summary>
+        /// The tooltip timer goes with the tree, so a tooltip still due does not show over a tree
+        /// that is gone.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && tooltipTimer != null)
+                tooltipTimer.Dispose();
+            base.Dispose(disposing);
+        }
+
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
         {
             base.OnPaint(e);

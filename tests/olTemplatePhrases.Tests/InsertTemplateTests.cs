@@ -171,8 +171,6 @@ namespace olTemplatePhrases.Tests
             AddinSession.Clean();
             using (AddinSession.Start())
                 Insert.Save(Insert.Template("Re", "Hi ~%TO,", 13), Insert.Template("Sign", "Regards"));
-            Ui.Run(() => Settings.SaveAdxLog = true);
-            try {
             using (AddinSession session = AddinSession.Start())
             {
                 OutlookHost.Host host = session.Host;
@@ -189,11 +187,12 @@ namespace olTemplatePhrases.Tests
 
                 Insert.Lift(session, pane);
                 Ui.Run(() => editor.Select(editor.Text.IndexOf('\n'), 0));
-                Insert.Paste(pane, "Sign");
+                // Enter in the pane's tree (its Paste button follows the pane's state a moment after it shows).
+                Insert.Focus(pane, "Sign");
+                Insert.Raise(pane.TabTemplates.Tree, "OnKeyDown", new KeyEventArgs(Keys.Return));
                 Ui.WaitUntil(() => editor.Text.StartsWith("Hi Dana Evans,Regards\n"));
-                Assert.StartsWith("Hi Dana Evans,Regards\n", Ui.Run(() => editor.Text));
+                Assert.Equal("Hi Dana Evans,Regards", Ui.Run(() => editor.Text.Split('\n')[0]));
             }
-            } finally { System.IO.File.Copy(Consts.TemplatesPath + "Template Phrases.log", "/tmp/insert-inline.log", true); }
         }
     }
 

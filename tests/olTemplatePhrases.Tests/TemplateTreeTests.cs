@@ -62,7 +62,7 @@ namespace olTemplatePhrases.Tests
                     mail.Body.ContextMenuStrip.Show(mail.Body, Point.Empty);
                 });
                 IAsyncResult clicked = Ui.Begin(() => mail.Body.ContextMenuStrip.Items[0].PerformClick());
-                FormAddTemplateRibbon dialog = Ui.Answer<FormAddTemplateRibbon>(DialogResult.OK, form =>
+                Ui.Answer<FormAddTemplateRibbon>(DialogResult.OK, form =>
                 {
                     Assert.Equal("Kind regards", Field<Control>(form, "richEditText").Text);
                     Field<Control>(form, "textBoxName").Text = "Regards";
@@ -289,11 +289,8 @@ namespace olTemplatePhrases.Tests
 
         // ---- helpers ----
 
-        /// <summary>Clean (the settings under the add-in's own key too), then these items stored.</summary>
         private static void StartWith(params BaseTemplateItem[] items)
         {
-            string key = (string)typeof(Settings).GetField("SettingsKey", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            Ui.Run(() => Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key, false));
             AddinSession.Clean();
             Templates tree = new Templates();
             tree.AddRange(items);
