@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using Xunit;
+using static olTemplatePhrases.Tests.Steps;
 
 namespace olTemplatePhrases.Tests
 {
@@ -36,13 +37,6 @@ namespace olTemplatePhrases.Tests
             main.Invoke(null, new object[] { args });
         }
 
-        private static Templates load(string database)
-        {
-            Templates tree = new Templates();
-            tree.LoadTreeFromSql(new TemplateInfo(TemplateStatus.Export, database));
-            return tree;
-        }
-
         [Fact]
         public void ConverterWritesTheTreeBesideTheTool()
         {
@@ -53,7 +47,7 @@ namespace olTemplatePhrases.Tests
             {
                 runConverter(xml);
 
-                Templates tree = load(output);
+                Templates tree = Load(TemplateStatus.Export, output);
                 Assert.Equal(2, tree.Count);
                 FolderItem greetings = Assert.IsType<FolderItem>(tree[0]);
                 Assert.Equal("Greetings", greetings.Name);

@@ -1,11 +1,8 @@
 using System;
-using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
-using DevExpress.XtraTreeList.Nodes;
 using OutlookHost;
 using Xunit;
+using static olTemplatePhrases.Tests.Steps;
 
 namespace olTemplatePhrases.Tests
 {
@@ -18,11 +15,10 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void PasteFillsTheTemplateInAtTheCursorAndTheUserKeepsTheClipboard()
         {
-            AddinSession.Clean();
+            StartWith(Template("Hello", "Dear ~%TO,\nabout ~%SUBJECT:~%CURSOR thanks"));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Hello", "Dear ~%TO,\nabout ~%SUBJECT:~%CURSOR thanks"));
-                ComposeWindow mail = Insert.NewMail(session);
+                ComposeWindow mail = session.NewMail();
                 Ui.Run(() =>
                 {
                     mail.To.Text = "Anna Berg";
@@ -39,32 +35,30 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void EnterDoubleClickAndThePasteStripPasteTheFocusedTemplateToo()
         {
-            AddinSession.Clean();
+            StartWith(Template("Other", "other"), Template("Hi", "hi "));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Other", "other"), Insert.Template("Hi", "hi "));
-                ComposeWindow mail = Insert.NewMail(session);
+                ComposeWindow mail = session.NewMail();
                 ucMainFormNew pane = session.PaneOf(mail.Inspector);
-                Insert.Focus(pane, "Hi");
                 CustomDXTreeList tree = (CustomDXTreeList)pane.TabTemplates.Tree;
+                Focus(pane, tree, "Hi");
 
-                Insert.BodyAfter(mail, () => Insert.Raise(tree, "OnKeyDown", new KeyEventArgs(Keys.Return)));
-                Insert.BodyAfter(mail, () => Insert.Raise(tree, "OnDoubleClick", EventArgs.Empty));
+                Insert.BodyAfter(mail, () => KeyDown(tree, Keys.Return));
+                Insert.BodyAfter(mail, () => Raise(tree, "OnDoubleClick", EventArgs.Empty));
                 int row = Ui.Run(() => tree.ViewInfo.RowsInfo[tree.FocusedNode].Bounds.Y);
-                Assert.Equal("hi hi hi \n\n-- \nAlex Morgan", Insert.BodyAfter(mail, () => Insert.Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 4, row + 4, 0))));
+                Assert.Equal("hi hi hi \n\n-- \nAlex Morgan", Insert.BodyAfter(mail, () => Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 4, row + 4, 0))));
             }
         }
 
         [Fact]
         public void MailMacrosSetTheMailsFieldsAndLeaveOnlyTheText()
         {
-            AddinSession.Clean();
+            StartWith(Template("Order", "~%FILLSUBJECT=Order ~%SUBJECT\n~%ADDCC=Ben Carter\n~%SET_HIGH_IMPORTANCE\n"
+                + "~%REQUEST_READ_RECEIPT\n~%REQUEST_DELIVERY_RECEIPT\n~%FROM_ACCOUNT=alex.morgan@example.com\n"
+                + "~%BEHALF_OF_NAME=Sales Team\n~%SWITCH_TO_HTML\n~%CLEAR_SIGNATURE\nHello ~%TO, about ~%SUBJECT"));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Order", "~%FILLSUBJECT=Order ~%SUBJECT\n~%ADDCC=Ben Carter\n~%SET_HIGH_IMPORTANCE\n"
-                    + "~%REQUEST_READ_RECEIPT\n~%REQUEST_DELIVERY_RECEIPT\n~%FROM_ACCOUNT=alex.morgan@example.com\n"
-                    + "~%BEHALF_OF_NAME=Sales Team\n~%SWITCH_TO_HTML\n~%CLEAR_SIGNATURE\nHello ~%TO, about ~%SUBJECT"));
-                ComposeWindow mail = Insert.NewMail(session);
+                ComposeWindow mail = session.NewMail();
                 Ui.Run(() =>
                 {
                     mail.To.Text = "Anna Berg";
@@ -90,11 +84,10 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void ACtrlShiftDigitShortcutInsertsItsTemplate()
         {
-            AddinSession.Clean();
+            StartWith(Template("Thanks", "Thanks for ~%SUBJECT. ", 2));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Thanks", "Thanks for ~%SUBJECT. ", 2));
-                ComposeWindow mail = Insert.NewMail(session);
+                ComposeWindow mail = session.NewMail();
                 Ui.Run(() => mail.Subject.Text = "the offer");
 
                 Assert.Equal("Thanks for the offer. \n\n-- \nAlex Morgan", Insert.BodyAfter(mail, () => Assert.True(Ui.Run(() => session.Host.KeyDown(Keys.Control | Keys.Shift | Keys.D1)))));
@@ -104,22 +97,21 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void ShortcutsInsertNothingWithoutTheirTemplateOrIntoASentMail()
         {
-            AddinSession.Clean();
+            StartWith(Template("Thanks", "Thanks. ", 2));
             Ui.Run(() => Settings.ShowWhenReading = true);
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Thanks", "Thanks. ", 2));
-                ComposeWindow mail = Insert.NewMail(session);
+                ComposeWindow mail = session.NewMail();
                 // No template has Ctrl+Shift+2: the key goes on to the host.
                 Assert.False(Ui.Run(() => session.Host.KeyDown(Keys.Control | Keys.Shift | Keys.D2)));
 
                 ComposeWindow received = Ui.Run(() => session.Host.Open(session.Host.Inbox[0]));
                 Ui.WaitUntil(() => session.PaneOf(received.Inspector) != null);
-                Insert.Lift(session, session.PaneOf(received.Inspector));
+                session.LiftLicenceLimit(session.PaneOf(received.Inspector));
                 string body = Ui.Run(() => received.Body.Text);
                 Assert.True(Ui.Run(() => session.Host.KeyDown(Keys.Control | Keys.Shift | Keys.D1)));
                 Insert.Paste(session.PaneOf(received.Inspector), "Thanks");
-                Insert.Settle();
+                Settle();
                 Assert.Equal(body, Ui.Run(() => received.Body.Text));
                 Assert.Equal("\n\n-- \nAlex Morgan", Ui.Run(() => mail.Body.Text));
             }
@@ -128,11 +120,9 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void DefaultTemplatesGoIntoNewMailRepliesAndForwards()
         {
-            AddinSession.Clean();
+            StartWith(Template("New", "Hello,", 12), Template("Re", "Hi ~%TO,", 13), Template("All", "Hi all (~%CC),", 14), Template("Fw", "FYI:", 15));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("New", "Hello,", 12), Insert.Template("Re", "Hi ~%TO,", 13),
-                    Insert.Template("All", "Hi all (~%CC),", 14), Insert.Template("Fw", "FYI:", 15));
                 Ui.Run(() => session.Manager.LicenseState = 0);
                 OutlookHost.Host host = session.Host;
                 Func<Func<ComposeWindow>, string> firstLine = open =>
@@ -152,15 +142,11 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void CtrlCCopiesTheTemplateForAnotherProgramsPaste()
         {
-            AddinSession.Clean();
+            StartWith(Template("Address", "12 Long Road\nSpringfield"));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Address", "12 Long Road\nSpringfield"));
-                ComposeWindow mail = Insert.NewMail(session);
-                ucMainFormNew pane = session.PaneOf(mail.Inspector);
-                Insert.Focus(pane, "Address");
-
-                Insert.Raise(pane.TabTemplates.Tree, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.C));
+                ucMainFormNew pane = session.PaneOfNewMail();
+                Press(pane, pane.TabTemplates.Tree, "Address", Keys.Control | Keys.C);
                 Assert.Equal("12 Long Road\nSpringfield", Ui.Run(() => Clipboard.GetText()));
             }
         }
@@ -168,9 +154,7 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void AnInlineReplyGetsThePaneItsDefaultTemplateAndPastes()
         {
-            AddinSession.Clean();
-            using (AddinSession.Start())
-                Insert.Save(Insert.Template("Re", "Hi ~%TO,", 13), Insert.Template("Sign", "Regards"));
+            StartWith(Template("Re", "Hi ~%TO,", 13), Template("Sign", "Regards"));
             using (AddinSession session = AddinSession.Start())
             {
                 OutlookHost.Host host = session.Host;
@@ -185,71 +169,23 @@ namespace olTemplatePhrases.Tests
                 ucMainFormNew pane = session.PaneOf(host.Explorer);
                 Assert.True(Ui.Run(() => host.MainWindow.RegionPanel.Visible && !pane.IsStandalone));
 
-                Insert.Lift(session, pane);
+                session.LiftLicenceLimit(pane);
                 Ui.Run(() => editor.Select(editor.Text.IndexOf('\n'), 0));
                 // Enter in the pane's tree (its Paste button follows the pane's state a moment after it shows).
-                Insert.Focus(pane, "Sign");
-                Insert.Raise(pane.TabTemplates.Tree, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Press(pane, pane.TabTemplates.Tree, "Sign", Keys.Return);
                 Ui.WaitUntil(() => editor.Text.StartsWith("Hi Dana Evans,Regards\n"));
                 Assert.Equal("Hi Dana Evans,Regards", Ui.Run(() => editor.Text.Split('\n')[0]));
             }
         }
     }
 
-    /// <summary>The steps the insert tests share.</summary>
+    /// <summary>The steps the insert and macro tests share.</summary>
     internal static class Insert
     {
-        /// <summary>A template as the user makes it; ShortCutIndex 2 to 11 is Ctrl+Shift+1 to 0, 12 to 15 a default template.</summary>
-        public static TemplateItem Template(string name, string text, int shortCutIndex = -1)
-        {
-            return new TemplateItem { ID = Guid.NewGuid(), Name = name, Text = text, ShortCutIndex = shortCutIndex };
-        }
-
-        /// <summary>Saves the templates into the add-in's database; the panes made after this show them.</summary>
-        public static void Save(params TemplateItem[] templates)
-        {
-            Ui.Run(() =>
-            {
-                Templates tree = new Templates();
-                foreach (TemplateItem template in templates)
-                    tree.Add(template);
-                tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, Settings.TemplatesDatabase));
-            });
-        }
-
-        /// <summary>A new mail, with its pane as a bought copy has it (not limited, enabled).</summary>
-        public static ComposeWindow NewMail(AddinSession session)
-        {
-            ComposeWindow mail = session.NewMail();
-            Lift(session, session.PaneOf(mail.Inspector));
-            return mail;
-        }
-
-        /// <summary>Lifts the licence limit of the pane, as NewMail does for a new mail's pane.</summary>
-        public static void Lift(AddinSession session, ucMainFormNew pane)
-        {
-            Ui.Run(() =>
-            {
-                pane.IsReadFile = 0;
-                session.Manager.LicenseState = 0;
-                session.Manager.TaskPaneItem.Enabled = true;
-            });
-        }
-
-        /// <summary>Focuses the template in the pane's tree; the toolbar follows the licence state that the test lifted.</summary>
-        public static void Focus(ucMainFormNew pane, string name)
-        {
-            Ui.Run(() =>
-            {
-                pane.TabTemplates.FocusedNode = pane.TabTemplates.Nodes.Cast<TreeListNode>().First(n => ((BaseTemplateItem)n.Tag).Name == name);
-                pane.DoEnableTreeTemplatesToolbarAndContextMenu(pane.TabTemplates.FocusedNode);
-            });
-        }
-
         /// <summary>Focuses the template and clicks Paste; the dialogs action answers what the paste asks for while it runs.</summary>
         public static void Paste(ucMainFormNew pane, string name, Action dialogs = null)
         {
-            Focus(pane, name);
+            Focus(pane, pane.TabTemplates.Tree, name);
             IAsyncResult clicked = Ui.Begin(() => pane.buttonPaste.PerformClick());
             if (dialogs != null)
                 dialogs();
@@ -265,27 +201,13 @@ namespace olTemplatePhrases.Tests
             return Ui.Run(() => mail.Body.Text);
         }
 
-        /// <summary>Raises an input event of a control as the user's key or mouse does.</summary>
-        public static void Raise(Control control, string onEvent, EventArgs e)
-        {
-            Ui.Run(() => typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e }));
-        }
-
-        /// <summary>Lets the posted messages of what the test did run.</summary>
-        public static void Settle()
-        {
-            Ui.WaitUntil(() => false, 700);
-        }
-
         /// <summary>
         /// Waits for the progress form and activates it, as the window manager does when it comes up (the test
         /// display has none); it then does its work and closes.
         /// </summary>
         public static void ActivateProgress()
         {
-            ProgressForm form = null;
-            Assert.True(SpinWait.SpinUntil(() => (form = Ui.Run(() => Application.OpenForms.OfType<ProgressForm>().FirstOrDefault(f => f.Visible))) != null, 20000));
-            Ui.Run(() => typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty }));
+            Raise(Ui.WaitFor<ProgressForm>(), "OnActivated", EventArgs.Empty);
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using OutlookHost;
 using Xunit;
+using static olTemplatePhrases.Tests.Steps;
 
 namespace olTemplatePhrases.Tests
 {
@@ -15,13 +16,12 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void RecipientMacrosChangeTheRecipientsAndNameThemFromTheContacts()
         {
-            AddinSession.Clean();
+            StartWith(Template("Team", "~%FILLTO=Anna Berg;zoe@example.org\n~%ADDTO=dana.evans@example.com\n~%ADDCC=nobody\n"
+                + "~%FILLBCC=Ben Carter\n~%ADD_REPLY_RECIPIENTS=alex.morgan@example.com\n"
+                + "Hi ~%INSERT_RECIPIENT_FIRSTNAME (~%INSERT_RECIPIENT_LASTNAME); to ~%TO; cc [~%CC]; bcc ~%BCC"));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Team", "~%FILLTO=Anna Berg;zoe@example.org\n~%ADDTO=dana.evans@example.com\n~%ADDCC=nobody\n"
-                    + "~%FILLBCC=Ben Carter\n~%ADD_REPLY_RECIPIENTS=alex.morgan@example.com\n"
-                    + "Hi ~%INSERT_RECIPIENT_FIRSTNAME (~%INSERT_RECIPIENT_LASTNAME); to ~%TO; cc [~%CC]; bcc ~%BCC"));
-                ComposeWindow mail = Insert.NewMail(session);
+                ComposeWindow mail = session.NewMail();
                 Ui.Run(() => mail.To.Text = "Ben Carter");
 
                 // The names come from the contacts (the Contacts folder and the directory, loaded once behind a
@@ -42,12 +42,11 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void TextMacrosTakeTheDateTheClipboardTheSelectionAndTheUsersAnswers()
         {
-            AddinSession.Clean();
+            StartWith(Template("Note", "~%DATE2|~%DATE|~%DATEFMT[yyyy-MM]|~%TIME|~%CLIPBOARD|~%SELECTED|"
+                + "~%WHAT_TO_ENTER[Name]/~%WHAT_TO_ENTER[Name]/~%WHAT_TO_ENTER[tea;coffee]"));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Note", "~%DATE2|~%DATE|~%DATEFMT[yyyy-MM]|~%TIME|~%CLIPBOARD|~%SELECTED|"
-                    + "~%WHAT_TO_ENTER[Name]/~%WHAT_TO_ENTER[Name]/~%WHAT_TO_ENTER[tea;coffee]"));
-                ComposeWindow mail = Insert.NewMail(session);
+                ComposeWindow mail = session.NewMail();
                 Ui.Run(() =>
                 {
                     Clipboard.SetText("clip");
@@ -75,13 +74,12 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void AttachMacrosAttachTheFilesFoundAndReportTheMissingOnes()
         {
-            AddinSession.Clean();
             string file = Path.Combine(Path.GetTempPath(), "offer-" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".txt");
             File.WriteAllText(file, "offer");
+            StartWith(Template("Offer", "~%ATTACHFILE=" + file + "\n~%ATTACHFILE_BY_REF=/nowhere/missing.txt\nAttached: ~%ATTACHMENTS."));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Offer", "~%ATTACHFILE=" + file + "\n~%ATTACHFILE_BY_REF=/nowhere/missing.txt\nAttached: ~%ATTACHMENTS."));
-                ComposeWindow mail = Insert.NewMail(session);
+                ComposeWindow mail = session.NewMail();
                 string[] report = null;
 
                 Assert.StartsWith("Attached: " + Path.GetFileName(file) + ".\n", Insert.BodyAfter(mail, () => Insert.Paste(session.PaneOf(mail.Inspector), "Offer",
@@ -95,11 +93,10 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void InsertTemplateFillsInTheNamedTemplateAndDropsAnUnknownName()
         {
-            AddinSession.Clean();
+            StartWith(Template("Inner", "about ~%SUBJECT"), Template("Outer", "<~%INSERT_TEMPLATE[Inner]><~%INSERT_TEMPLATE[Nobody]>"));
             using (AddinSession session = AddinSession.Start())
             {
-                Insert.Save(Insert.Template("Inner", "about ~%SUBJECT"), Insert.Template("Outer", "<~%INSERT_TEMPLATE[Inner]><~%INSERT_TEMPLATE[Nobody]>"));
-                ComposeWindow mail = Insert.NewMail(session);
+                ComposeWindow mail = session.NewMail();
                 Ui.Run(() => mail.Subject.Text = "Plans");
 
                 Assert.StartsWith("<about Plans><>\n", Insert.BodyAfter(mail, () => Insert.Paste(session.PaneOf(mail.Inspector), "Outer")));

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using HarmonyLib;
 using ObroVik.AddIns.Templates;
 using Xunit;
+using static olTemplatePhrases.Tests.Steps;
 using Strings = ObroVik.AddIns.olTemplatePhrases.Localization.strings;
 
 namespace olTemplatePhrases.Tests
@@ -19,26 +20,30 @@ namespace olTemplatePhrases.Tests
     /// </summary>
     public class OptionsAndDialogsTests
     {
+        /// <summary>Each test starts clean (AddinSession.Clean), with the links recorded instead of opened.</summary>
+        public OptionsAndDialogsTests()
+        {
+            Links.Install();
+            AddinSession.Clean();
+        }
+
         [Fact]
         public void OptionsFromThePaneAreCommittedAndAppliedOnOk()
         {
-            Fresh();
             string other = Consts.TemplatesPath + "other.data";
             Ui.Run(() =>
             {
                 string main = Settings.TemplatesDatabase;
                 Settings.TemplatesDatabase = other;
-                Templates tree = new Templates();
-                tree.Add(new TemplateItem { Name = "Elsewhere" });
-                tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, other));
+                Save(new TemplateInfo(TemplateStatus.Active, other), new TemplateItem { Name = "Elsewhere" });
                 Settings.TemplatesDatabase = main;
             });
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                ucMainFormNew pane = session.PaneOfNewMail();
                 Assert.Null(session.PaneOf(session.Host.Explorer));
-                IAsyncResult shown = Ui.Begin(() => Field<ToolStripItem>(pane, "contextItemOptions").PerformClick());
-                FormOptions options = WaitFor<FormOptions>();
+                IAsyncResult shown = Ui.Begin(() => Click(pane, "contextItemOptions"));
+                FormOptions options = Ui.WaitFor<FormOptions>();
                 Ui.Run(() =>
                 {
                     Find<CheckBox>(options, "checkShowWhenReading").Checked = true;
@@ -60,22 +65,12 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void AnOptionCommittedFromTheRibbonIsReadBackAfterARestart()
         {
-            Fresh();
+            using (AddinSession session = AddinSession.Start())
+                SetOption(session, "checkDontShowDelete", true);
             using (AddinSession session = AddinSession.Start())
             {
                 IAsyncResult shown = ClickRibbon(session, "Options");
-                FormOptions options = WaitFor<FormOptions>();
-                Ui.Run(() =>
-                {
-                    Find<CheckBox>(options, "checkDontShowDelete").Checked = true;
-                    Find<Button>(options, "buttonOK").PerformClick();
-                });
-                Ui.End(shown);
-            }
-            using (AddinSession session = AddinSession.Start())
-            {
-                IAsyncResult shown = ClickRibbon(session, "Options");
-                FormOptions options = WaitFor<FormOptions>();
+                FormOptions options = Ui.WaitFor<FormOptions>();
                 Assert.True(Ui.Run(() => Find<CheckBox>(options, "checkDontShowDelete").Checked));
                 Ui.Run(() => Find<Button>(options, "buttonCancel").PerformClick());
                 Ui.End(shown);
@@ -85,12 +80,11 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void CancelLeavesTheSettingsAsTheyWere()
         {
-            Fresh();
             using (AddinSession session = AddinSession.Start())
             {
                 string database = Ui.Run(() => Settings.TemplatesDatabase);
                 IAsyncResult shown = ClickRibbon(session, "Options");
-                FormOptions options = WaitFor<FormOptions>();
+                FormOptions options = Ui.WaitFor<FormOptions>();
                 Ui.Run(() =>
                 {
                     Find<CheckBox>(options, "checkShowWhenReading").Checked = true;
@@ -108,14 +102,13 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void ADatabasePathThatCannotBeUsedKeepsTheDialogOpen()
         {
-            Fresh();
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                ucMainFormNew pane = session.PaneOfNewMail();
                 string database = Ui.Run(() => Settings.TemplatesDatabase);
                 // Ctrl+O in the pane's tree.
-                IAsyncResult shown = Ui.Begin(() => KeyDown(pane.TabTemplates.Tree, Keys.O | Keys.Control));
-                FormOptions options = WaitFor<FormOptions>();
+                IAsyncResult shown = Ui.Begin(() => RoutedKeyDown(pane.TabTemplates.Tree, Keys.O | Keys.Control));
+                FormOptions options = Ui.WaitFor<FormOptions>();
                 Ui.Begin(() =>
                 {
                     Find<Control>(options, "textBoxTemplatesPath").Text = Consts.TemplatesPath + "missing.data";
@@ -134,12 +127,11 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void ManageIsRefusedWithTheTrialFormThatRefusesActivation()
         {
-            Fresh();
             using (AddinSession session = AddinSession.Start())
             {
                 Links.Opened.Clear();
                 IAsyncResult shown = ClickRibbon(session, "Manage Templates");
-                trialForm trial = WaitFor<trialForm>();
+                trialForm trial = Ui.WaitFor<trialForm>();
                 Assert.Contains(ObroVik.AddIns.Templates.Localization.ui.textTrialExpired, Ui.Run(() => TextOf(trial)));
                 Ui.Run(() => ClickLink(Find<LinkLabel>(trial, null)));
                 Assert.Equal(new[] { Strings.ProductBuyPage }, Links.Opened);
@@ -159,7 +151,6 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void TheManageWindowHostsTheStandalonePaneWithItsKeys()
         {
-            Fresh();
             using (AddinSession session = AddinSession.Start())
             {
                 Links.Opened.Clear();
@@ -170,15 +161,15 @@ namespace olTemplatePhrases.Tests
                     using (FormManageTemplates manage = new FormManageTemplates())
                         result = manage.ShowDialogEx();
                 });
-                FormManageTemplates form = WaitFor<FormManageTemplates>();
+                FormManageTemplates form = Ui.WaitFor<FormManageTemplates>();
                 Assert.True(Ui.Run(() => form.userControl.IsStandalone && form.userControl.Parent != null));
                 Ui.Run(() => form.userControl.IsReadFile = 0);
 
-                Ui.Begin(() => KeyDown(form.userControl.TabTemplates.Tree, Keys.Insert));
+                Ui.Begin(() => RoutedKeyDown(form.userControl.TabTemplates.Tree, Keys.Insert));
                 Ui.Answer<FormAddTemplateRibbon>(DialogResult.Cancel);
-                Ui.Run(() => KeyDown(form.userControl.TabTemplates.Tree, Keys.F1));
+                Ui.Run(() => RoutedKeyDown(form.userControl.TabTemplates.Tree, Keys.F1));
                 Assert.Equal(new[] { Strings.ProductHelpLink + "?hostversion=16" }, Links.Opened);
-                Ui.Run(() => KeyDown(form.userControl.TabTemplates.Tree, Keys.Escape));
+                Ui.Run(() => RoutedKeyDown(form.userControl.TabTemplates.Tree, Keys.Escape));
                 Ui.End(shown);
                 Assert.Equal(DialogResult.Cancel, result);
             }
@@ -187,21 +178,17 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void ThePaneMenuOpensTheLogoHelpAndSupportLinksAndAbout()
         {
-            Fresh();
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                ucMainFormNew pane = session.PaneOfNewMail();
                 Links.Opened.Clear();
-                Ui.Run(() =>
-                {
-                    Field<ToolStripItem>(pane, "contextItem1").PerformClick();
-                    Field<ToolStripItem>(pane, "contextItemHelp").PerformClick();
-                });
+                Click(pane, "contextItem1");
+                Click(pane, "contextItemHelp");
 
                 // About shows the version and, while not activated, the activation; its Support
                 // button opens the support mail.
-                IAsyncResult shown = Ui.Begin(() => Field<ToolStripItem>(pane, "contextItemAbout").PerformClick());
-                aboutForm about = WaitFor<aboutForm>();
+                IAsyncResult shown = Ui.Begin(() => Click(pane, "contextItemAbout"));
+                aboutForm about = Ui.WaitFor<aboutForm>();
                 Assert.Contains(Consts.ProductVersion.ToString(), Ui.Run(() => TextOf(about)));
                 Assert.NotNull(Ui.Run(() => Find<Button>(about, "buttonActivate")));
                 Ui.Run(() => Find<Button>(about, "buttonSupport").PerformClick());
@@ -217,12 +204,11 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void TheSupportLinkCarriesTheProductHostAndLocale()
         {
-            Fresh();
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                ucMainFormNew pane = session.PaneOfNewMail();
                 Links.Opened.Clear();
-                Ui.Run(() => Field<ToolStripItem>(pane, "contextItemSupport").PerformClick());
+                Click(pane, "contextItemSupport");
 
                 string link = Assert.Single(Links.Opened);
                 string[] parts = link.Split('?', '&');
@@ -241,20 +227,14 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void CtrlAltShiftIShowsTheDetailsOfTheFocusedTemplate()
         {
-            Fresh();
-            TemplateItem item = new TemplateItem { Name = "Greeting", Text = "Hello" };
-            Ui.Run(() =>
-            {
-                Templates tree = new Templates();
-                tree.Add(item);
-                tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, Settings.TemplatesDatabase));
-            });
+            TemplateItem item = Template("Greeting", "Hello");
+            StartWith(item);
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = session.PaneOf(session.NewMail().Inspector);
+                ucMainFormNew pane = session.PaneOfNewMail();
                 Ui.Run(() => pane.TabTemplates.FocusedNode = pane.TabTemplates.FindNodeByID(item.ID));
-                IAsyncResult shown = Ui.Begin(() => KeyDown(pane.TabTemplates.Tree, Keys.I | Keys.Control | Keys.Alt | Keys.Shift));
-                FormDetails details = WaitFor<FormDetails>();
+                IAsyncResult shown = Ui.Begin(() => RoutedKeyDown(pane.TabTemplates.Tree, Keys.I | Keys.Control | Keys.Alt | Keys.Shift));
+                FormDetails details = Ui.WaitFor<FormDetails>();
                 string[] lines = Ui.Run(() => Find<ListBox>(details, "listBoxDetails").Items.Cast<object>().Select(Convert.ToString).ToArray());
                 Ui.Answer<FormDetails>(DialogResult.OK);
                 Ui.End(shown);
@@ -267,15 +247,14 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void TheLogIsWrittenUnderTheTemplatesFolderOnlyWhileItIsOn()
         {
-            Fresh();
             string log = Consts.TemplatesPath + Strings.ProductNameShort + ".log";
             using (AddinSession session = AddinSession.Start())
-                SetLogOption(session, true);
+                SetOption(session, "checkSaveAdxLog", true);
             Assert.Contains("AddinModule_AddinFinalize", Ui.Run(() => File.ReadAllText(log)));
 
             using (AddinSession session = AddinSession.Start())
             {
-                SetLogOption(session, false);
+                SetOption(session, "checkSaveAdxLog", false);
                 Ui.Run(() => File.Delete(log));
                 session.NewMail();
             }
@@ -284,22 +263,14 @@ namespace olTemplatePhrases.Tests
 
         // ---- helpers ----
 
-        /// <summary>Clean, and the settings under the key the add-in keeps them in forgotten too.</summary>
-        private static void Fresh()
-        {
-            Links.Install();
-            string key = (string)typeof(Settings).GetField("SettingsKey", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            Ui.Run(() => Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key, false));
-            AddinSession.Clean();
-        }
-
-        private static void SetLogOption(AddinSession session, bool on)
+        /// <summary>Options from the ribbon: the check box set as given, then OK.</summary>
+        private static void SetOption(AddinSession session, string checkBox, bool on)
         {
             IAsyncResult shown = ClickRibbon(session, "Options");
-            FormOptions options = WaitFor<FormOptions>();
+            FormOptions options = Ui.WaitFor<FormOptions>();
             Ui.Run(() =>
             {
-                Find<CheckBox>(options, "checkSaveAdxLog").Checked = on;
+                Find<CheckBox>(options, checkBox).Checked = on;
                 Find<Button>(options, "buttonOK").PerformClick();
             });
             Ui.End(shown);
@@ -310,29 +281,6 @@ namespace olTemplatePhrases.Tests
             return Ui.Begin(() => session.Host.MainWindow.AddinStrip.Items.Cast<ToolStripItem>().First(i => i.Text == caption).PerformClick());
         }
 
-        private static T WaitFor<T>() where T : Form
-        {
-            T form = null;
-            Assert.True(Ui.WaitUntil(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible)) != null), "No " + typeof(T).Name + " opened");
-            return form;
-        }
-
-        /// <summary>The control of type T with that name (any, when name is null) in the form.</summary>
-        private static T Find<T>(Control root, string name) where T : Control
-        {
-            return AllControls(root).OfType<T>().First(c => name == null || c.Name == name);
-        }
-
-        private static IEnumerable<Control> AllControls(Control control)
-        {
-            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(AllControls));
-        }
-
-        private static string TextOf(Form form)
-        {
-            return string.Join(" ", AllControls(form).Select(c => c.Text));
-        }
-
         /// <summary>The text of the message box that opens next, answered with OK.</summary>
         private static string MessageText()
         {
@@ -341,21 +289,17 @@ namespace olTemplatePhrases.Tests
             return text;
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         private static void ClickLink(LinkLabel link)
         {
             typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
         }
 
         /// <summary>
-        /// A key pressed in a control as the message loop hands it on: first the command keys of
-        /// the control and its forms, then the key-down of the form (key preview) and the control.
+        /// A key pressed in a control as the message loop hands it on (KeyDown raises only the key-down):
+        /// first the command keys of the control and its forms, then the key-down of the form (key
+        /// preview) and the control.
         /// </summary>
-        private static void KeyDown(Control control, Keys keyData)
+        private static void RoutedKeyDown(Control control, Keys keyData)
         {
             Message message = Message.Create(control.Handle, 0x0100, (IntPtr)(int)(keyData & Keys.KeyCode), IntPtr.Zero);
             MethodInfo processCmdKey = typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -364,9 +308,9 @@ namespace olTemplatePhrases.Tests
             KeyEventArgs args = new KeyEventArgs(keyData);
             Form form = control.FindForm();
             if (form != null && form.KeyPreview)
-                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { args });
+                Raise(form, "OnKeyDown", args);
             if (!args.Handled)
-                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+                Raise(control, "OnKeyDown", args);
         }
 
         /// <summary>Records the links the add-in asks the system to open, and opens none.</summary>

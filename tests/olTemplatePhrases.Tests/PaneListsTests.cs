@@ -1,15 +1,13 @@
 using System;
-using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.Nodes;
 using OutlookHost;
 using Xunit;
+using static olTemplatePhrases.Tests.Steps;
 
 namespace olTemplatePhrases.Tests
 {
@@ -25,7 +23,7 @@ namespace olTemplatePhrases.Tests
             StartWith(Template("A", "Alpha"), Template("B", "Beta"), Template("C", "Gamma"));
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 TreeList favorites = TreeOf(pane.TabFavorites);
                 // * on a template of the Templates tab makes it a favorite, shown first.
                 Ui.Run(() =>
@@ -38,7 +36,7 @@ namespace olTemplatePhrases.Tests
 
                 // A dropped on the upper part of C's row goes above it.
                 Ui.WaitUntil(() => favorites.ViewInfo.RowsInfo[favorites.Nodes[0]] != null);
-                Ui.Run(() => Drag(favorites, Node(favorites, "A"), Node(favorites, "C")));
+                Drag(favorites, "A", "C", -1);
                 Assert.Equal("A,C,B", Ui.Run(() => Shape(favorites.Nodes)));
                 Assert.True(Ui.WaitUntil(() => Shape(Load(TemplateStatus.Favorite, "")) == "A,C,B"));
 
@@ -52,7 +50,7 @@ namespace olTemplatePhrases.Tests
             }
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 TreeList favorites = TreeOf(pane.TabFavorites);
                 Assert.Equal("A,C,B", Ui.Run(() => Shape(favorites.Nodes)));
 
@@ -74,30 +72,23 @@ namespace olTemplatePhrases.Tests
             using (AddinSession session = AddinSession.Start())
             {
                 ComposeWindow mail = session.NewMail();
-                ucMainFormNew pane = Pane(session, mail);
+                ucMainFormNew pane = session.PaneOf(mail.Inspector);
                 Paste(pane, mail, "A");
                 Paste(pane, mail, "B");
                 Assert.Equal("B,A", Ui.Run(() => Shape(TreeOf(pane.TabRecent).Nodes)));
             }
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 TreeList recent = TreeOf(pane.TabRecent);
                 Assert.Equal("B,A", Ui.Run(() => Shape(recent.Nodes)));
 
                 // Options, Recent page: Clear the list, then OK.
-                IAsyncResult shown = Ui.Begin(() => Click(pane, "contextItemOptions"));
-                Ui.Answer<FormOptions>(DialogResult.OK, options =>
-                {
-                    Find<ObroVik.AddIns.AdxControls.TabControl>(options, null).ActiveTabIndex = 3;
-                    Find<Button>(Find<ucOptionsRecent>(options, null), "btnClearHistory").PerformClick();
-                    Find<Button>(options, "buttonOK").PerformClick();
-                });
-                Ui.End(shown);
+                ClearHistoryInOptions<ucOptionsRecent>(pane, 3);
                 Assert.Equal("", Ui.Run(() => Shape(recent.Nodes)));
             }
             using (AddinSession session = AddinSession.Start())
-                Assert.Equal("", Ui.Run(() => Shape(TreeOf(Pane(session, session.NewMail()).TabRecent).Nodes)));
+                Assert.Equal("", Ui.Run(() => Shape(TreeOf(session.PaneOfNewMail().TabRecent).Nodes)));
         }
 
         [Fact]
@@ -106,7 +97,7 @@ namespace olTemplatePhrases.Tests
             StartWith(Folder("Letters", Template("Hello", "Hello there")), Template("Bye", "Goodbye"));
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 ComboBoxEdit box = SearchBox(pane);
                 Ui.Run(() =>
                 {
@@ -116,7 +107,7 @@ namespace olTemplatePhrases.Tests
                 Assert.True(Ui.WaitUntil(() => Shape(pane.TabTemplates.Nodes) == "Bye"));
 
                 // Enter moves to the results.
-                Ui.Run(() => KeyDown(box, Keys.Enter));
+                KeyDown(box, Keys.Enter);
                 Assert.True(Ui.Run(() => pane.TabTemplates.Tree.Focused));
 
                 // No match is an empty tree; Esc clears the search and the whole tree is back.
@@ -128,25 +119,18 @@ namespace olTemplatePhrases.Tests
             }
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 ComboBoxEdit box = SearchBox(pane);
                 Assert.Equal(new object[] { "bye" }, Ui.Run(() => HistoryOf(box)));
 
                 // Options, Search page: Clear the list, then OK; the drop-down opens empty.
-                IAsyncResult shown = Ui.Begin(() => Click(pane, "contextItemOptions"));
-                Ui.Answer<FormOptions>(DialogResult.OK, options =>
-                {
-                    Find<ObroVik.AddIns.AdxControls.TabControl>(options, null).ActiveTabIndex = 2;
-                    Find<Button>(Find<ucOptionsSearch>(options, null), "btnClearHistory").PerformClick();
-                    Find<Button>(options, "buttonOK").PerformClick();
-                });
-                Ui.End(shown);
+                ClearHistoryInOptions<ucOptionsSearch>(pane, 2);
                 Ui.Run(() => box.ShowPopup());
                 Assert.Empty(Ui.Run(() => HistoryOf(box)));
                 Ui.Run(() => box.ClosePopup());
             }
             using (AddinSession session = AddinSession.Start())
-                Assert.Empty(Ui.Run(() => HistoryOf(SearchBox(Pane(session, session.NewMail())))));
+                Assert.Empty(Ui.Run(() => HistoryOf(SearchBox(session.PaneOfNewMail()))));
         }
 
         [Fact]
@@ -157,14 +141,14 @@ namespace olTemplatePhrases.Tests
             using (AddinSession session = AddinSession.Start())
             {
                 ComposeWindow mail = session.NewMail();
-                ucMainFormNew pane = Pane(session, mail);
+                ucMainFormNew pane = session.PaneOf(mail.Inspector);
                 Connect(pane, team);
                 Assert.Equal("Bye,team(Team(Standup),Lunch)", Ui.Run(() => Shape(pane.TabTemplates.Nodes)));
                 Paste(pane, mail, "Lunch");
             }
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 Assert.Equal("Bye,team(Team(Standup),Lunch)", Ui.Run(() => Shape(pane.TabTemplates.Nodes)));
 
                 // Delete on the root asks, then disconnects the file.
@@ -175,7 +159,7 @@ namespace olTemplatePhrases.Tests
             }
             using (AddinSession session = AddinSession.Start())
             {
-                Assert.Equal("Bye", Ui.Run(() => Shape(Pane(session, session.NewMail()).TabTemplates.Nodes)));
+                Assert.Equal("Bye", Ui.Run(() => Shape(session.PaneOfNewMail().TabTemplates.Nodes)));
                 Assert.Empty(Ui.Run(() => Settings.SharingList));
             }
         }
@@ -187,15 +171,15 @@ namespace olTemplatePhrases.Tests
             string branch = InHome("branch.data"), all = InHome("all.data");
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 TreeList tree = pane.TabTemplates.Tree;
-                Ui.Run(() => Focus(pane, tree, "Old"));
+                Focus(pane, tree, "Old");
                 Export(pane, "contextItemExport", branch);
                 // The exported folder stays where it is when it is saved again.
                 Ui.Run(() => Node(tree, "Old").Expanded = false);
                 Export(pane, "contextItemExportAll", all);
 
-                Ui.Run(() => Focus(pane, tree, "Archive"));
+                Focus(pane, tree, "Archive");
                 IAsyncResult imported = Ui.Begin(() => Click(pane, "contextItemImport"));
                 AnswerFileDialog(branch);
                 Ui.End(imported);
@@ -203,7 +187,7 @@ namespace olTemplatePhrases.Tests
                 Assert.Equal("Letters(Hello,Old(Dear)),Archive(Old(Dear)),Bye", Ui.Run(() => Shape(tree.Nodes)));
             }
             using (AddinSession session = AddinSession.Start())
-                Assert.Equal("Letters(Hello,Old(Dear)),Archive(Old(Dear)),Bye", Ui.Run(() => Shape(Pane(session, session.NewMail()).TabTemplates.Nodes)));
+                Assert.Equal("Letters(Hello,Old(Dear)),Archive(Old(Dear)),Bye", Ui.Run(() => Shape(session.PaneOfNewMail().TabTemplates.Nodes)));
 
             // The database exported whole holds the tree as it was.
             Assert.Equal("Letters(Hello,Old(Dear)),Archive,Bye", Ui.Run(() => Shape(Load(TemplateStatus.Export, all))));
@@ -215,8 +199,8 @@ namespace olTemplatePhrases.Tests
             StartWith(Template("A", "Alpha"), Template("B", "Beta"));
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
-                Ui.Run(() => Press(pane, pane.TabTemplates.Tree, "A", Keys.Multiply));
+                ucMainFormNew pane = session.PaneOfNewMail();
+                Press(pane, pane.TabTemplates.Tree, "A", Keys.Multiply);
                 IAsyncResult deleted = Ui.Begin(() => Press(pane, pane.TabTemplates.Tree, "A", Keys.Delete));
                 Ui.Answer<MessageBoxForm>(DialogResult.Yes);
                 Ui.End(deleted);
@@ -224,7 +208,7 @@ namespace olTemplatePhrases.Tests
             }
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 Assert.Equal("B", Ui.Run(() => Shape(pane.TabTemplates.Nodes)));
                 Assert.Equal("", Ui.Run(() => Shape(TreeOf(pane.TabFavorites).Nodes)));
             }
@@ -238,13 +222,13 @@ namespace olTemplatePhrases.Tests
             using (AddinSession session = AddinSession.Start())
             {
                 ComposeWindow mail = session.NewMail();
-                ucMainFormNew pane = Pane(session, mail);
+                ucMainFormNew pane = session.PaneOf(mail.Inspector);
                 foreach (string name in new[] { "A", "B", "C" })
                     Paste(pane, mail, name);
                 Assert.Equal("C,B", Ui.Run(() => Shape(TreeOf(pane.TabRecent).Nodes)));
             }
             using (AddinSession session = AddinSession.Start())
-                Assert.Equal("C,B", Ui.Run(() => Shape(TreeOf(Pane(session, session.NewMail()).TabRecent).Nodes)));
+                Assert.Equal("C,B", Ui.Run(() => Shape(TreeOf(session.PaneOfNewMail().TabRecent).Nodes)));
         }
 
         [Fact]
@@ -254,7 +238,7 @@ namespace olTemplatePhrases.Tests
             using (AddinSession session = AddinSession.Start())
             {
                 ComposeWindow mail = session.NewMail();
-                ucMainFormNew pane = Pane(session, mail);
+                ucMainFormNew pane = session.PaneOf(mail.Inspector);
                 Ui.Run(() => SearchBox(pane).Text = "thank");
                 Assert.True(Ui.WaitUntil(() => Shape(pane.TabTemplates.Nodes) == "Thanks"));
                 Paste(pane, mail, "Thanks");
@@ -269,7 +253,7 @@ namespace olTemplatePhrases.Tests
             File.WriteAllText(notes, "Not a database");
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 IAsyncResult connected = Ui.Begin(() => Click(pane, "contextItemAddSharedTemplates1"));
                 AnswerFileDialog(notes);
                 Assert.Contains("cannot load the shared templates from \"" + notes + "\"", TextOf(Ui.Answer<MessageBoxForm>(DialogResult.OK)));
@@ -284,7 +268,7 @@ namespace olTemplatePhrases.Tests
                 IAsyncResult opened = Ui.Begin(() => session.Host.NewMail());
                 Assert.Contains("cannot find the shared templates file \"" + team + "\"", TextOf(Ui.Answer<MessageBoxForm>(DialogResult.OK)));
                 Ui.End(opened);
-                Assert.Equal("Bye", Ui.Run(() => Shape(Pane(session, session.Host.ComposeWindows.Last()).TabTemplates.Nodes)));
+                Assert.Equal("Bye", Ui.Run(() => Shape(session.LiftLicenceLimit(session.PaneOf(session.Host.ComposeWindows.Last().Inspector)).TabTemplates.Nodes)));
             }
         }
 
@@ -296,9 +280,9 @@ namespace olTemplatePhrases.Tests
             string extra = SharedFile("extra", Folder("Extra", Template("Note", "A note")));
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 Connect(pane, team);
-                Ui.Run(() => Focus(pane, pane.TabTemplates.Tree, "Team"));
+                Focus(pane, pane.TabTemplates.Tree, "Team");
                 IAsyncResult imported = Ui.Begin(() => Click(pane, "contextItemImport"));
                 AnswerFileDialog(extra);
                 Ui.End(imported);
@@ -316,7 +300,7 @@ namespace olTemplatePhrases.Tests
             string team = SharedFile("team", Template("Lunch", "Lunch?"), Template("Tea", "Tea?"));
             using (AddinSession session = AddinSession.Start())
             {
-                ucMainFormNew pane = Pane(session, session.NewMail());
+                ucMainFormNew pane = session.PaneOfNewMail();
                 Connect(pane, team);
                 TreeList favorites = TreeOf(pane.TabFavorites);
                 Ui.Run(() =>
@@ -329,43 +313,24 @@ namespace olTemplatePhrases.Tests
 
                 // Tea dropped on the lower part of Lunch's row goes below it.
                 Ui.WaitUntil(() => favorites.ViewInfo.RowsInfo[Node(favorites, "Lunch")] != null);
-                Ui.Run(() => Drag(favorites, Node(favorites, "Tea"), Node(favorites, "Lunch"), below: true));
+                Drag(favorites, "Tea", "Lunch", 1);
                 Assert.Equal("team(Lunch,Tea)", Ui.Run(() => Shape(favorites.Nodes)));
             }
             // The shared file holds them in that order, the add-in's own database none.
             Assert.True(Ui.WaitUntil(() => Shape(Load(TemplateStatus.Favorite | TemplateStatus.Shared, team)) == "Lunch,Tea"));
             Assert.Equal("", Ui.Run(() => Shape(Load(TemplateStatus.Favorite, ""))));
             using (AddinSession session = AddinSession.Start())
-                Assert.Equal("team(Lunch,Tea)", Ui.Run(() => Shape(TreeOf(Pane(session, session.NewMail()).TabFavorites).Nodes)));
+                Assert.Equal("team(Lunch,Tea)", Ui.Run(() => Shape(TreeOf(session.PaneOfNewMail().TabFavorites).Nodes)));
         }
 
         // ---- helpers ----
-
-        /// <summary>A clean start with these items stored.</summary>
-        private static void StartWith(params BaseTemplateItem[] items)
-        {
-            AddinSession.Clean();
-            Templates tree = new Templates();
-            tree.AddRange(items);
-            Ui.Run(() => tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, Settings.TemplatesDatabase)));
-        }
 
         /// <summary>A templates file of these items in the test's home folder, as another user would share it.</summary>
         private static string SharedFile(string name, params BaseTemplateItem[] items)
         {
             string path = InHome(name + ".data");
-            Templates tree = new Templates();
-            tree.AddRange(items);
-            Ui.Run(() => tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Shared, path)));
+            Save(new TemplateInfo(TemplateStatus.Shared, path), items);
             return path;
-        }
-
-        /// <summary>The items stored in a templates file, read as the add-in reads them.</summary>
-        private static Templates Load(TemplateStatus status, string path)
-        {
-            Templates items = new Templates();
-            items.LoadTreeFromSql(new TemplateInfo(status, path));
-            return items;
         }
 
         /// <summary>A path in the test's home folder, with no file there yet.</summary>
@@ -376,59 +341,6 @@ namespace olTemplatePhrases.Tests
             return path;
         }
 
-        private static FolderItem Folder(string name, params BaseTemplateItem[] items)
-        {
-            FolderItem folder = new FolderItem(Guid.NewGuid(), name, true);
-            folder.Items.AddRange(items);
-            return folder;
-        }
-
-        private static TemplateItem Template(string name, string text)
-        {
-            return new TemplateItem { Name = name, Text = text };
-        }
-
-        /// <summary>The pane of the mail, as a bought copy has it: enabled and not limited.</summary>
-        private static ucMainFormNew Pane(AddinSession session, ComposeWindow mail)
-        {
-            ucMainFormNew pane = session.PaneOf(mail.Inspector);
-            Ui.Run(() =>
-            {
-                pane.IsReadFile = 0;
-                session.Manager.LicenseState = 0;
-                session.Manager.TaskPaneItem.Enabled = true;
-            });
-            return pane;
-        }
-
-        /// <summary>The tree's nodes as "Folder(Child,Child),Template".</summary>
-        private static string Shape(IEnumerable<TreeListNode> nodes)
-        {
-            return string.Join(",", nodes.Select(n => Convert.ToString(n.GetValue(0)) + (n.HasChildren ? "(" + Shape(n.Nodes) + ")" : "")));
-        }
-
-        /// <summary>The items, in their stored order, as "Folder(Child,Child),Template".</summary>
-        private static string Shape(Templates items)
-        {
-            return string.Join(",", items.Cast<BaseTemplateItem>().OrderBy(i => i.Position)
-                .Select(i => i.Name + (i is FolderItem && ((FolderItem)i).Items.Count > 0 ? "(" + Shape(((FolderItem)i).Items) + ")" : "")));
-        }
-
-        private static TreeListNode Node(TreeList tree, string name)
-        {
-            return All(tree.Nodes).First(n => Convert.ToString(n.GetValue(0)) == name);
-        }
-
-        private static IEnumerable<TreeListNode> All(IEnumerable<TreeListNode> nodes)
-        {
-            return nodes.SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
-        }
-
-        private static CustomDXTreeList TreeOf(Control tab)
-        {
-            return Field<CustomDXTreeList>(tab, "tree");
-        }
-
         private static ComboBoxEdit SearchBox(ucMainFormNew pane)
         {
             return Ui.Run(() => Field<ComboBoxEdit>(Field<ucSearchPanel>(pane, "panelSearch"), "textBoxSearch"));
@@ -437,32 +349,6 @@ namespace olTemplatePhrases.Tests
         private static object[] HistoryOf(ComboBoxEdit box)
         {
             return Enumerable.Range(0, box.Properties.Items.Count).Select(i => box.Properties.Items[i]).ToArray();
-        }
-
-        /// <summary>Shows a tab of the pane: 0 Templates, 1 Favorites, 2 Recent.</summary>
-        private static void Tab(ucMainFormNew pane, int index)
-        {
-            Field<ObroVik.AddIns.AdxControls.TabControl>(pane, "mainTabControl").ActiveTabIndex = index;
-        }
-
-        /// <summary>Focuses the node; the toolbar and menu follow the licence state the test lifted.</summary>
-        private static void Focus(ucMainFormNew pane, TreeList tree, string name)
-        {
-            tree.FocusedNode = Node(tree, name);
-            pane.DoEnableTreeTemplatesToolbarAndContextMenu(tree.FocusedNode);
-        }
-
-        /// <summary>A key pressed on a node of a tree of the pane.</summary>
-        private static void Press(ucMainFormNew pane, TreeList tree, string name, Keys key)
-        {
-            Focus(pane, tree, name);
-            KeyDown(tree, key);
-        }
-
-        private static void KeyDown(Control control, Keys key)
-        {
-            Type type = control is TreeList ? typeof(TreeList) : control.GetType();
-            type.GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(key) });
         }
 
         /// <summary>Esc in the search panel, which takes it before the box.</summary>
@@ -482,17 +368,6 @@ namespace olTemplatePhrases.Tests
                 return ((TemplateItem)pane.TabTemplates.FocusedNode.Tag).Text;
             });
             Assert.True(Ui.WaitUntil(() => mail.Body.Text.Contains(text)));
-        }
-
-        /// <summary>Drags a node onto the upper edge of another node's row and drops it there.</summary>
-        private static void Drag(TreeList tree, TreeListNode node, TreeListNode target, bool below = false)
-        {
-            tree.FocusedNode = node;
-            Rectangle row = tree.ViewInfo.RowsInfo[target].Bounds;
-            Point point = tree.PointToScreen(new Point(row.X + row.Width / 2, below ? row.Bottom - 2 : row.Top + 1));
-            DragEventArgs args = new DragEventArgs(new DataObject(node), 0, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move);
-            typeof(TreeList).GetMethod("OnDragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { args });
-            typeof(TreeList).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { args });
         }
 
         /// <summary>Connects a shared templates file through the pane's menu and the open dialog.</summary>
@@ -522,14 +397,7 @@ namespace olTemplatePhrases.Tests
         /// </summary>
         private static void AnswerFileDialog(string path)
         {
-            Form dialog = null;
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while ((dialog = Ui.Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm"))) == null)
-            {
-                if (DateTime.Now > end)
-                    throw new TimeoutException("No file dialog opened");
-                System.Threading.Thread.Sleep(20);
-            }
+            Form dialog = Ui.WaitFor<Form>(f => f.GetType().Name == "DialogForm");
             Ui.Run(() =>
             {
                 AllControls(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox)).Text = path;
@@ -537,29 +405,17 @@ namespace olTemplatePhrases.Tests
             });
         }
 
-        private static string TextOf(Form form)
+        /// <summary>Options from the pane's menu, its page of type TPage (the tab at pageIndex): Clear the list, then OK.</summary>
+        private static void ClearHistoryInOptions<TPage>(ucMainFormNew pane, int pageIndex) where TPage : Control
         {
-            return string.Join(" ", AllControls(form).Select(c => c.Text));
-        }
-
-        private static T Find<T>(Control root, string name) where T : Control
-        {
-            return AllControls(root).OfType<T>().First(c => name == null || c.Name == name);
-        }
-
-        private static IEnumerable<Control> AllControls(Control control)
-        {
-            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(AllControls));
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
-        private static void Click(ucMainFormNew pane, string name)
-        {
-            Field<ToolStripItem>(pane, name).PerformClick();
+            IAsyncResult shown = Ui.Begin(() => Click(pane, "contextItemOptions"));
+            Ui.Answer<FormOptions>(DialogResult.OK, options =>
+            {
+                Find<ObroVik.AddIns.AdxControls.TabControl>(options, null).ActiveTabIndex = pageIndex;
+                Find<Button>(Find<TPage>(options, null), "btnClearHistory").PerformClick();
+                Find<Button>(options, "buttonOK").PerformClick();
+            });
+            Ui.End(shown);
         }
     }
 }

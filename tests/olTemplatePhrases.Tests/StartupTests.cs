@@ -3,6 +3,7 @@ using System.Linq;
 using ObroVik.AddIns.Common.OL;
 using ObroVik.MSO;
 using Xunit;
+using static olTemplatePhrases.Tests.Steps;
 
 namespace olTemplatePhrases.Tests
 {
@@ -45,17 +46,13 @@ namespace olTemplatePhrases.Tests
             AddinSession.Clean();
             using (AddinSession.Start()) { }
             string database = Ui.Run(() => Settings.TemplatesDatabase);
-            Templates tree = new Templates();
-            tree.Add(new TemplateItem { Name = "Kept?" });
-            Ui.Run(() => tree.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, database)));
+            Save(new TemplateInfo(TemplateStatus.Active, database), new TemplateItem { Name = "Kept?" });
             File.WriteAllText(Consts.TemplatesFileName, "<templates />");
 
             using (AddinSession session = AddinSession.Start())
             {
                 Assert.Empty(session.StartMessages);
-                Templates copy = new Templates();
-                Ui.Run(() => copy.LoadTreeFromSql(new TemplateInfo(TemplateStatus.Active, database)));
-                Assert.Empty(copy);
+                Assert.Empty(Ui.Run(() => Load(TemplateStatus.Active, database)));
             }
         }
 
