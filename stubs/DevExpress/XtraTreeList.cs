@@ -541,10 +541,14 @@ namespace DevExpress.XtraTreeList
             return new Rectangle(0, node.View.Bounds.Y, ClientSize.Width, ItemHeight);
         }
 
-        /// <summary>The node of the row at the point, its indent included (Mono's HitTest finds no node there).</summary>
+        /// <summary>
+        /// The node of the row at the point, its indent included (Mono's HitTest finds no node there);
+        /// only a node whose row is shown (RowBounds), as callers read the row with the node.
+        /// </summary>
         internal TreeListNode NodeAt(Point pt)
         {
-            return GetNodeAt(pt)?.Tag as TreeListNode;
+            TreeListNode node = GetNodeAt(pt)?.Tag as TreeListNode;
+            return RowBounds(node) != null ? node : null;
         }
 
         /// <summary>Runs a change of the node structure without taking the TreeView's selection changes as focus changes.</summary>

@@ -256,7 +256,9 @@ namespace olTemplatePhrases.Tests
                 ucMainFormNew pane = session.PaneOfNewMail();
                 IAsyncResult connected = Ui.Begin(() => Click(pane, "contextItemAddSharedTemplates1"));
                 AnswerFileDialog(notes);
-                Assert.Contains("cannot load the shared templates from \"" + notes + "\"", TextOf(Ui.Answer<MessageBoxForm>(DialogResult.OK)));
+                string message = null;
+                Ui.Answer<MessageBoxForm>(DialogResult.OK, box => message = TextOf(box));
+                Assert.Contains("cannot load the shared templates from \"" + notes + "\"", message);
                 Ui.End(connected);
                 Assert.Equal("Bye", Ui.Run(() => Shape(pane.TabTemplates.Nodes)));
                 Connect(pane, team);
@@ -266,7 +268,9 @@ namespace olTemplatePhrases.Tests
             {
                 // The list names a file that is gone: the new mail's pane says so as it loads.
                 IAsyncResult opened = Ui.Begin(() => session.Host.NewMail());
-                Assert.Contains("cannot find the shared templates file \"" + team + "\"", TextOf(Ui.Answer<MessageBoxForm>(DialogResult.OK)));
+                string message = null;
+                Ui.Answer<MessageBoxForm>(DialogResult.OK, box => message = TextOf(box));
+                Assert.Contains("cannot find the shared templates file \"" + team + "\"", message);
                 Ui.End(opened);
                 Assert.Equal("Bye", Ui.Run(() => Shape(session.LiftLicenceLimit(session.PaneOf(session.Host.ComposeWindows.Last().Inspector)).TabTemplates.Nodes)));
             }
@@ -312,7 +316,7 @@ namespace olTemplatePhrases.Tests
                 Assert.Equal("team(Tea,Lunch)", Ui.Run(() => Shape(favorites.Nodes)));
 
                 // Tea dropped on the lower part of Lunch's row goes below it.
-                Ui.WaitUntil(() => favorites.ViewInfo.RowsInfo[Node(favorites, "Lunch")] != null);
+                Assert.True(Ui.WaitUntil(() => favorites.ViewInfo.RowsInfo[Node(favorites, "Lunch")] != null));
                 Drag(favorites, "Tea", "Lunch", 1);
                 Assert.Equal("team(Lunch,Tea)", Ui.Run(() => Shape(favorites.Nodes)));
             }
