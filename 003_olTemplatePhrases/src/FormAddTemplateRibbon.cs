@@ -20,7 +20,6 @@ namespace olTemplatePhrases
     [ComVisible(false)]
     public class FormAddTemplateRibbon : AdvancedForm
     {
-        private System.ComponentModel.IContainer components = null;
         private OptionsTemplate rootTemplate;
         private ObroVik.AddIns.AdxControls.Label labelName;
         private ObroVik.AddIns.AdxControls.TextBox textBoxName;
@@ -97,25 +96,6 @@ namespace olTemplatePhrases
             }
         }
 
-        /// <summary>
-        /// In the shortcut box, Ctrl+Shift and a digit (top row or keypad) chooses that shortcut,
-        /// the way AddinManager reads it: 1 to 9 are entries 1 to 9, 0 is entry 10.
-        /// </summary>
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-        {
-            Keys key = keyData & Keys.KeyCode;
-            if (this.comboBoxShortcut.ContainsFocus && (keyData & Keys.Modifiers) == (Keys.Control | Keys.Shift))
-            {
-                int digit = (key >= Keys.D0 && key <= Keys.D9) ? key - Keys.D0 : (key >= Keys.NumPad0 && key <= Keys.NumPad9) ? key - Keys.NumPad0 : -1;
-                if (digit >= 0)
-                {
-                    this.comboBoxShortcut.SelectedIndex = (digit == 0) ? 10 : digit;
-                    return true;
-                }
-            }
-            return base.ProcessCmdKey(ref msg, keyData);
-        }
-
         private void onTextBoxName_TextChanged(object sender, EventArgs e)
         {
             this.rootTemplate.EnableOkButton = !string.IsNullOrWhiteSpace(this.textBoxName.Text);
@@ -143,13 +123,6 @@ namespace olTemplatePhrases
             if (shortCutIndex != this.Template.ShortCutIndex)
                 this.Template.ShortCutIndex = shortCutIndex;
             this.Template.Modified = DateTime.Now;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (this.components != null))
-                this.components.Dispose();
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

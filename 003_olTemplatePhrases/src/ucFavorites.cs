@@ -610,7 +610,7 @@ namespace olTemplatePhrases
                             SharedItem assignedBase = Owner.ConnectedBases.GetItem(new TemplateInfo(dropNode.Tag).FileName);
                             // As in the Above case, directly under a base's root folder the item
                             // goes into that base's top list.
-                            if (dropNode.ParentNode == null || dropNode.ParentNode == assignedBase.SharedFavoriteNode)
+                            if (dropNode.ParentNode == null || (assignedBase != null && dropNode.ParentNode == assignedBase.SharedFavoriteNode))
                             {
                                 if (new TemplateInfo(dragFavorite).Status.HasFlag(TemplateStatus.Shared))
                                 {

@@ -19,7 +19,6 @@ namespace olTemplatePhrases {
         private ObroVik.AddIns.AdxControls.CheckBox checkBoxSaveAdxLog;
 
         int defaultPadding = 6;
-        private float dpiFactor = 1F;
         private int dpi = -1;
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -35,12 +34,6 @@ namespace olTemplatePhrases {
                     this.Invalidate();
                 }
             }
-        }
-
-        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public float DPIFactor {
-            get { return dpiFactor; }
-            set { dpiFactor = value; }
         }
 
         public ucOptionsOther() {

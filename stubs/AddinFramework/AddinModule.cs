@@ -82,24 +82,18 @@ namespace ObroVik.MSO
         public bool Handled { get; set; }
     }
 
-    public class ADXAddinModule : Component
+    public abstract class ADXAddinModule : Component
     {
-        private static ADXAddinModule currentInstance;
         private readonly Control dispatcher = new Control();
-        private IContainer container;
 
         /// <summary>Created on the host's UI thread, which SendMessage posts to.</summary>
         public ADXAddinModule()
         {
-            currentInstance = this;
+            CurrentInstance = this;
             IntPtr handle = dispatcher.Handle;
-            StartMode = ADXStartMode.N_A;
         }
 
-        public static ADXAddinModule CurrentInstance
-        {
-            get { return currentInstance; }
-        }
+        public static ADXAddinModule CurrentInstance { get; private set; }
 
         public event ADXEvents_EventHandler AddinInitialize;
         public event ADXEvents_EventHandler AddinStartupComplete;
@@ -117,7 +111,7 @@ namespace ObroVik.MSO
         public ADXOfficeHostApp SupportedApps { get; set; }
         public bool RegisterForAllUsers { get; set; }
         public OutlookShutdownBehavior OutlookShutdownBehavior { get; set; }
-        /// <summary>Set by the host when it loads the add-in.</summary>
+        /// <summary>Set by the host when it loads the add-in; N_A until then.</summary>
         public ADXStartMode StartMode { get; set; }
 
         /// <summary>The host's application object; null until the host connects.</summary>
@@ -166,15 +160,12 @@ namespace ObroVik.MSO
         /// <summary>The handle of the host window that shows an explorer or inspector; zero if none shows it.</summary>
         public IntPtr GetOutlookWindowHandle(object explorerOrInspector)
         {
-            Form window = HostWindow(explorerOrInspector);
-            return window == null ? IntPtr.Zero : window.Handle;
+            Outlook.WindowClass shown = explorerOrInspector as Outlook.WindowClass;
+            return shown == null || shown.Window == null ? IntPtr.Zero : shown.Window.Handle;
         }
 
         /// <summary>The container of the add-in's components (ribbon controls, command bars, events, forms manager).</summary>
-        public virtual IContainer GetContainer()
-        {
-            return container ?? (container = new Container());
-        }
+        public abstract IContainer GetContainer();
 
         /// <summary>The host has no command bars of its own to take away.</summary>
         public virtual void UninstallControls()
@@ -254,8 +245,8 @@ namespace ObroVik.MSO
             {
                 GetContainer().Dispose();
                 dispatcher.Dispose();
-                if (currentInstance == this)
-                    currentInstance = null;
+                if (CurrentInstance == this)
+                    CurrentInstance = null;
             }
             base.Dispose(disposing);
         }
@@ -270,21 +261,12 @@ namespace ObroVik.MSO
             catch (Exception e)
             {
                 ADXErrorEventArgs args = new ADXErrorEventArgs(new Exception("An add-in event handler failed: " + e.Message, e));
-                ADXAddinModule module = currentInstance;
+                ADXAddinModule module = CurrentInstance;
                 if (module != null && module.OnError != null)
                     module.OnError(args);
                 if (!args.Handled)
                     throw;
             }
-        }
-
-        internal static Form HostWindow(object explorerOrInspector)
-        {
-            if (explorerOrInspector is Outlook.ExplorerClass)
-                return ((Outlook.ExplorerClass)explorerOrInspector).Window;
-            if (explorerOrInspector is Outlook.InspectorClass)
-                return ((Outlook.InspectorClass)explorerOrInspector).Window;
-            return null;
         }
 
         private Outlook._Application application

@@ -5,11 +5,6 @@ namespace ObroVik.OL
 {
     public static class Log
     {
-        public static void AddMessage(string message)
-        {
-            Trace.WriteLine(message, "ObroVik.OL");
-        }
-
         public static void AddException(string message, string exception)
         {
             Trace.WriteLine(message + ": " + exception, "ObroVik.OL");

@@ -19,14 +19,12 @@ namespace ObroVik.OL
 
     public class ADXPostMessageReceivedEventArgs : EventArgs
     {
-        internal ADXPostMessageReceivedEventArgs(IntPtr wParam, IntPtr lParam)
+        internal ADXPostMessageReceivedEventArgs(IntPtr wParam)
         {
             WParam = wParam;
-            LParam = lParam;
         }
 
         public IntPtr WParam { get; private set; }
-        public IntPtr LParam { get; private set; }
     }
 
     public delegate void ADXPostMessageReceivedEventHandler(object sender, ADXPostMessageReceivedEventArgs e);
@@ -134,7 +132,7 @@ namespace ObroVik.OL
                 ADXAddinModule.Guard(() =>
                 {
                     if (ADXPostMessageReceived != null)
-                        ADXPostMessageReceived(this, new ADXPostMessageReceivedEventArgs(wParam, lParam));
+                        ADXPostMessageReceived(this, new ADXPostMessageReceivedEventArgs(wParam));
                 });
             });
         }
@@ -154,7 +152,7 @@ namespace ObroVik.OL
         }
 
         /// <summary>Places the form in the region panel of the host window of an explorer or inspector.</summary>
-        internal void Attach(ADXOlFormsCollectionItem item, object window, Control regionPanel, DockStyle dock)
+        internal void Attach(ADXOlFormsCollectionItem item, Outlook.WindowClass window, DockStyle dock)
         {
             Item = item;
             // The region first takes the form's own size: its height at the bottom, its width at the side.
@@ -163,16 +161,14 @@ namespace ObroVik.OL
                 InspectorObj = window;
             else
                 ExplorerObj = window;
-            Form hostWindow = ADXAddinModule.HostWindow(window);
+            Form hostWindow = window.Window;
             CurrentOutlookWindowHandle = hostWindow.Handle;
             Enabled = item.Enabled;
 
             TopLevel = false;
             FormBorderStyle = FormBorderStyle.None;
             Dock = DockStyle.Fill;
-            Type containerType = GetContainerControlType();
-            Control container = typeof(Control).IsAssignableFrom(containerType)
-                ? (Control)Activator.CreateInstance(containerType) : new Panel();
+            Control container = (Control)Activator.CreateInstance(GetContainerControlType());
             container.Dock = DockStyle.Fill;
             container.Controls.Add(this);
 
@@ -180,11 +176,11 @@ namespace ObroVik.OL
             grip.Dock = dock == DockStyle.Bottom ? DockStyle.Top : DockStyle.Left;
             grip.Cursor = dock == DockStyle.Bottom ? Cursors.HSplit : Cursors.VSplit;
             grip.Width = grip.Height = 4;
-            grip.MouseDown += (s, e) => { dragging = true; dragStart = Cursor.Position; dragSize = regionPanel.Size; };
+            grip.MouseDown += (s, e) => { dragging = true; dragStart = Cursor.Position; dragSize = region.Size; };
             grip.MouseMove += (s, e) => { if (dragging) drag(dock); };
             grip.MouseUp += (s, e) => dragging = false;
 
-            region = regionPanel;
+            region = window.RegionPanel;
             region.Dock = dock;
             if (dock == DockStyle.Bottom)
                 region.Height = design.Height + grip.Height;

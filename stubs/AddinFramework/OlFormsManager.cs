@@ -71,7 +71,6 @@ namespace ObroVik.OL
     {
         // Set to -1 by the add-in through reflection before the first form is made.
         private int currentViewID;
-        private ADXAddinModule owner;
         private Outlook.Inspectors inspectors;
 
         public ADXOlFormsManager(IContainer container)
@@ -85,13 +84,10 @@ namespace ObroVik.OL
 
         public void SetOwner(ADXAddinModule module)
         {
-            owner = module;
+            Owner = module;
         }
 
-        internal ADXAddinModule Owner
-        {
-            get { return owner; }
-        }
+        internal ADXAddinModule Owner { get; private set; }
 
         /// <summary>The host's inspectors, watched once the manager is initialized; null before (read by reflection).</summary>
         private object OutlookHook
@@ -102,7 +98,7 @@ namespace ObroVik.OL
         /// <summary>Starts watching the host for new inspectors (called by reflection).</summary>
         private void DoAddinInitialize(object sender, EventArgs e)
         {
-            inspectors = ((Outlook._Application)owner.HostApplication).Inspectors;
+            inspectors = ((Outlook._Application)Owner.HostApplication).Inspectors;
             inspectors.NewInspector += onNewInspector;
         }
 
@@ -113,15 +109,11 @@ namespace ObroVik.OL
                 item.DeleteForms();
         }
 
-        /// <summary>The text editor of an inspector's body or of an explorer's inline reply; null if there is none.</summary>
+        /// <summary>The text editor of an inspector's body (the add-in asks only for inspectors); null if there is none.</summary>
         public ITextDocument GetTextEditor(object explorerOrInspector)
         {
-            object document = null;
-            if (explorerOrInspector is Outlook._Inspector)
-                document = ((Outlook._Inspector)explorerOrInspector).WordEditor;
-            else if (explorerOrInspector is Outlook.ExplorerClass)
-                document = ((Outlook.ExplorerClass)explorerOrInspector).ActiveInlineResponseWordEditor;
-            Microsoft.Office.Interop.Word.DocumentClass word = document as Microsoft.Office.Interop.Word.DocumentClass;
+            Outlook._Inspector inspector = explorerOrInspector as Outlook._Inspector;
+            Microsoft.Office.Interop.Word.DocumentClass word = inspector == null ? null : inspector.WordEditor as Microsoft.Office.Interop.Word.DocumentClass;
             return word == null ? null : new TextBoxDocument(word.Editor);
         }
 
@@ -159,16 +151,6 @@ namespace ObroVik.OL
         internal ADXOlFormsCollection(ADXOlFormsManager manager)
         {
             this.manager = manager;
-        }
-
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        public ADXOlFormsCollectionItem this[int index]
-        {
-            get { return items[index]; }
         }
 
         public ADXOlFormsCollectionItem Add(ADXOlFormsCollectionItem item)
@@ -253,8 +235,7 @@ namespace ObroVik.OL
         /// <summary>The form in the host window that is in front, or null.</summary>
         public ADXOlForm GetCurrentForm()
         {
-            object window = ((Outlook._Application)Manager.Owner.HostApplication).ActiveWindow();
-            return window == null ? null : forms.FirstOrDefault(f => (f.InspectorObj ?? f.ExplorerObj) == window);
+            return formIn(((Outlook._Application)Manager.Owner.HostApplication).ActiveWindow());
         }
 
         /// <summary>
@@ -264,11 +245,10 @@ namespace ObroVik.OL
         /// </summary>
         public void ApplyTo(object explorerOrInspector)
         {
-            Control region = explorerOrInspector is Outlook.ExplorerClass ? ((Outlook.ExplorerClass)explorerOrInspector).RegionPanel
-                : explorerOrInspector is Outlook.InspectorClass ? ((Outlook.InspectorClass)explorerOrInspector).RegionPanel : null;
-            if (region == null)
+            Outlook.WindowClass window = explorerOrInspector as Outlook.WindowClass;
+            if (window == null || window.RegionPanel == null)
                 return;
-            ADXOlForm form = forms.FirstOrDefault(f => (f.InspectorObj ?? f.ExplorerObj) == explorerOrInspector);
+            ADXOlForm form = formIn(window);
             if (form == null)
             {
                 Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(formClassName)).FirstOrDefault(t => t != null);
@@ -277,12 +257,18 @@ namespace ObroVik.OL
                 form = (ADXOlForm)Activator.CreateInstance(type);
                 DockStyle dock = explorerOrInspector is Outlook._Inspector && InspectorLayout == ADXOlInspectorLayout.BottomSubpane
                     ? DockStyle.Bottom : DockStyle.Right;
-                form.Attach(this, explorerOrInspector, region, dock);
+                form.Attach(this, window, dock);
                 forms.Add(form);
                 ADXOlForm made = form;
                 form.Disposed += (s, e) => forms.Remove(made);
             }
             form.Show();
+        }
+
+        /// <summary>The form shown in the window of an explorer or inspector, or null.</summary>
+        private ADXOlForm formIn(object explorerOrInspector)
+        {
+            return forms.FirstOrDefault(f => (f.InspectorObj ?? f.ExplorerObj) == explorerOrInspector);
         }
 
         internal void DeleteForms()

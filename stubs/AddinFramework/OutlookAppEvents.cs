@@ -18,17 +18,12 @@ namespace ObroVik.MSO
             container.Add(this);
         }
 
-        /// <summary>The item and folder events the add-in asks for besides the application's.</summary>
+        /// <summary>The item and folder events the add-in asks for besides the application's; it asks for none, so nothing is kept.</summary>
         public class HandledOutlookEvents
         {
             public HandledOutlookEvents(bool itemEvents, bool folderEvents)
             {
-                ItemEvents = itemEvents;
-                FolderEvents = folderEvents;
             }
-
-            public bool ItemEvents { get; private set; }
-            public bool FolderEvents { get; private set; }
         }
 
         public HandledOutlookEvents HandleEvents { get; set; }

@@ -21,7 +21,6 @@ namespace ObroVik.MSO
 
     public enum ADXRibbonXControlSize
     {
-        Regular = 0,
         Large = 1
     }
 

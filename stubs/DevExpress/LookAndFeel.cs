@@ -1,6 +1,5 @@
 // Stand-in for DevExpress.LookAndFeel and DevExpress.Skins: the skin name settings the add-in assigns, and the
-// skin manager that records registered skin assemblies. Controls are drawn by WinForms, so skins change nothing.
-using System.Collections.Generic;
+// skin manager that skin assemblies are registered with. Controls are drawn by WinForms, so skins change nothing.
 using System.ComponentModel;
 using System.Reflection;
 
@@ -26,13 +25,6 @@ namespace DevExpress.Skins
     {
         public static SkinManager Default { get; } = new SkinManager();
 
-        /// <summary>The assemblies that carry skins, in registration order.</summary>
-        internal readonly List<Assembly> Assemblies = new List<Assembly>();
-
-        public void RegisterAssembly(Assembly assembly)
-        {
-            if (!Assemblies.Contains(assembly))
-                Assemblies.Add(assembly);
-        }
+        public void RegisterAssembly(Assembly assembly) { }
     }
 }

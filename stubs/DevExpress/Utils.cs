@@ -37,7 +37,7 @@ namespace DevExpress.Utils
         public static Font DefaultFont { get; set; } = SystemFonts.DefaultFont;
         public static Font DefaultMenuFont { get; set; } = SystemFonts.MenuFont;
 
-        internal event EventHandler Changed;
+        private event EventHandler Changed;
 
         public Color BackColor { get { return backColor; } set { backColor = value; Options.UseBackColor = true; OnChanged(); } }
         public Color ForeColor { get { return foreColor; } set { foreColor = value; Options.UseForeColor = true; OnChanged(); } }
@@ -46,6 +46,20 @@ namespace DevExpress.Utils
         public TextOptions TextOptions { get; } = new TextOptions();
 
         private void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
+
+        /// <summary>Shows the values set (font, text colour, opaque back colour) on the control whenever one changes.</summary>
+        internal void ShowOn(Control control)
+        {
+            Changed += delegate
+            {
+                if (Options.UseFont)
+                    control.Font = Font;
+                if (Options.UseForeColor)
+                    control.ForeColor = ForeColor;
+                if (Options.UseBackColor && BackColor.A == 255)
+                    control.BackColor = BackColor;
+            };
+        }
 
         /// <summary>Fills the bounds with BackColor (the window colour when none is set).</summary>
         public void DrawBackground(Drawing.GraphicsCache cache, Rectangle bounds)

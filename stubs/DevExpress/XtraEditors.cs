@@ -59,18 +59,14 @@ namespace DevExpress.XtraEditors
         private object editValue;
         private bool settingText;
 
-        public ComboBoxEdit() : this(new RepositoryItemComboBox())
-        {
-        }
-
-        internal ComboBoxEdit(RepositoryItemComboBox properties)
+        public ComboBoxEdit()
         {
             DrawMode = DrawMode.OwnerDrawFixed;
-            Properties = properties;
-            properties.Attach(this);
+            Properties = new RepositoryItemComboBox();
+            Properties.Attach(this);
         }
 
-        public event ChangingEventHandler EditValueChanging;
+        public event EventHandler EditValueChanging;
         public event EventHandler EditValueChanged;
         public event EventHandler BeforePopup;
         public event EventHandler Popup;
@@ -89,15 +85,12 @@ namespace DevExpress.XtraEditors
             {
                 if (Equals(editValue, value))
                     return;
-                var args = new ChangingEventArgs(editValue, value);
-                EditValueChanging?.Invoke(this, args);
-                if (!args.Cancel)
-                    editValue = value;
+                EditValueChanging?.Invoke(this, EventArgs.Empty);
+                editValue = value;
                 settingText = true;
                 try { Text = editValue == null ? string.Empty : editValue.ToString(); }
                 finally { settingText = false; }
-                if (!args.Cancel)
-                    EditValueChanged?.Invoke(this, EventArgs.Empty);
+                EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -155,25 +148,10 @@ namespace DevExpress.XtraEditors
             TextRenderer.DrawText(e.Graphics, Convert.ToString(item), appearance.Font, e.Bounds, appearance.ForeColor,
                 TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
         }
-
-        /// <summary>Shows the editor's appearance (font and text colour) once it is set.</summary>
-        internal void ApplyAppearance()
-        {
-            var appearance = Properties.Appearance;
-            if (appearance.Options.UseFont)
-                Font = appearance.Font;
-            if (appearance.Options.UseForeColor)
-                ForeColor = appearance.ForeColor;
-        }
     }
 
     public class ImageComboBoxEdit : ComboBoxEdit
     {
-        public ImageComboBoxEdit() : base(new RepositoryItemImageComboBox())
-        {
-        }
-
-        public new RepositoryItemImageComboBox Properties { get { return (RepositoryItemImageComboBox)base.Properties; } }
     }
 
     public class CheckEdit : CheckBox
@@ -188,11 +166,7 @@ namespace DevExpress.XtraEditors
         public PanelControl()
         {
             BorderStyle = BorderStyles.Default;
-            Appearance.Changed += delegate
-            {
-                if (Appearance.Options.UseBackColor && Appearance.BackColor.A == 255)
-                    BackColor = Appearance.BackColor;
-            };
+            Appearance.ShowOn(this);
         }
 
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -203,7 +177,7 @@ namespace DevExpress.XtraEditors
             set
             {
                 borderStyle = value;
-                base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+                base.BorderStyle = value.ToWinForms();
             }
         }
 
@@ -232,6 +206,15 @@ namespace DevExpress.XtraEditors
 namespace DevExpress.XtraEditors.Controls
 {
     public enum BorderStyles { Default, NoBorder, Simple }
+
+    internal static class BorderStylesExtensions
+    {
+        /// <summary>The WinForms border that shows a border style: none for NoBorder, else a single line.</summary>
+        internal static BorderStyle ToWinForms(this BorderStyles style)
+        {
+            return style == BorderStyles.NoBorder ? BorderStyle.None : BorderStyle.FixedSingle;
+        }
+    }
 
     public enum ButtonPredefines { Combo, Glyph }
 
@@ -277,15 +260,6 @@ namespace DevExpress.XtraEditors.Controls
         public int IndexOf(object item) { return items.IndexOf(item); }
         public void Remove(object item) { items.Remove(item); }
         public void Clear() { items.Clear(); }
-    }
-
-    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
-
-    public class ChangingEventArgs : CancelEventArgs
-    {
-        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-        public object OldValue { get; }
-        public object NewValue { get; set; }
     }
 
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
@@ -359,15 +333,11 @@ namespace DevExpress.XtraEditors.Repository
         {
             owner = editor;
             Items = new ComboBoxItemCollection(editor.Items);
-            Appearance.Changed += delegate { editor.ApplyAppearance(); };
+            Appearance.ShowOn(editor);
         }
 
         /// <summary>The designer adds every button itself, so the default one goes.</summary>
         public override void BeginInit() { Buttons.Clear(); }
-    }
-
-    public class RepositoryItemImageComboBox : RepositoryItemComboBox
-    {
     }
 
     public class RepositoryItemCollection : List<RepositoryItem>

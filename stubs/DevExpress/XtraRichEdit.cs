@@ -79,7 +79,7 @@ namespace DevExpress.XtraRichEdit
     public class PopupMenuShowingEventArgs : EventArgs
     {
         public PopupMenuShowingEventArgs(RichEditPopupMenu menu) { Menu = menu; }
-        public RichEditPopupMenu Menu { get; set; }
+        public RichEditPopupMenu Menu { get; }
     }
 
     /// <summary>
@@ -98,11 +98,7 @@ namespace DevExpress.XtraRichEdit
             Document = new Document(this);
             Views = new RichEditViewRepository(this);
             services[typeof(IRichEditCommandFactoryService)] = new RichEditCommandFactoryService(this);
-            Appearance.Text.Changed += delegate
-            {
-                if (Appearance.Text.Options.UseFont)
-                    Font = Appearance.Text.Font;
-            };
+            Appearance.Text.ShowOn(this);
         }
 
         public event EventHandler HtmlTextChanged;
@@ -122,7 +118,7 @@ namespace DevExpress.XtraRichEdit
             set
             {
                 borderStyle = value;
-                base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+                base.BorderStyle = value.ToWinForms();
             }
         }
 
@@ -267,7 +263,7 @@ namespace DevExpress.XtraRichEdit
             else
                 return base.ProcessCmdKey(ref msg, keyData);
             RichEditCommand command = GetService<IRichEditCommandFactoryService>()?.CreateCommand(id);
-            if (command != null && (!ReadOnly || id == RichEditCommandId.CopySelection || id == RichEditCommandId.SelectAll))
+            if (command != null && Allows(id))
                 command.Execute();
             return true;
         }
@@ -283,15 +279,12 @@ namespace DevExpress.XtraRichEdit
             foreach (RichEditCommandId id in new[] { RichEditCommandId.CutSelection, RichEditCommandId.CopySelection, RichEditCommandId.PasteSelection, RichEditCommandId.SelectAll })
             {
                 RichEditCommand command = factory.CreateCommand(id);
-                if (command != null && (!ReadOnly || id == RichEditCommandId.CopySelection || id == RichEditCommandId.SelectAll))
+                if (command != null && Allows(id))
                     menu.Items.Add(new DXMenuItem(command.MenuCaption, delegate { command.Execute(); }));
             }
-            var args = new PopupMenuShowingEventArgs(menu);
-            PopupMenuShowing?.Invoke(this, args);
-            if (args.Menu == null)
-                return;
+            PopupMenuShowing?.Invoke(this, new PopupMenuShowingEventArgs(menu));
             var strip = new ContextMenuStrip();
-            foreach (DXMenuItem item in args.Menu.Items)
+            foreach (DXMenuItem item in menu.Items)
             {
                 DXMenuItem menuItem = item;
                 if (menuItem.Visible)
@@ -300,6 +293,12 @@ namespace DevExpress.XtraRichEdit
             strip.Closed += delegate { BeginInvoke(new Action(strip.Dispose)); };
             if (strip.Items.Count > 0)
                 strip.Show(this, e.Location);
+        }
+
+        /// <summary>A read-only editor allows only the commands that leave the text as it is.</summary>
+        private bool Allows(RichEditCommandId id)
+        {
+            return !ReadOnly || id == RichEditCommandId.CopySelection || id == RichEditCommandId.SelectAll;
         }
     }
 
@@ -314,10 +313,10 @@ namespace DevExpress.XtraRichEdit
         {
             switch (id)
             {
-                case RichEditCommandId.CutSelection: return new CutSelectionCommand(control);
-                case RichEditCommandId.CopySelection: return new CopySelectionCommand(control);
-                case RichEditCommandId.PasteSelection: return new PasteSelectionCommand(control);
-                case RichEditCommandId.SelectAll: return new SelectAllCommand(control);
+                case RichEditCommandId.CutSelection: return new RichEditCommand("Cut", control.Cut);
+                case RichEditCommandId.CopySelection: return new RichEditCommand("Copy", control.Copy);
+                case RichEditCommandId.PasteSelection: return new RichEditCommand("Paste", control.Paste);
+                case RichEditCommandId.SelectAll: return new RichEditCommand("Select All", control.SelectAll);
                 default: return null;
             }
         }
@@ -337,41 +336,15 @@ namespace DevExpress.XtraRichEdit.Commands
 {
     public enum RichEditCommandId { CutSelection, CopySelection, PasteSelection, SelectAll }
 
-    public abstract class RichEditCommand
+    /// <summary>An editing command: its menu caption and what it does.</summary>
+    public class RichEditCommand
     {
-        protected RichEditCommand(RichEditControl control) { Control = control; }
+        private readonly Action execute;
 
-        public RichEditControl Control { get; }
-        public abstract string MenuCaption { get; }
-        public abstract void Execute();
-    }
+        internal RichEditCommand(string menuCaption, Action execute) { MenuCaption = menuCaption; this.execute = execute; }
 
-    public class CutSelectionCommand : RichEditCommand
-    {
-        public CutSelectionCommand(RichEditControl control) : base(control) { }
-        public override string MenuCaption { get { return "Cut"; } }
-        public override void Execute() { Control.Cut(); }
-    }
-
-    public class CopySelectionCommand : RichEditCommand
-    {
-        public CopySelectionCommand(RichEditControl control) : base(control) { }
-        public override string MenuCaption { get { return "Copy"; } }
-        public override void Execute() { Control.Copy(); }
-    }
-
-    public class PasteSelectionCommand : RichEditCommand
-    {
-        public PasteSelectionCommand(RichEditControl control) : base(control) { }
-        public override string MenuCaption { get { return "Paste"; } }
-        public override void Execute() { Control.Paste(); }
-    }
-
-    public class SelectAllCommand : RichEditCommand
-    {
-        public SelectAllCommand(RichEditControl control) : base(control) { }
-        public override string MenuCaption { get { return "Select All"; } }
-        public override void Execute() { Control.SelectAll(); }
+        public string MenuCaption { get; }
+        public void Execute() { execute(); }
     }
 }
 
@@ -415,15 +388,13 @@ namespace DevExpress.XtraRichEdit.API.Native
         internal DocumentPosition(int position) { this.position = position; }
 
         public int ToInt() { return position; }
-
-        public override string ToString() { return position.ToString(); }
     }
 
     /// <summary>A stretch of the document. It follows later edits: text inserted or removed before it moves it.</summary>
     public class DocumentRange
     {
         internal int start, end;
-        internal readonly Document wholeOf;
+        private readonly Document wholeOf;
 
         internal DocumentRange(int start, int end, Document wholeOf = null)
         {
@@ -436,7 +407,6 @@ namespace DevExpress.XtraRichEdit.API.Native
         internal int EndPos { get { return wholeOf != null ? wholeOf.Length : end; } }
 
         public DocumentPosition Start { get { return new DocumentPosition(StartPos); } }
-        public DocumentPosition End { get { return new DocumentPosition(EndPos); } }
         public int Length { get { return EndPos - StartPos; } }
     }
 
@@ -537,12 +507,7 @@ namespace DevExpress.XtraRichEdit.API.Native
 
         public void Replace(DocumentRange range, string text) { Edit(range.StartPos, range.EndPos, RichEditControl.Normalize(text)); }
 
-        public DocumentRange InsertText(DocumentPosition position, string text)
-        {
-            string insert = RichEditControl.Normalize(text);
-            Edit(position.ToInt(), position.ToInt(), insert);
-            return Track(position.ToInt(), position.ToInt() + insert.Length);
-        }
+        public void InsertText(DocumentPosition position, string text) { Edit(position.ToInt(), position.ToInt(), RichEditControl.Normalize(text)); }
 
         /// <summary>Inserts the RTF's content with its formatting at the position.</summary>
         public void InsertRtfText(DocumentPosition position, string rtfText)
@@ -630,7 +595,7 @@ namespace DevExpress.XtraRichEdit.API.Native
                 this.document = document;
                 this.text = text;
                 this.options = options;
-                this.range = range.wholeOf != null ? range : document.Track(range.StartPos, range.EndPos);
+                this.range = range;
             }
 
             public DocumentRange CurrentResult { get; private set; }

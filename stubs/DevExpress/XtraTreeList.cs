@@ -75,8 +75,7 @@ namespace DevExpress.XtraTreeList
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
-        public TreeListNode OldNode { get; }
+        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { }
     }
 
     public delegate void CalcNodeDragImageIndexEventHandler(object sender, CalcNodeDragImageIndexEventArgs e);
@@ -170,18 +169,15 @@ namespace DevExpress.XtraTreeList
     /// <summary>The node under a dragged node and the index of the drag image drawn beside it.</summary>
     public class DragScrollInfo
     {
-        private int imageIndex = -1;
-
         internal TreeListNode Node;
-
-        internal int ImageIndex { get { return imageIndex; } set { imageIndex = value; } }
+        internal int imageIndex;
     }
 
     /// <summary>
-    /// A tree of nodes with one value per column; each row shows the first visible column's value. Rows
-    /// are painted through CustomDrawNodeIndent/Images/Cell (a handler that sets Handled paints that part
-    /// itself). When AllowDrop is on, a node can be dragged onto the tree; DragOver/DragDrop handlers do
-    /// the moving. ShowEditor opens an in-place TextEdit over the focused row.
+    /// A tree of nodes with one value per column; each row's cell holds the first visible column's value.
+    /// Rows are painted through CustomDrawNodeIndent/Images/Cell: the cell by its handler alone, the images
+    /// by the tree unless a handler sets Handled. When AllowDrop is on, a node can be dragged onto the tree;
+    /// DragOver/DragDrop handlers do the moving. ShowEditor opens an in-place TextEdit over the focused row.
     /// </summary>
     public class TreeList : TreeView, ISupportInitialize
     {
@@ -228,7 +224,7 @@ namespace DevExpress.XtraTreeList
         public new BorderStyles BorderStyle
         {
             get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Simple; }
-            set { base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
+            set { base.BorderStyle = value.ToWinForms(); }
         }
 
         public TreeListViewInfo ViewInfo { get { return viewInfo ?? (viewInfo = CreateViewInfo()); } }
@@ -333,7 +329,7 @@ namespace DevExpress.XtraTreeList
             TreeListNode node = NodeAt(pt);
             if (node == null)
                 return new TreeListHitInfo(null, HitInfoType.None, pt);
-            int indentEnd = IndentWidth(node), imagesEnd = indentEnd + ImageWidth(SelectImageList) + ImageWidth(StateImageList);
+            int indentEnd = IndentWidth(node), imagesEnd = CellLeft(node);
             HitInfoType type = HitInfoType.Cell;
             if (pt.X < indentEnd)
                 type = pt.X >= indentEnd - Indent && node.HasChildren ? HitInfoType.Button : HitInfoType.RowIndent;
@@ -353,7 +349,7 @@ namespace DevExpress.XtraTreeList
                 return;
             node.View.EnsureVisible();
             Rectangle row = RowBounds(node) ?? Rectangle.Empty;
-            int left = IndentWidth(node) + ImageWidth(SelectImageList) + ImageWidth(StateImageList);
+            int left = CellLeft(node);
             var editor = new InplaceEditor { Font = Font, Text = Convert.ToString(node.GetValue(column.AbsoluteIndex)) };
             editor.Bounds = new Rectangle(left, row.Y + Math.Max(0, (row.Height - editor.Height) / 2), Math.Max(20, row.Width - left), editor.Height);
             editor.KeyDown += (s, e) => RaiseEditorKeyDown(e);
@@ -461,11 +457,11 @@ namespace DevExpress.XtraTreeList
             TreeListNode node = NodeAt(PointToClient(new Point(e.X, e.Y)));
             DragScrollInfo info = ViewInfo.dragInfo ?? (ViewInfo.dragInfo = new DragScrollInfo());
             info.Node = node;
-            info.ImageIndex = -1;
+            info.imageIndex = -1;
             base.OnDragOver(e);
-            var args = new CalcNodeDragImageIndexEventArgs(node, e, info.ImageIndex);
+            var args = new CalcNodeDragImageIndexEventArgs(node, e, info.imageIndex);
             CalcNodeDragImageIndex?.Invoke(this, args);
-            info.ImageIndex = args.ImageIndex;
+            info.imageIndex = args.ImageIndex;
             InvalidateDragArrow();
         }
 
@@ -499,7 +495,7 @@ namespace DevExpress.XtraTreeList
             if (node.HasChildren)
                 DrawExpandButton(g, new Rectangle(indentEnd - Indent, row.Y, Indent, row.Height), node.Expanded);
 
-            int selectWidth = ImageWidth(SelectImageList), imagesEnd = indentEnd + selectWidth + ImageWidth(StateImageList);
+            int selectWidth = ImageWidth(SelectImageList), imagesEnd = CellLeft(node);
             var images = new CustomDrawNodeImagesEventArgs(g, new Rectangle(indentEnd, row.Y, imagesEnd - indentEnd, row.Height), node);
             CustomDrawNodeImages?.Invoke(this, images);
             if (!images.Handled)
@@ -513,22 +509,13 @@ namespace DevExpress.XtraTreeList
             var appearance = new AppearanceObject
             {
                 Font = source.Options.UseFont ? source.Font : Font,
-                ForeColor = source.Options.UseForeColor ? source.ForeColor : (node.Focused ? SystemColors.HighlightText : ForeColor),
-                BackColor = source.Options.UseBackColor ? source.BackColor : (node.Focused ? SystemColors.Highlight : BackColor)
+                ForeColor = source.Options.UseForeColor ? source.ForeColor : (node.Focused ? SystemColors.HighlightText : ForeColor)
             };
             Rectangle cellBounds = new Rectangle(imagesEnd, row.Y, Math.Max(0, row.Right - imagesEnd), row.Height);
-            var cell = new CustomDrawNodeCellEventArgs(g, cellBounds, node, column, Convert.ToString(node.GetValue(column == null ? 0 : column.AbsoluteIndex)), appearance);
-            CustomDrawNodeCell?.Invoke(this, cell);
-            if (!cell.Handled)
-            {
-                using (var back = new SolidBrush(appearance.BackColor))
-                    g.FillRectangle(back, cellBounds);
-                TextRenderer.DrawText(g, cell.CellText, appearance.Font, cellBounds, appearance.ForeColor,
-                    TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
-            }
+            CustomDrawNodeCell?.Invoke(this, new CustomDrawNodeCellEventArgs(g, cellBounds, node, column, Convert.ToString(node.GetValue(column == null ? 0 : column.AbsoluteIndex)), appearance));
 
             DragScrollInfo drag = ViewInfo.dragInfo;
-            Image arrow = drag != null && drag.Node == node ? Painter.NodeDragImages[drag.ImageIndex] : null;
+            Image arrow = drag != null && drag.Node == node ? Painter.NodeDragImages[drag.imageIndex] : null;
             if (arrow != null)
                 g.DrawImage(arrow, row.X, row.Y + (row.Height - arrow.Height) / 2, arrow.Width, arrow.Height);
         }
@@ -610,6 +597,9 @@ namespace DevExpress.XtraTreeList
 
         private int IndentWidth(TreeListNode node) { return (node.Level + 1) * Indent; }
 
+        /// <summary>Where a node's cell starts: after its indent and images.</summary>
+        private int CellLeft(TreeListNode node) { return IndentWidth(node) + ImageWidth(SelectImageList) + ImageWidth(StateImageList); }
+
         private static int ImageWidth(object images) { return images is ImageList list ? list.ImageSize.Width + 2 : 0; }
 
         private static void DrawImage(Graphics g, object images, int index, int x, Rectangle row)
@@ -635,33 +625,25 @@ namespace DevExpress.XtraTreeList
         private List<TreeListNode> VisibleNodes()
         {
             var result = new List<TreeListNode>();
-            AddVisible(Nodes, result);
+            AddNodes(Nodes, true, result);
             return result;
-        }
-
-        private static void AddVisible(TreeListNodes nodes, List<TreeListNode> result)
-        {
-            foreach (TreeListNode node in nodes)
-            {
-                result.Add(node);
-                if (node.Expanded)
-                    AddVisible(node.Nodes, result);
-            }
         }
 
         private TreeListNode FindFirst(Predicate<TreeListNode> match)
         {
             var order = new List<TreeListNode>();
-            CollectAll(Nodes, order);
+            AddNodes(Nodes, false, order);
             return order.Find(match);
         }
 
-        private static void CollectAll(TreeListNodes nodes, List<TreeListNode> result)
+        /// <summary>Adds the nodes in row order; with visibleOnly, not the children of a collapsed node.</summary>
+        private static void AddNodes(TreeListNodes nodes, bool visibleOnly, List<TreeListNode> result)
         {
             foreach (TreeListNode node in nodes)
             {
                 result.Add(node);
-                CollectAll(node.Nodes, result);
+                if (!visibleOnly || node.Expanded)
+                    AddNodes(node.Nodes, visibleOnly, result);
             }
         }
     }
@@ -864,8 +846,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
 {
     public class RowInfo : Utils.Drawing.GraphicsInfoArgs
     {
-        internal RowInfo(TreeListNode node, Rectangle bounds) { Node = node; Bounds = bounds; }
-        public TreeListNode Node { get; }
+        internal RowInfo(Rectangle bounds) { Bounds = bounds; }
     }
 
     /// <summary>The rows currently laid out in the client area, by node.</summary>
@@ -880,7 +861,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
             get
             {
                 Rectangle? bounds = treeList.RowBounds(node);
-                return bounds.HasValue ? new RowInfo(node, bounds.Value) : null;
+                return bounds.HasValue ? new RowInfo(bounds.Value) : null;
             }
         }
     }

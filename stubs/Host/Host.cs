@@ -8,10 +8,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using ObroVik.MSO;
-using ObroVik.StandIn;
 using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace OutlookHost
@@ -134,12 +132,10 @@ namespace OutlookHost
         /// <summary>Replies in the main window's reading pane; returns the inline reply (null if nothing opened).</summary>
         public Outlook.MailItemClass ReplyInline(Outlook.MailItemClass mail)
         {
-            Select(mail);
-            Activate(Explorer);
             respondInline = true;
             try
             {
-                Module.RibbonControlExecute("Reply");
+                respond(mail, "Reply");
             }
             finally
             {
@@ -199,17 +195,12 @@ namespace OutlookHost
                 ((Outlook.ExplorerClass)window).Activate();
         }
 
-        /// <summary>A key pressed in the window in front (as the add-in's keyboard hook sees it); true if it was used.</summary>
-        public bool KeyDown(Keys keyData)
-        {
-            return KeyDown(keyData, null);
-        }
-
         /// <summary>
-        /// The add-in sees the key first. Then Ctrl+V runs the Paste command into the host editor that has the focus
-        /// (the body when none), and Ctrl+C / Ctrl+X copy or cut from it to the clipboard.
+        /// A key pressed in the window in front (as the add-in's keyboard hook sees it); true if it was used. The add-in
+        /// sees the key first. Then Ctrl+V runs the Paste command into the host editor that has the focus (the body when
+        /// none), and Ctrl+C / Ctrl+X copy or cut from it to the clipboard.
         /// </summary>
-        internal bool KeyDown(Keys keyData, TextBoxBase hostEditor)
+        public bool KeyDown(Keys keyData, TextBoxBase hostEditor = null)
         {
             Keys key = keyData & Keys.KeyCode;
             bool ctrl = (keyData & Keys.Control) != 0;
@@ -240,20 +231,6 @@ namespace OutlookHost
                 return true;
             }
             return false;
-        }
-
-        /// <summary>Runs the window messages until the condition holds or the time is up; returns the condition.</summary>
-        public static bool PumpUntil(Func<bool> condition, int timeoutMilliseconds)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(timeoutMilliseconds);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                    return false;
-                System.Windows.Forms.Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return true;
         }
 
         /// <summary>
@@ -326,9 +303,7 @@ namespace OutlookHost
         {
             Assembly addin = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == Path.GetFileNameWithoutExtension(AddinFileName))
                 ?? Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), AddinFileName));
-            Type module = addin.GetType(AddinClassName)
-                ?? addin.GetTypes().First(t => typeof(ADXAddinModule).IsAssignableFrom(t) && !t.IsAbstract);
-            return (ADXAddinModule)Activator.CreateInstance(module);
+            return (ADXAddinModule)Activator.CreateInstance(addin.GetType(AddinClassName));
         }
 
         /// <summary>The host's own commands, run when no add-in handler cancelled them.</summary>

@@ -95,17 +95,16 @@ namespace OutlookHost
         }
 
         /// <summary>Replaces the clipboard's contents with the text and, if given, its rich text.</summary>
-        internal static bool Write(string text, string rtf)
+        internal static void Write(string text, string rtf)
         {
             if (!OpenClipboard(IntPtr.Zero))
-                return false;
+                return;
             try
             {
                 EmptyClipboard();
                 write(CF_UNICODETEXT, Encoding.Unicode.GetBytes(text + "\0"));
                 if (rtf != null)
                     write(rtfFormat, Encoding.UTF8.GetBytes(rtf + "\0"));
-                return true;
             }
             finally
             {

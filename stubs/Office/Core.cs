@@ -78,8 +78,7 @@ namespace Microsoft.Office.Core
         {
             foreach (CommandBarControl control in Controls)
             {
-                if ((Type == null || Type == System.Type.Missing || (MsoControlType)Type == control.Type)
-                    && (Id == null || Id == System.Type.Missing || Convert.ToInt32(Id) == control.Id))
+                if ((MsoControlType)Type == control.Type && Convert.ToInt32(Id) == control.Id)
                     return control;
             }
             return null;

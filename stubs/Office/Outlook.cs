@@ -37,7 +37,7 @@ namespace Microsoft.Office.Interop.Outlook
         {
             Name = name;
             Version = version;
-            session = new NameSpaceClass(this, profileName);
+            session = new NameSpaceClass(profileName);
             Explorers = new Explorers();
             Inspectors = new Inspectors();
             LanguageSettings = new LanguageSettings(CultureInfo.InstalledUICulture, CultureInfo.CurrentUICulture);
@@ -54,11 +54,9 @@ namespace Microsoft.Office.Interop.Outlook
             get { return session; }
         }
 
-        /// <summary>The explorer that was in front last, or the first one.</summary>
+        /// <summary>The explorer that was in front last.</summary>
         public Explorer ActiveExplorer()
         {
-            if (activeExplorer == null && Explorers.Count > 0)
-                return Explorers[1];
             return activeExplorer;
         }
 
@@ -94,17 +92,15 @@ namespace Microsoft.Office.Interop.Outlook
     /// <summary>The session of the host's profile: its address book, its default folders and its sending accounts.</summary>
     public class NameSpaceClass : NameSpace
     {
-        private readonly Dictionary<OlDefaultFolders, MAPIFolder> folders = new Dictionary<OlDefaultFolders, MAPIFolder>();
+        private readonly MAPIFolder contacts = new MAPIFolder();
 
-        internal NameSpaceClass(ApplicationClass application, string profileName)
+        internal NameSpaceClass(string profileName)
         {
-            Application = application;
             CurrentProfileName = profileName;
             AddressLists = new AddressLists();
             Accounts = new Accounts();
         }
 
-        internal ApplicationClass Application { get; private set; }
         public string CurrentProfileName { get; private set; }
         public AddressLists AddressLists { get; private set; }
         /// <summary>Read by late binding.</summary>
@@ -115,13 +111,10 @@ namespace Microsoft.Office.Interop.Outlook
             return new Recipient(this, RecipientName);
         }
 
-        /// <summary>The profile's folder of that kind (empty until the host puts items in it).</summary>
+        /// <summary>The profile's contacts folder, the one kind there is (empty until the host puts items in it).</summary>
         public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType)
         {
-            MAPIFolder folder;
-            if (!folders.TryGetValue(FolderType, out folder))
-                folders[FolderType] = folder = new MAPIFolder(FolderType == OlDefaultFolders.olFolderContacts ? "Contacts" : FolderType.ToString());
-            return folder;
+            return contacts;
         }
 
         /// <summary>The address book entry with this name or address, or null.</summary>
@@ -144,19 +137,18 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class MAPIFolder
     {
-        internal MAPIFolder(string name)
+        internal MAPIFolder()
         {
-            Name = name;
             Items = new Items();
         }
 
-        public string Name { get; private set; }
         public Items Items { get; private set; }
     }
 
-    public class Items
+    /// <summary>What the object model's collections share: Count and an indexer that counts from 1.</summary>
+    public abstract class OneBasedCollection<T>
     {
-        private readonly List<object> items = new List<object>();
+        protected readonly List<T> items = new List<T>();
 
         public int Count
         {
@@ -164,11 +156,14 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         /// <summary>1-based.</summary>
-        public object this[object Index]
+        public T this[object Index]
         {
             get { return items[Convert.ToInt32(Index) - 1]; }
         }
+    }
 
+    public class Items : OneBasedCollection<object>
+    {
         // Host side.
         public void Add(object item)
         {
@@ -223,22 +218,39 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
-    /// <summary>A main window: a folder's item list with a reading pane, where a reply can be written inline.</summary>
-    public class ExplorerClass : Explorer
+    /// <summary>
+    /// Host side: what explorers and inspectors share: the host window that shows one (null for an inspector that
+    /// is not shown) and the panel of that window where task panes dock.
+    /// </summary>
+    public abstract class WindowClass
     {
         private readonly ApplicationClass application;
 
-        // Host side: the window that shows this explorer and the panel where task panes dock.
-        public ExplorerClass(ApplicationClass application, Form window, Control regionPanel)
+        protected WindowClass(ApplicationClass application, Form window, Control regionPanel)
         {
             this.application = application;
             Window = window;
             RegionPanel = regionPanel;
         }
 
-        // Host side.
         public Form Window { get; private set; }
         public Control RegionPanel { get; private set; }
+
+        /// <summary>Brings the explorer or inspector in front (the host calls it when its window is activated).</summary>
+        public void Activate()
+        {
+            application.Activate(this);
+        }
+    }
+
+    /// <summary>A main window: a folder's item list with a reading pane, where a reply can be written inline.</summary>
+    public class ExplorerClass : WindowClass, Explorer
+    {
+        // Host side: the window that shows this explorer and the panel where task panes dock.
+        public ExplorerClass(ApplicationClass application, Form window, Control regionPanel) : base(application, window, regionPanel)
+        {
+        }
+
         /// <summary>Host side: the items selected in the list, in order.</summary>
         public List<object> SelectedItems { get; } = new List<object>();
 
@@ -252,32 +264,13 @@ namespace Microsoft.Office.Interop.Outlook
 
         /// <summary>The Word document of the inline reply, or null. Read by late binding.</summary>
         public Word.Document ActiveInlineResponseWordEditor { get; set; }
-
-        /// <summary>Brings the explorer in front (the host calls it when its window is activated).</summary>
-        public void Activate()
-        {
-            application.Activate(this);
-        }
     }
 
-    public class Selection
+    public class Selection : OneBasedCollection<object>
     {
-        private readonly List<object> items;
-
         internal Selection(IEnumerable<object> items)
         {
-            this.items = new List<object>(items);
-        }
-
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        /// <summary>1-based.</summary>
-        public object this[object Index]
-        {
-            get { return items[Convert.ToInt32(Index) - 1]; }
+            this.items.AddRange(items);
         }
     }
 
@@ -295,25 +288,17 @@ namespace Microsoft.Office.Interop.Outlook
     }
 
     /// <summary>A window showing one item; the mail body is a Word document.</summary>
-    public class InspectorClass : Inspector
+    public class InspectorClass : WindowClass, Inspector
     {
-        private readonly ApplicationClass application;
-
         // Host side: the item, its body document, the window that shows them (null for an inspector that is not
         // shown) and the panel where task panes dock.
         public InspectorClass(ApplicationClass application, object item, Word.Document document, Form window, Control regionPanel)
+            : base(application, window, regionPanel)
         {
-            this.application = application;
             CurrentItem = item;
             WordEditor = document;
-            Window = window;
-            RegionPanel = regionPanel;
             CommandBars = new CommandBars();
         }
-
-        // Host side.
-        public Form Window { get; private set; }
-        public Control RegionPanel { get; private set; }
 
         public object CurrentItem { get; private set; }
         public object WordEditor { get; private set; }
@@ -329,29 +314,10 @@ namespace Microsoft.Office.Interop.Outlook
         {
             get { return null; }
         }
-
-        /// <summary>Brings the inspector in front (the host calls it when its window is activated).</summary>
-        public void Activate()
-        {
-            application.Activate(this);
-        }
     }
 
-    public class Explorers
+    public class Explorers : OneBasedCollection<Explorer>
     {
-        private readonly List<Explorer> items = new List<Explorer>();
-
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        /// <summary>1-based.</summary>
-        public Explorer this[object Index]
-        {
-            get { return items[Convert.ToInt32(Index) - 1]; }
-        }
-
         // Host side.
         public void Add(Explorer explorer)
         {
@@ -361,23 +327,10 @@ namespace Microsoft.Office.Interop.Outlook
 
     public delegate void InspectorsEvents_NewInspectorEventHandler(Inspector Inspector);
 
-    public class Inspectors
+    public class Inspectors : OneBasedCollection<Inspector>
     {
-        private readonly List<Inspector> items = new List<Inspector>();
-
         /// <summary>Raised when the host opens an inspector.</summary>
         public event InspectorsEvents_NewInspectorEventHandler NewInspector;
-
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        /// <summary>1-based.</summary>
-        public Inspector this[object Index]
-        {
-            get { return items[Convert.ToInt32(Index) - 1]; }
-        }
 
         // Host side: an opened inspector, and one that closed.
         public void Add(Inspector inspector)

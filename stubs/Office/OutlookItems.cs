@@ -11,7 +11,6 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlMailRecipientType
     {
-        olOriginator = 0,
         olTo = 1,
         olCC = 2,
         olBCC = 3
@@ -19,17 +18,13 @@ namespace Microsoft.Office.Interop.Outlook
 
     public enum OlBodyFormat
     {
-        olFormatUnspecified = 0,
         olFormatPlain = 1,
-        olFormatHTML = 2,
-        olFormatRichText = 3
+        olFormatHTML = 2
     }
 
     public enum OlEditorType
     {
-        olEditorText = 1,
         olEditorHTML = 2,
-        olEditorRTF = 3,
         olEditorWord = 4
     }
 
@@ -285,27 +280,15 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    public class Recipients
+    public class Recipients : OneBasedCollection<Recipient>
     {
         private readonly MailItemClass mail;
         private readonly NameSpaceClass session;
-        private readonly List<Recipient> items = new List<Recipient>();
 
         internal Recipients(MailItemClass mail, NameSpaceClass session)
         {
             this.mail = mail;
             this.session = session;
-        }
-
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        /// <summary>1-based.</summary>
-        public Recipient this[int index]
-        {
-            get { return items[index - 1]; }
         }
 
         /// <summary>Adds a To recipient, not yet resolved.</summary>
@@ -436,34 +419,22 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    public class Attachments
+    public class Attachments : OneBasedCollection<Attachment>
     {
         private readonly MailItemClass mail;
-        private readonly List<Attachment> items = new List<Attachment>();
 
         internal Attachments(MailItemClass mail)
         {
             this.mail = mail;
         }
 
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        /// <summary>1-based.</summary>
-        public Attachment this[object Index]
-        {
-            get { return items[Convert.ToInt32(Index) - 1]; }
-        }
-
-        /// <summary>Attaches the file (which must exist); DisplayName defaults to the file name.</summary>
+        /// <summary>Attaches the file (which must exist); the add-in gives no DisplayName, so the file name shows.</summary>
         public Attachment Add(object Source, object Type, object Position, object DisplayName)
         {
             string path = (string)Source;
             if (!File.Exists(path))
                 throw new FileNotFoundException("Cannot attach the file.", path);
-            return Add(new Attachment(path, DisplayName is string ? (string)DisplayName : Path.GetFileName(path)));
+            return Add(new Attachment(Path.GetFileName(path)));
         }
 
         internal Attachment Add(Attachment attachment)
@@ -476,37 +447,22 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class Attachment
     {
-        internal Attachment(string pathName, string displayName)
+        internal Attachment(string fileName)
         {
-            PathName = pathName;
-            DisplayName = displayName;
+            FileName = fileName;
         }
 
-        public string FileName
-        {
-            get { return Path.GetFileName(PathName); }
-        }
+        public string FileName { get; private set; }
 
-        // Host side: the attached file and the name shown.
-        public string PathName { get; private set; }
-        public string DisplayName { get; private set; }
+        // Host side: the name shown.
+        public string DisplayName
+        {
+            get { return FileName; }
+        }
     }
 
-    public class AddressLists
+    public class AddressLists : OneBasedCollection<AddressList>
     {
-        private readonly List<AddressList> items = new List<AddressList>();
-
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        /// <summary>1-based.</summary>
-        public AddressList this[object Index]
-        {
-            get { return items[Convert.ToInt32(Index) - 1]; }
-        }
-
         // Host side.
         public void Add(AddressList list)
         {
@@ -527,21 +483,8 @@ namespace Microsoft.Office.Interop.Outlook
         public AddressEntries AddressEntries { get; private set; }
     }
 
-    public class AddressEntries
+    public class AddressEntries : OneBasedCollection<AddressEntry>
     {
-        private readonly List<AddressEntry> items = new List<AddressEntry>();
-
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        /// <summary>1-based.</summary>
-        public AddressEntry this[object Index]
-        {
-            get { return items[Convert.ToInt32(Index) - 1]; }
-        }
-
         // Host side.
         public void Add(AddressEntry entry)
         {

@@ -13,7 +13,6 @@ namespace Microsoft.Office.Interop.Word
         Application Application { get; }
         Bookmarks Bookmarks { get; }
         Range Content { get; }
-        Range Range(ref object Start, ref object End);
     }
 
     public interface Document : _Document
@@ -63,6 +62,7 @@ namespace Microsoft.Office.Interop.Word
             get { return new Range(this, 0, Editor.TextLength); }
         }
 
+        // Host side.
         public Range Range(ref object Start, ref object End)
         {
             return new Range(this, Convert.ToInt32(Start), Convert.ToInt32(End));
@@ -222,7 +222,6 @@ namespace Microsoft.Office.Interop.Word
     public class Range
     {
         private readonly DocumentClass document;
-        private Find find;
 
         internal Range(DocumentClass document, int start, int end)
         {
@@ -236,7 +235,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Find Find
         {
-            get { return find ?? (find = new Find(this)); }
+            get { return new Find(this); }
         }
 
         internal DocumentClass Document
@@ -266,13 +265,10 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>
     /// Finds text in its range: the first call from the range's start, later calls from the range's end, up to
     /// the end of the range as it was given (which moves with edits inside it). A match narrows the range to the
-    /// found text; a replace puts the new text there.
+    /// found text.
     /// </summary>
     public class Find
     {
-        private const int wdReplaceOne = 1;
-        private const int wdReplaceAll = 2;
-
         private readonly Range range;
         private readonly int tail;
         private bool searched;
@@ -290,44 +286,25 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Missing arguments take the Find's own Text, Word's case-insensitive match and no replace; the other
-        /// options are not looked at. Returns whether anything was found.
+        /// Finds the Find's own Text, case-insensitive as Word matches by default; the add-in passes every argument
+        /// missing, so none is looked at. Returns whether the text was found.
         /// </summary>
         public bool Execute(ref object FindText, ref object MatchCase, ref object MatchWholeWord,
             ref object MatchWildcards, ref object MatchSoundsLike, ref object MatchAllWordForms, ref object Forward,
             ref object Wrap, ref object Format, ref object ReplaceWith, ref object Replace, ref object MatchKana,
             ref object MatchDiacritics, ref object MatchAlefHamza, ref object MatchControl)
         {
-            string find = DocumentClass.FromWord(given(FindText) ? (string)FindText : Text ?? "");
-            StringComparison comparison = given(MatchCase) && (bool)MatchCase
-                ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
-            string replaceWith = given(ReplaceWith) ? (string)ReplaceWith : null;
-            int replace = given(Replace) && replaceWith != null ? Convert.ToInt32(Replace) : 0;
-
-            bool found = false;
+            string find = DocumentClass.FromWord(Text ?? "");
             int from = searched ? range.End : range.Start;
             searched = true;
-            do
-            {
-                string text = range.Document.Editor.Text;
-                int stop = text.Length - tail;
-                int pos = find.Length > 0 && stop - from >= find.Length ? text.IndexOf(find, from, stop - from, comparison) : -1;
-                if (pos < 0)
-                    break;
-                found = true;
-                range.Start = pos;
-                range.End = pos + find.Length;
-                if (replace == wdReplaceOne || replace == wdReplaceAll)
-                    range.Text = replaceWith;
-                from = range.End;
-            }
-            while (replace == wdReplaceAll);
-            return found;
-        }
-
-        private static bool given(object argument)
-        {
-            return argument != null && argument != Type.Missing;
+            string text = range.Document.Editor.Text;
+            int stop = text.Length - tail;
+            int pos = find.Length > 0 && stop - from >= find.Length ? text.IndexOf(find, from, stop - from, StringComparison.OrdinalIgnoreCase) : -1;
+            if (pos < 0)
+                return false;
+            range.Start = pos;
+            range.End = pos + find.Length;
+            return true;
         }
     }
 }

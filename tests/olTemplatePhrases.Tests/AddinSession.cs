@@ -74,10 +74,21 @@ namespace olTemplatePhrases.Tests
             return anchor.EndInvoke(started);
         }
 
-        /// <summary>Runs the window messages on the UI thread until the condition holds.</summary>
+        /// <summary>Runs the window messages on the UI thread until the condition holds or the time is up; returns the condition.</summary>
         public static bool WaitUntil(Func<bool> condition, int timeoutMilliseconds = 10000)
         {
-            return Run(() => Host.PumpUntil(condition, timeoutMilliseconds));
+            return Run(() =>
+            {
+                DateTime end = DateTime.Now.AddMilliseconds(timeoutMilliseconds);
+                while (!condition())
+                {
+                    if (DateTime.Now > end)
+                        return false;
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                return true;
+            });
         }
 
         /// <summary>Waits for a shown form of type T (one that matches, when a condition is given).</summary>
@@ -196,6 +207,14 @@ namespace olTemplatePhrases.Tests
         public static string TextOf(Form form)
         {
             return string.Join(" ", AllControls(form).Select(c => c.Text));
+        }
+
+        /// <summary>The text of the message box that opens next, answered with OK.</summary>
+        public static string MessageText()
+        {
+            string text = null;
+            Ui.Answer<MessageBoxForm>(DialogResult.OK, box => text = TextOf(box));
+            return text;
         }
 
         /// <summary>The tree of a tab of the pane (TabTemplates, TabFavorites, TabRecent).</summary>

@@ -281,14 +281,6 @@ namespace olTemplatePhrases.Tests
             return Ui.Begin(() => session.Host.MainWindow.AddinStrip.Items.Cast<ToolStripItem>().First(i => i.Text == caption).PerformClick());
         }
 
-        /// <summary>The text of the message box that opens next, answered with OK.</summary>
-        private static string MessageText()
-        {
-            string text = null;
-            Ui.Answer<MessageBoxForm>(DialogResult.OK, box => text = TextOf(box));
-            return text;
-        }
-
         private static void ClickLink(LinkLabel link)
         {
             typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });

@@ -256,9 +256,7 @@ namespace olTemplatePhrases.Tests
                 ucMainFormNew pane = session.PaneOfNewMail();
                 IAsyncResult connected = Ui.Begin(() => Click(pane, "contextItemAddSharedTemplates1"));
                 AnswerFileDialog(notes);
-                string message = null;
-                Ui.Answer<MessageBoxForm>(DialogResult.OK, box => message = TextOf(box));
-                Assert.Contains("cannot load the shared templates from \"" + notes + "\"", message);
+                Assert.Contains("cannot load the shared templates from \"" + notes + "\"", MessageText());
                 Ui.End(connected);
                 Assert.Equal("Bye", Ui.Run(() => Shape(pane.TabTemplates.Nodes)));
                 Connect(pane, team);
@@ -268,9 +266,7 @@ namespace olTemplatePhrases.Tests
             {
                 // The list names a file that is gone: the new mail's pane says so as it loads.
                 IAsyncResult opened = Ui.Begin(() => session.Host.NewMail());
-                string message = null;
-                Ui.Answer<MessageBoxForm>(DialogResult.OK, box => message = TextOf(box));
-                Assert.Contains("cannot find the shared templates file \"" + team + "\"", message);
+                Assert.Contains("cannot find the shared templates file \"" + team + "\"", MessageText());
                 Ui.End(opened);
                 Assert.Equal("Bye", Ui.Run(() => Shape(session.LiftLicenceLimit(session.PaneOf(session.Host.ComposeWindows.Last().Inspector)).TabTemplates.Nodes)));
             }

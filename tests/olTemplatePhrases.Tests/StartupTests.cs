@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using ObroVik.AddIns.Common.OL;
 using ObroVik.MSO;
 using Xunit;
@@ -34,8 +33,8 @@ namespace olTemplatePhrases.Tests
                 Assert.False(Ui.Run(() => session.Manager.TaskPaneItem.Enabled));
 
                 // A compose window gets a pane of its own.
-                OutlookHost.ComposeWindow mail = Ui.Run(() => session.Host.NewMail());
-                Assert.True(Ui.WaitUntil(() => session.PaneOf(mail.Inspector) != null));
+                OutlookHost.ComposeWindow mail = session.NewMail(false);
+                Assert.NotNull(session.PaneOf(mail.Inspector));
                 Assert.NotSame(pane, session.PaneOf(mail.Inspector));
             }
         }

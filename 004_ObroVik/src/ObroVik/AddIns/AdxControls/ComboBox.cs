@@ -17,7 +17,6 @@ namespace ObroVik.AddIns.AdxControls
 	public class ComboBox : TextBox
 	{
 		private List<object> items = new List<object>();
-		private bool showDropButton = true;
 		private ToolStripDropDown popup;
 		private ListBox list;
 
@@ -74,17 +73,11 @@ namespace ObroVik.AddIns.AdxControls
 			}
 		}
 
+		/// <summary>
+		/// Kept for the designer; the arrow button is always shown.
+		/// </summary>
 		[DefaultValue(true)]
-		public bool ShowDropButton
-		{
-			get { return showDropButton; }
-			set
-			{
-				showDropButton = value;
-				PerformLayout();
-				Invalidate();
-			}
-		}
+		public bool ShowDropButton { get; set; } = true;
 
 		/// <summary>
 		/// The most items the list shows before it scrolls.
@@ -118,7 +111,7 @@ namespace ObroVik.AddIns.AdxControls
 
 		protected override int ButtonsWidth
 		{
-			get { return showDropButton ? DPIUtils.GetSizeFromDpiInt(18) : 0; }
+			get { return DPIUtils.GetSizeFromDpiInt(18); }
 		}
 
 		private Rectangle buttonBounds
@@ -185,8 +178,6 @@ namespace ObroVik.AddIns.AdxControls
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			if (!showDropButton)
-				return;
 			Rectangle button = buttonBounds;
 			int size = DPIUtils.GetSizeFromDpiInt(8);
 			int x = button.Left + (button.Width - size) / 2, y = button.Top + (button.Height - size / 2) / 2;

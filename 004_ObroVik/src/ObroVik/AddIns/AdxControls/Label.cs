@@ -1,6 +1,4 @@
-using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace ObroVik.AddIns.AdxControls
@@ -14,18 +12,9 @@ namespace ObroVik.AddIns.AdxControls
 		public LabelType LabelType { get; set; }
 
 		/// <summary>
-		/// How AutoSize follows the text: GrowAndShrink fits the label to it, GrowOnly never makes
-		/// the label smaller than it is.
+		/// Kept for the designer; with AutoSize the label fits its text.
 		/// </summary>
 		[DefaultValue(AutoSizeMode.GrowAndShrink)]
 		public AutoSizeMode AutoSizeMode { get; set; } = AutoSizeMode.GrowAndShrink;
-
-		public override Size GetPreferredSize(Size proposedSize)
-		{
-			Size size = base.GetPreferredSize(proposedSize);
-			if (AutoSizeMode == AutoSizeMode.GrowOnly)
-				size = new Size(Math.Max(size.Width, Width), Math.Max(size.Height, Height));
-			return size;
-		}
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -28,7 +27,7 @@ namespace ObroVik.AddIns.AdxControls
 		}
 
 		/// <summary>
-		/// Selects the whole number when the box gets the focus, so typing replaces it.
+		/// Kept for the designer; the focus leaves the text as it is.
 		/// </summary>
 		[DefaultValue(false)]
 		public bool SelectAllOnFocus { get; set; }
@@ -38,13 +37,6 @@ namespace ObroVik.AddIns.AdxControls
 		/// </summary>
 		[DefaultValue(true)]
 		public bool UseDefaultStyle { get; set; } = true;
-
-		protected override void OnEnter(EventArgs e)
-		{
-			base.OnEnter(e);
-			if (SelectAllOnFocus)
-				Select(0, Text.Length);
-		}
 
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{

@@ -11,7 +11,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using HarmonyLib;
 
-namespace ObroVik.StandIn
+namespace OutlookHost
 {
     public static class ComInterop
     {
@@ -22,7 +22,7 @@ namespace ObroVik.StandIn
         {
             if (installed)
                 return;
-            Harmony harmony = new Harmony("ObroVik.StandIn.ComInterop");
+            Harmony harmony = new Harmony("OutlookHost.ComInterop");
             HarmonyMethod release = new HarmonyMethod(typeof(ComInterop).GetMethod(nameof(releasePrefix), BindingFlags.NonPublic | BindingFlags.Static));
             harmony.Patch(typeof(Marshal).GetMethod(nameof(Marshal.ReleaseComObject), new[] { typeof(object) }), release);
             harmony.Patch(typeof(Marshal).GetMethod(nameof(Marshal.FinalReleaseComObject), new[] { typeof(object) }), release);
