@@ -487,7 +487,7 @@ namespace olTemplatePhrases
                             SharedItem assignedBase = Owner.ConnectedBases.GetItem(new TemplateInfo(dropNode.Tag).FileName);
                             // At top level, or directly under a base's root folder, the item goes
                             // into the store's top list. parentFolderID stays -1.
-                            if (dropNode.ParentNode == null || dropNode.ParentNode == assignedBase.SharedFavoriteNode)
+                            if (dropNode.ParentNode == null || (assignedBase != null && dropNode.ParentNode == assignedBase.SharedFavoriteNode))
                             {
                                 if (new RawTemplateItem(dragFavorite).info.Status.HasFlag(TemplateStatus.Shared))
                                 {

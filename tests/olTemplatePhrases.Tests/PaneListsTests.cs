@@ -66,6 +66,31 @@ namespace olTemplatePhrases.Tests
         }
 
         [Fact]
+        public void FavoritesInsideAFavoriteFolderAreMovedAboveAndBelow()
+        {
+            // A favorites folder of the add-in's own database, as an earlier version kept them.
+            StartWith(Template("X", "x"), Template("Y", "y"), Template("Z", "z"));
+            Save(Ui.Run(() => new TemplateInfo(TemplateStatus.Favorite, Settings.TemplatesDatabase)),
+                Folder("Team", Template("X", "x"), Template("Y", "y"), Template("Z", "z")));
+            using (AddinSession session = AddinSession.Start())
+            {
+                ucMainFormNew pane = session.PaneOfNewMail();
+                TreeList favorites = TreeOf(pane.TabFavorites);
+                Ui.Run(() =>
+                {
+                    Tab(pane, 1);
+                    Node(favorites, "Team").Expanded = true;
+                });
+                Assert.True(Ui.WaitUntil(() => favorites.ViewInfo.RowsInfo[Node(favorites, "Z")] != null));
+                Drag(favorites, "Z", "X", -1);
+                Assert.Equal("Team(Z,X,Y)", Ui.Run(() => Shape(favorites.Nodes)));
+                Drag(favorites, "Z", "Y", 1);
+                Assert.Equal("Team(X,Y,Z)", Ui.Run(() => Shape(favorites.Nodes)));
+            }
+            Assert.True(Ui.WaitUntil(() => Shape(Load(TemplateStatus.Favorite, "")) == "Team(X,Y,Z)"));
+        }
+
+        [Fact]
         public void PastedTemplatesGoToTheTopOfRecentUntilTheOptionsClearIt()
         {
             StartWith(Template("A", "Alpha"), Template("B", "Beta"));
