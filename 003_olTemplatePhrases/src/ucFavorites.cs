@@ -546,7 +546,7 @@ namespace olTemplatePhrases
                         Guid draggedNodeGuid = new Guid(dragNode.GetValue("ID").ToString());
                         object dragFavorite = dragNode.Tag;
                         bool isDeleted = false;
-                        if (dragFavorite != null)
+                        if (dragFavorite != null && Owner.ConnectedBases.GetItem(new TemplateInfo(dragFavorite)) != null)
                         {
                             isDeleted = Owner.ConnectedBases.GetItem(new TemplateInfo(dragFavorite)).Favorites.DeleteItem(draggedNodeGuid, new TemplateInfo(TemplateStatus.Virtual, string.Empty), false);
                         }

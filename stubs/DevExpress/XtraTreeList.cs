@@ -586,10 +586,15 @@ namespace DevExpress.XtraTreeList
             finally { structureChanging--; }
         }
 
+        /// <summary>
+        /// Mono's tree collapses a selected node that is taken out; the selection is cleared first, so a moved node
+        /// keeps its expanded state and raises no collapse.
+        /// </summary>
         private void Relocate(TreeListNode node, TreeListNodes target, int index)
         {
             ChangeStructure(() =>
             {
+                SelectedNode = null;
                 node.Owner.RemoveCore(node);
                 target.InsertCore(Math.Max(0, Math.Min(index, target.Count)), node);
             });

@@ -91,6 +91,23 @@ namespace olTemplatePhrases.Tests
         }
 
         [Fact]
+        public void AFavoriteDroppedOntoAFavoriteFolderGoesIntoIt()
+        {
+            // A favorites folder of the add-in's own database, as an earlier version kept them.
+            StartWith(Template("X", "x"), Template("W", "w"));
+            Save(Ui.Run(() => new TemplateInfo(TemplateStatus.Favorite, Settings.TemplatesDatabase)), Folder("Team", Template("X", "x")), Template("W", "w"));
+            using (AddinSession session = AddinSession.Start())
+            {
+                ucMainFormNew pane = session.PaneOfNewMail();
+                TreeList favorites = TreeOf(pane.TabFavorites);
+                Tab(pane, 1);
+                Drag(favorites, "W", "Team", 0);
+                Assert.Equal("Team(X,W)", Ui.Run(() => Shape(favorites.Nodes)));
+            }
+            Assert.True(Ui.WaitUntil(() => Shape(Load(TemplateStatus.Favorite, "")) == "Team(X,W)"));
+        }
+
+        [Fact]
         public void PastedTemplatesGoToTheTopOfRecentUntilTheOptionsClearIt()
         {
             StartWith(Template("A", "Alpha"), Template("B", "Beta"));

@@ -229,6 +229,28 @@ namespace olTemplatePhrases.Tests
         }
 
         [Fact]
+        public void AMovedOpenFolderStaysOpenAndTheOrderOfMovesOutlastsALaterSave()
+        {
+            StartWith(Template("A", "a"), Folder("F", Template("C", "c")), Folder("G", Template("E", "e")));
+            using (AddinSession session = AddinSession.Start())
+            {
+                ucMainFormNew pane = session.PaneOfNewMail();
+                CustomDXTreeList tree = TreeOf(pane.TabTemplates);
+                Drag(tree, "F", "G", 1);
+                Assert.Equal("A,G(E),F(C)", Ui.Run(() => Shape(tree.Nodes)));
+                Assert.True(Ui.Run(() => Node(tree, "F").Expanded && ((FolderItem)Node(tree, "F").Tag).Expanded));
+                // Closing and opening the folders saves them again.
+                foreach (string name in new[] { "G", "F" })
+                {
+                    Press(pane, tree, name, Keys.Left);
+                    Press(pane, tree, name, Keys.Right);
+                }
+                Settle();
+            }
+            Assert.Equal("A,G(E),F(C)", Restarted());
+        }
+
+        [Fact]
         public void AShortcutGivenToATemplateIsTakenFromTheOneThatHadIt()
         {
             StartWith(Template("A", "a", shortCutIndex: 2), Template("B", "b"));

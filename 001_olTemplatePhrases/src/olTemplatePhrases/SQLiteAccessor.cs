@@ -1636,7 +1636,8 @@ namespace olTemplatePhrases
         }
 
         /// <summary>
-        /// Writes position = list index for each item and touches no other column. A null list is
+        /// Writes position = list index for each item and touches no other column; each item's
+        /// Position takes the same value, so a later save of the item keeps it. A null list is
         /// ignored.
         /// </summary>
         public static void reindexRows(Templates itemList, TemplateInfo info)
@@ -1678,6 +1679,7 @@ namespace olTemplatePhrases
                         item = new RawTemplateItem(n);
                         sql.Parameters.Add(new SQLiteParameter("@id", item.TreeId.ToString()));
                         sql.Parameters.Add(new SQLiteParameter("@position", position));
+                        ((BaseTemplateItem)n).Position = position;
                         position++;
                         sql.ExecuteNonQuery();
                     }

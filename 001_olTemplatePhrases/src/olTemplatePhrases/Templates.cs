@@ -1054,6 +1054,8 @@ namespace olTemplatePhrases
                 folder.ParentId = Parent.TreeId;
                 folder.info = new TemplateInfo(Parent);
             }
+            // Position is set to the actual index, as InsertChildTemplate does.
+            folder.Position = index;
             this.Insert(index, folder);
         }
 
