@@ -1,7 +1,8 @@
 // Stand-in for the Outlook host: the host's part for the add-in and no more. It makes the in-memory Outlook
 // application (its session, address book and inbox), the main window (explorer) and compose windows (inspectors),
 // loads the add-in from its own folder, raises the add-in's events in the host's order, and runs the built-in
-// commands (Reply, Reply all, Forward, Paste, ...) after the add-in's handlers for them.
+// commands (Reply, Reply all, Forward, Paste, ...) after the add-in's handlers for them; its HostShell step takes
+// the links the add-in opens, as the system shell does.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -71,6 +72,7 @@ namespace OutlookHost
         {
             ComInterop.Install();
             HostClipboard.Install();
+            HostShell.Install(this);
             Application = new Outlook.ApplicationClass("Outlook host stand-in", Version, "Outlook");
             fillSession();
             MainWindow = new ExplorerWindow(this);
@@ -111,6 +113,16 @@ namespace OutlookHost
                 object signatureRange = window.Document.Range(ref start, ref end);
                 window.Document.Bookmarks.Add(SignatureBookmark, ref signatureRange);
             });
+        }
+
+        /// <summary>A new mail with the given To, Subject and Body, as a mailto: link opens it.</summary>
+        public ComposeWindow NewMail(string to, string subject, string body)
+        {
+            Outlook.MailItemClass mail = new Outlook.MailItemClass(Application);
+            mail.To = to;
+            mail.Subject = subject;
+            mail.Body = body;
+            return openInspector(mail);
         }
 
         /// <summary>Reply, Reply all or Forward on a mail selected in the main window; null if nothing opened.</summary>

@@ -1,11 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using HarmonyLib;
 using ObroVik.AddIns.Templates;
 using Xunit;
 using static olTemplatePhrases.Tests.Steps;
@@ -15,15 +13,15 @@ namespace olTemplatePhrases.Tests
 {
     /// <summary>
     /// The Options dialog and its pages, the Manage Templates window, the licence and help dialogs,
-    /// the details window and the log; and the rules they rest on. Links are not opened: the
-    /// test's own patch records what Process.Start was asked to open.
+    /// the details window and the log; and the rules they rest on. The host takes the links the
+    /// add-in opens: web links go to an opener of the test's own that records them (Links).
     /// </summary>
     public class OptionsAndDialogsTests
     {
-        /// <summary>Each test starts clean (AddinSession.Clean), with the links recorded instead of opened.</summary>
+        /// <summary>Each test starts clean (AddinSession.Clean), with no link recorded.</summary>
         public OptionsAndDialogsTests()
         {
-            Links.Install();
+            Links.Clear();
             AddinSession.Clean();
         }
 
@@ -129,12 +127,11 @@ namespace olTemplatePhrases.Tests
         {
             using (AddinSession session = AddinSession.Start())
             {
-                Links.Opened.Clear();
                 IAsyncResult shown = ClickRibbon(session, "Manage Templates");
                 trialForm trial = Ui.WaitFor<trialForm>();
                 Assert.Contains(ObroVik.AddIns.Templates.Localization.ui.textTrialExpired, Ui.Run(() => TextOf(trial)));
                 Ui.Run(() => ClickLink(Find<LinkLabel>(trial, null)));
-                Assert.Equal(new[] { Strings.ProductBuyPage }, Links.Opened);
+                Assert.Equal(new[] { Strings.ProductBuyPage }, Links.Opened(1));
 
                 Ui.Begin(() =>
                 {
@@ -153,7 +150,6 @@ namespace olTemplatePhrases.Tests
         {
             using (AddinSession session = AddinSession.Start())
             {
-                Links.Opened.Clear();
                 // The window as the Manage button opens it once the licence check has passed.
                 DialogResult result = DialogResult.None;
                 IAsyncResult shown = Ui.Begin(() =>
@@ -168,7 +164,7 @@ namespace olTemplatePhrases.Tests
                 Ui.Begin(() => RoutedKeyDown(form.userControl.TabTemplates.Tree, Keys.Insert));
                 Ui.Answer<FormAddTemplateRibbon>(DialogResult.Cancel);
                 Ui.Run(() => RoutedKeyDown(form.userControl.TabTemplates.Tree, Keys.F1));
-                Assert.Equal(new[] { Strings.ProductHelpLink + "?hostversion=16" }, Links.Opened);
+                Assert.Equal(new[] { Strings.ProductHelpLink + "?hostversion=16" }, Links.Opened(1));
                 Ui.Run(() => RoutedKeyDown(form.userControl.TabTemplates.Tree, Keys.Escape));
                 Ui.End(shown);
                 Assert.Equal(DialogResult.Cancel, result);
@@ -181,9 +177,10 @@ namespace olTemplatePhrases.Tests
             using (AddinSession session = AddinSession.Start())
             {
                 ucMainFormNew pane = session.PaneOfNewMail();
-                Links.Opened.Clear();
                 Click(pane, "contextItem1");
+                Links.Opened(1);
                 Click(pane, "contextItemHelp");
+                Assert.Equal(new[] { Strings.ProductLogoLink, Strings.ProductHelpLink }, Links.Opened(2));
 
                 // About shows the version and, while not activated, the activation; its Support
                 // button opens the support mail.
@@ -194,29 +191,25 @@ namespace olTemplatePhrases.Tests
                 Ui.Run(() => Find<Button>(about, "buttonSupport").PerformClick());
                 Ui.End(shown);
 
-                Assert.Equal(3, Links.Opened.Count);
-                Assert.Equal(new[] { Strings.ProductLogoLink, Strings.ProductHelpLink }, Links.Opened.Take(2));
-                Assert.StartsWith("mailto:" + Strings.SupportMailAddress, Links.Opened[2]);
+                Assert.Equal(Strings.SupportMailAddress, Ui.Run(() => session.Host.ComposeWindows.Last().Mail.To));
                 Assert.True(Ui.Run(() => Field<Control>(pane, "buttonActivate").Visible));
             }
         }
 
         [Fact]
-        public void TheSupportLinkCarriesTheProductHostAndLocale()
+        public void TheSupportItemOpensAMailToSupportWithTheProductHostAndLocale()
         {
             using (AddinSession session = AddinSession.Start())
             {
                 ucMainFormNew pane = session.PaneOfNewMail();
-                Links.Opened.Clear();
                 Click(pane, "contextItemSupport");
 
-                string link = Assert.Single(Links.Opened);
-                string[] parts = link.Split('?', '&');
-                Assert.Equal("mailto:" + Strings.SupportMailAddress, parts[0]);
+                OutlookHost.ComposeWindow mail = Ui.Run(() => session.Host.ComposeWindows.Last());
+                Assert.Equal(Strings.SupportMailAddress, Ui.Run(() => mail.To.Text));
                 string product = Strings.ProductName + " version " + Consts.ProductVersion + ObroVik.AddIns.Templates.Localization.ui.textTrialSuffix;
-                Assert.Equal("subject=" + product + "/16.0.0.0", Uri.UnescapeDataString(parts[1]));
-                string[] body = Uri.UnescapeDataString(parts[2]).Split('\n');
-                Assert.Equal("body=" + Strings.ProductName + " (" + Consts.ProductVersion + ObroVik.AddIns.Templates.Localization.ui.textTrialSuffix + ")", body[0]);
+                Assert.Equal(product + "/16.0.0.0", Ui.Run(() => mail.Subject.Text));
+                string[] body = Ui.Run(() => mail.Mail.Body).Split('\n');
+                Assert.Equal(Strings.ProductName + " (" + Consts.ProductVersion + ObroVik.AddIns.Templates.Localization.ui.textTrialSuffix + ")", body[0]);
                 Assert.StartsWith(session.Host.Application.Name + " 2016", body[1]);
                 Assert.Contains("(16.0.0.0)", body[1]);
                 Assert.EndsWith("Locale - " + System.Globalization.CultureInfo.CurrentUICulture.EnglishName, body[1]);
@@ -305,26 +298,33 @@ namespace olTemplatePhrases.Tests
                 Raise(control, "OnKeyDown", args);
         }
 
-        /// <summary>Records the links the add-in asks the system to open, and opens none.</summary>
+        /// <summary>
+        /// Records the web links the host hands on to the system's opener: an xdg-open of the
+        /// test's own, first on the PATH, writes each link to a file and opens none.
+        /// </summary>
         private static class Links
         {
-            public static readonly List<string> Opened = new List<string>();
-            private static bool installed;
+            private static readonly string log = Path.Combine(Path.GetTempPath(), "olTemplatePhrases-opener", "opened.txt");
 
-            public static void Install()
+            static Links()
             {
-                if (installed)
-                    return;
-                new Harmony("olTemplatePhrases.Tests.Links").Patch(typeof(Process).GetMethod(nameof(Process.Start), new[] { typeof(string) }),
-                    new HarmonyMethod(typeof(Links).GetMethod(nameof(start), BindingFlags.Static | BindingFlags.NonPublic)));
-                installed = true;
+                string folder = Path.GetDirectoryName(log), opener = Path.Combine(folder, "xdg-open");
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" >> '" + log + "'\n");
+                Process.Start("chmod", "+x " + opener).WaitForExit();
+                Environment.SetEnvironmentVariable("PATH", folder + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             }
 
-            private static bool start(string __0, ref Process __result)
+            public static void Clear()
             {
-                Opened.Add(__0);
-                __result = null;
-                return false;
+                File.Delete(log);
+            }
+
+            /// <summary>The links handed on so far, once there are as many as expected.</summary>
+            public static string[] Opened(int expected)
+            {
+                Ui.WaitUntil(() => File.Exists(log) && File.ReadAllLines(log).Length >= expected);
+                return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
             }
         }
     }
