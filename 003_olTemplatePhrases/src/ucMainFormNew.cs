@@ -592,6 +592,23 @@ namespace olTemplatePhrases
             }
             try
             {
+                // XML files are imported only on the first load or when shared templates are on;
+                // the XML file is moved to its .bak name even when it held no items, so the import
+                // is never repeated.
+                if (_FlagPrimary || _SharedTemplates)
+                {
+                    templates.Clear();
+                    if (File.Exists(Consts.TemplatesFileName))
+                    {
+                        templates.LoadFromXML(Consts.TemplatesFileName, true, false);
+                        if (templates.Count > 0)
+                        {
+                            templates.SaveTreeToSql(new TemplateInfo(TemplateStatus.Active, ""));
+                        }
+                        File.Delete(Consts.TemplatesFileNameBak);
+                        File.Move(Consts.TemplatesFileName, Consts.TemplatesFileNameBak);
+                    }
+                }
                 templates.LoadTreeFromSql(new TemplateInfo(TemplateStatus.Active, ""));
                 // The load lists the top-level folders before the templates; their stored
                 // positions give the order the tree shows.
@@ -604,6 +621,20 @@ namespace olTemplatePhrases
             }
             try
             {
+                if (_FlagPrimary || _SharedTemplates)
+                {
+                    favorites.Clear();
+                    if (File.Exists(Consts.FavoritesFileName))
+                    {
+                        favorites.LoadFromXML(Consts.FavoritesFileName, true, false);
+                        if (favorites.Count > 0)
+                        {
+                            favorites.SaveTreeToSql(new TemplateInfo(TemplateStatus.Favorite, ""));
+                        }
+                        File.Delete(Consts.FavoritesFileNameBak);
+                        File.Move(Consts.FavoritesFileName, Consts.FavoritesFileNameBak);
+                    }
+                }
                 favorites.LoadTreeFromSql(new TemplateInfo(TemplateStatus.Favorite, ""));
                 TabFavorites.BuildTree(favorites);
             }

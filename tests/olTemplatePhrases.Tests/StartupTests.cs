@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using ObroVik.AddIns.Common.OL;
 using ObroVik.MSO;
 using Xunit;
@@ -40,19 +43,33 @@ namespace olTemplatePhrases.Tests
         }
 
         [Fact]
-        public void AnOldTemplatesFileMakesTheStartRecreateTheDatabase()
+        public void OldXmlFilesAreImportedOnceIntoTheRecreatedDatabase()
         {
             AddinSession.Clean();
             using (AddinSession.Start()) { }
             string database = Ui.Run(() => Settings.TemplatesDatabase);
             Save(new TemplateInfo(TemplateStatus.Active, database), new TemplateItem { Name = "Kept?" });
-            File.WriteAllText(Consts.TemplatesFileName, "<templates />");
+            const string hello = "<template name=\"Hello\" hint=\"5b0e7a53-0f43-4c55-9d2a-3f1e2b6c8d11\">Hello there</template>";
+            File.WriteAllText(Consts.TemplatesFileName, "<templates><folder name=\"Letters\" expanded=\"True\">" + hello + "</folder></templates>");
+            File.WriteAllText(Consts.FavoritesFileName, "<templates>" + hello + "</templates>");
 
             using (AddinSession session = AddinSession.Start())
             {
                 Assert.Empty(session.StartMessages);
-                Assert.Empty(Ui.Run(() => Load(TemplateStatus.Active, database)));
+                ucMainFormNew pane = session.PaneOfNewMail();
+                Assert.Equal("Letters(Hello),Hello", Ui.Run(() => Shape(pane.TabTemplates.Nodes) + "," + Shape(TreeOf(pane.TabFavorites).Nodes)));
+                Assert.Equal("Letters(Hello),Hello", Ui.Run(() => Shape(Load(TemplateStatus.Active, database)) + "," + Shape(Load(TemplateStatus.Favorite, database))));
+                Assert.Equal(new[] { false, false, true, true }, new[] { Consts.TemplatesFileName, Consts.FavoritesFileName, Consts.TemplatesFileNameBak, Consts.FavoritesFileNameBak }.Select(File.Exists));
+
+                // With nothing focused, Insert puts the new template first.
+                Ui.Run(() => pane.TabTemplates.FocusedNode = null);
+                IAsyncResult pressed = Ui.Begin(() => KeyDown(pane.TabTemplates.Tree, Keys.Insert));
+                Ui.Answer<FormAddTemplateRibbon>(DialogResult.OK, form => Field<Control>(form, "textBoxName").Text = "New");
+                Ui.End(pressed);
+                Settle();
             }
+            using (AddinSession session = AddinSession.Start())
+                Assert.Equal("New,Letters(Hello)", Ui.Run(() => Shape(session.PaneOfNewMail(false).TabTemplates.Nodes)));
         }
 
         [Fact]
