@@ -556,13 +556,13 @@ namespace olTemplatePhrases
                         {
                             if (dragFavorite is FolderItem)
                             {
-                                (dropNode.Tag as FolderItem).Items.AddChildFolder(dragFavorite as FolderItem);
+                                (dropNode.Tag as FolderItem).Items.InsertChildFolder((dropNode.Tag as FolderItem).Items.Count, dragFavorite as FolderItem);
                                 (dragFavorite as FolderItem).ParentId = (dropNode.Tag as FolderItem).TreeId;
                                 (dragFavorite as FolderItem).commitChanges(new RawTemplateItem(dragFavorite).info);
                             }
                             else
                             {
-                                (dropNode.Tag as FolderItem).Items.AddChildTemplate(dragFavorite as TemplateItem);
+                                (dropNode.Tag as FolderItem).Items.InsertChildTemplate((dropNode.Tag as FolderItem).Items.Count, dragFavorite as TemplateItem);
                                 (dragFavorite as TemplateItem).ParentId = (dropNode.Tag as FolderItem).TreeId;
                                 (dragFavorite as TemplateItem)._rtfText = (dragFavorite as TemplateItem).RtfText;
                                 (dragFavorite as TemplateItem).commitChanges(new RawTemplateItem(dragFavorite).info);

@@ -94,17 +94,18 @@ namespace olTemplatePhrases.Tests
         public void AFavoriteDroppedOntoAFavoriteFolderGoesIntoIt()
         {
             // A favorites folder of the add-in's own database, as an earlier version kept them.
-            StartWith(Template("X", "x"), Template("W", "w"));
-            Save(Ui.Run(() => new TemplateInfo(TemplateStatus.Favorite, Settings.TemplatesDatabase)), Folder("Team", Template("X", "x")), Template("W", "w"));
+            // W's old index (0) lies inside the folder's items, so it must not decide the place.
+            StartWith(Template("X", "x"), Template("Y", "y"), Template("Z", "z"), Template("W", "w"));
+            Save(Ui.Run(() => new TemplateInfo(TemplateStatus.Favorite, Settings.TemplatesDatabase)), Template("W", "w"), Folder("Team", Template("X", "x"), Template("Y", "y"), Template("Z", "z")));
             using (AddinSession session = AddinSession.Start())
             {
                 ucMainFormNew pane = session.PaneOfNewMail();
                 TreeList favorites = TreeOf(pane.TabFavorites);
                 Tab(pane, 1);
                 Drag(favorites, "W", "Team", 0);
-                Assert.Equal("Team(X,W)", Ui.Run(() => Shape(favorites.Nodes)));
+                Assert.Equal("Team(X,Y,Z,W)", Ui.Run(() => Shape(favorites.Nodes)));
             }
-            Assert.True(Ui.WaitUntil(() => Shape(Load(TemplateStatus.Favorite, "")) == "Team(X,W)"));
+            Assert.True(Ui.WaitUntil(() => Shape(Load(TemplateStatus.Favorite, "")) == "Team(X,Y,Z,W)"));
         }
 
         [Fact]
