@@ -436,13 +436,12 @@ namespace olTemplatePhrases
                         // The folder SELECT statements at the top of the class use the same test.
                         if (Convert.ToInt16(reader["imageindex"]) == 1 || Convert.ToInt16(reader["imageindex"]) == 0) //it is a folder
                         {
-                            item = new FolderItem(new Guid(reader["hint"].ToString()), reader["name"].ToString(), Convert.ToBoolean(reader["expanded"]), (int)Convert.ToInt32(reader["parentId"]), (int)Convert.ToInt32(reader["id"]), Convert.ToInt32(reader["position"]), info);
+                            item = new FolderItem(Guid.Empty, reader["name"].ToString(), Convert.ToBoolean(reader["expanded"]), (int)Convert.ToInt32(reader["parentId"]), (int)Convert.ToInt32(reader["id"]), Convert.ToInt32(reader["position"]), info);
 
                             // An empty hint would make new Guid throw. On import, fresh ids are
                             // made so that imported items never collide with the GUIDs of items
-                            // already stored. Note that new Guid(hint) has already run in the
-                            // constructor call above, so a row with an empty hint throws there
-                            // first.
+                            // already stored. The constructor call above takes Guid.Empty, so
+                            // the hint is only parsed here.
                             if (reader["hint"].ToString() == "" || info.Status == TemplateStatus.Import) // This condition we need to have the answer the first time we import
                             {
                                 item.ID = Guid.NewGuid();
@@ -1293,6 +1292,9 @@ namespace olTemplatePhrases
                     {
                         case TemplateStatus.Favorite:
                             sql.CommandText = String.Format(sql_delete, table_favorites);
+                            break;
+                        case TemplateStatus.Deleted:
+                            sql.CommandText = String.Format(sql_delete, table_recycle);
                             break;
                         case TemplateStatus.Shared:
                             sql.CommandText = String.Format(sql_delete, table_shared);
