@@ -37,7 +37,8 @@ namespace olTemplatePhrases
                 // constructor. GetAttributes throws if the named file is missing.
                 if (localName != "")
                 {
-                    this.ReadOnly = (File.GetAttributes(localName) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
+                    if (File.Exists(localName))
+                        this.ReadOnly = (File.GetAttributes(localName) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
                 }
                 else
                 {
@@ -532,7 +533,7 @@ namespace olTemplatePhrases
             // before the row.
             if (status.ReadOnly)
                 return;
-            SQLiteAccessor.updateRtf(RtfId, _rtfText, status);
+            SQLiteAccessor.updateRtf(RtfId, RtfText, status);
             SQLiteAccessor.updateRow(new RawTemplateItem(this), status);
         }
 
