@@ -690,7 +690,7 @@ namespace olTemplatePhrases
                 }
                 if (corresponds)
                 {
-                    RawTemplateItem temp = new RawTemplateItem(item);
+                    BaseTemplateItem temp = (item is FolderItem) ? (BaseTemplateItem)new FolderItem(item) : new TemplateItem(item);
                     // SearchIndex is the position of the whole search string, so it is -1 when the
                     // words occur only apart.
                     temp.SearchIndex = item.Name.ToLower().IndexOf(searchStr);
@@ -887,7 +887,7 @@ namespace olTemplatePhrases
                     {
                         aItems.Add(item as TemplateItem);
                     }
-                    else if (aItems == null && (
+                    else if ((
                         string.IsNullOrEmpty((item as TemplateItem).ShortCut) &&
                         (item as TemplateItem).ShortCutIndex != -1))
                     {
@@ -1445,9 +1445,9 @@ namespace olTemplatePhrases
             int IComparer.Compare(object x, object y)
             {
 
-                // Case-insensitive order by the current culture; the cast to TemplateItem gives
-                // null for folders, which sort before any name.
-                return new CaseInsensitiveComparer().Compare((x as TemplateItem).Name, (y as TemplateItem).Name);
+                // Case-insensitive order by the current culture; templates and folders are both
+                // ordered by their names.
+                return new CaseInsensitiveComparer().Compare((x as BaseTemplateItem).Name, (y as BaseTemplateItem).Name);
             }
         }
 
