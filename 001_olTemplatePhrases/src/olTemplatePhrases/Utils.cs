@@ -21,6 +21,12 @@ namespace olTemplatePhrases
         [DllImport("kernel32.dll")]
         public static extern IntPtr GlobalFree(IntPtr hMem);
 
+        [DllImport("kernel32.dll")]
+        private static extern bool GlobalUnlock(IntPtr hMem);
+
+        [DllImport("ole32.dll")]
+        private static extern void ReleaseStgMedium(ref System.Runtime.InteropServices.ComTypes.STGMEDIUM pmedium);
+
         /// <summary>
         /// Walks the object's readable formats one at a time and copies the first one registered as
         /// "Rich Text Format" into RTFFormat; returns false when none matches or enumeration
@@ -76,7 +82,8 @@ namespace olTemplatePhrases
                 }
                 finally
                 {
-                    GlobalFree(ptr);
+                    GlobalUnlock(stgmedium.unionmember);
+                    ReleaseStgMedium(ref stgmedium);
                 }
             }
             return rtfProcess;
