@@ -236,6 +236,7 @@ namespace olTemplatePhrases
             this.Appearance.SelectedRow.Options.UseForeColor = true;
 
             this.RowHeight = 30;
+            setDPI();
 
             fillImageList();
             LookAndFeel.SkinName = DPIImages.SkinName;
