@@ -77,6 +77,7 @@ namespace olTemplatePhrases
         {
             // No window exists yet; the form sets the handle when it is activated.
             CurrentHandle = IntPtr.Zero;
+            cancel = false;
 
             // Если показывать диалог не надо, то сразу выходим
             if (!showProgressDialog)
@@ -139,9 +140,12 @@ namespace olTemplatePhrases
             }
 
             // If the dialog thread is still running after the task, ask its window to close.
-            // CurrentHandle may still be zero if the thread has not created the form yet; the post
-            // then targets no window.
-            if (thread.ThreadState == ThreadState.Running)
+            // Waits until the thread has created the form and published its handle.
+            while (thread.IsAlive && ProgressForm.CurrentHandle == IntPtr.Zero)
+            {
+                Thread.Sleep(10);
+            }
+            if (thread.IsAlive)
             {
                 MsgProgressCommand.PostMessage(ProgressForm.CurrentHandle,
                     (IntPtr)ProgressCommand.cmdTerminateThread, IntPtr.Zero);
