@@ -93,8 +93,15 @@ namespace ObroVik.AddIns.Common
 				{
 					if (!outlookForm.Active)
 					{
-						outlookForm.Show();
-						outlookForm.Activate();
+						if (visibility)
+						{
+							outlookForm.Show();
+							outlookForm.Activate();
+						}
+						else
+						{
+							outlookForm.Hide();
+						}
 					}
 				}
 				else if (visibility && item.FormInstances(0) != null)
