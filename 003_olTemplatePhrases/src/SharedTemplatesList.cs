@@ -44,10 +44,18 @@ namespace olTemplatePhrases
                 if (!ContainsKey(sharedFileName))
                 {
                     SharedItem newItem = new SharedItem(sharedFileName, Owner);
-                    // An item whose SharedNode stayed null is not stored, and false is returned
-                    // without a message. A name that is already connected also returns false
+                    // An item whose SharedNode or Templates stayed null is not stored, and false is
+                    // returned without a message. A name that is already connected also returns false
                     // silently.
-                    if (newItem.SharedNode != null)
+                    if (newItem.SharedNode != null && newItem.Templates == null)
+                    {
+                        Owner.TabTemplates.RemoveNode(newItem.SharedNode);
+                        if (newItem.SharedFavoriteNode != null)
+                        {
+                            Owner.TabFavorites.RemoveNode(newItem.SharedFavoriteNode);
+                        }
+                    }
+                    else if (newItem.SharedNode != null)
                     {
                         this.Add(sharedFileName, newItem);
                         SaveToSettings();
