@@ -225,7 +225,7 @@ namespace olTemplatePhrases
         {
             if (status.ReadOnly)
                 return;
-            SQLiteAccessor.updateRtf(RtfId, _rtfText, status);
+            SQLiteAccessor.updateRtf(RtfId, RtfText, status);
             SQLiteAccessor.updateRow(new RawTemplateItem(this), status);
         }
         public override string ToString()
@@ -497,31 +497,30 @@ namespace olTemplatePhrases
         {
             // с помощью вложенных макросов можно получить значения полей оригинального сообщения:
             int pos = value.IndexOf(Macros.SUBJECT);
-            // String.Replace already replaces every occurrence. The loop only repeats when the
-            // inserted value itself contains the macro text, so a field value containing its own
-            // macro would keep this loop running.
-            while (pos >= 0)
+            // String.Replace already replaces every occurrence, so one pass per macro is enough,
+            // even when the inserted value itself contains the macro text.
+            if (pos >= 0)
             {
                 value = value.Replace(Macros.SUBJECT, (mail.Subject != null ? mail.Subject : ""));
                 pos = value.IndexOf(Macros.SUBJECT);
             }
 
             pos = value.IndexOf(Macros.TO);
-            while (pos >= 0)
+            if (pos >= 0)
             {
                 value = value.Replace(Macros.TO, (mail.To != null ? mail.To : ""));
                 pos = value.IndexOf(Macros.TO);
             }
 
             pos = value.IndexOf(Macros.CC);
-            while (pos >= 0)
+            if (pos >= 0)
             {
                 value = value.Replace(Macros.CC, (mail.CC != null ? mail.CC : ""));
                 pos = value.IndexOf(Macros.CC);
             }
 
             pos = value.IndexOf(Macros.BCC);
-            while (pos >= 0)
+            if (pos >= 0)
             {
                 value = value.Replace(Macros.BCC, (mail.BCC != null ? mail.BCC : ""));
                 pos = value.IndexOf(Macros.BCC);
@@ -566,7 +565,7 @@ namespace olTemplatePhrases
                 }
             }
 
-            while (pos >= 0)
+            if (pos >= 0)
             {
                 value = value.Replace(Macros.ATTACHMENTS, attached);
                 pos = value.IndexOf(Macros.ATTACHMENTS);
