@@ -727,7 +727,7 @@ namespace olTemplatePhrases
 
                         Object recentTreeID = null;
                         
-                        if (mainTabControl.SelectedTabPageIndex == 3)
+                        if (mainTabControl.SelectedTabPageIndex == 3 && treeRecent.FocusedNode != null)
                         {
                             recentTreeID = treeRecent.FocusedNode.GetValue("ID");
                         }
