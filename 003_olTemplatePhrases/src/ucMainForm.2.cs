@@ -276,7 +276,9 @@ namespace olTemplatePhrases
 
                     if (item != null)
                     {
-                        newNode = rootNode.TreeList.AppendNode(null, rootNode.Id);
+                        newNode = rootNode == null ?
+                            this.treeTemplates.AppendNode(null, null) :
+                            rootNode.TreeList.AppendNode(null, rootNode.Id);
                         if (isImport)
                         {
                             // On import, an item whose ID LookForItem already finds in templates
@@ -321,7 +323,9 @@ namespace olTemplatePhrases
 
                     if (folder != null)
                     {
-                        RootNode = rootNode.TreeList.AppendNode(null, rootNode.Id);
+                        RootNode = rootNode == null ?
+                            this.treeTemplates.AppendNode(null, null) :
+                            rootNode.TreeList.AppendNode(null, rootNode.Id);
                         if (isImport)
                         {
                             folderTest = templates.LookForItem(folder.ID) as FolderItem;
