@@ -78,7 +78,8 @@ namespace olTemplatePhrases
                     tNode = treeSearch.FindNodeByFieldValue("ID", itemID);
                     if (tNode != null) treeSearch.DeleteNode(tNode);
 
-                    if (favorites.DeleteItem(itemID, TemplateStatus.Favorite, false)) {
+                    if (favorites.DeleteItem(itemID, TemplateStatus.Favorite, false) ||
+                        (sharedFavorites != null && sharedFavorites.DeleteItem(itemID, TemplateStatus.Favorite | TemplateStatus.Shared, false))) {
                         tNode = treeFavorites.FindNodeByFieldValue("ID", itemID);
                         if (tNode != null) treeFavorites.DeleteNode(tNode);
                     }
@@ -719,14 +720,20 @@ namespace olTemplatePhrases
                     }
                     // SQLiteAccessor is pointed at the export file before createDatabase, so the
                     // save below is written there.
+                    string oldDatabaseFileName = SQLiteAccessor.localDatabaseFileName;
                     SQLiteAccessor.localDatabaseFileName = saveFile.FileName;
-                    SQLiteAccessor.createDatabase(TemplateStatus.Export);
-                    Templates needItems = new Templates();
-                    // The exported folder becomes the only root of a new Templates set and keeps
-                    // the source folder's status.
-                    FolderItem rfItem = needItems.AddChildFolder(fItem);
-                    rfItem._status = fItem._status;
-                    needItems.SaveTreeToSql(TemplateStatus.Export);
+                    try {
+                        SQLiteAccessor.createDatabase(TemplateStatus.Export);
+                        Templates needItems = new Templates();
+                        // The exported folder becomes the only root of a new Templates set and keeps
+                        // the source folder's status.
+                        FolderItem rfItem = needItems.AddChildFolder(fItem);
+                        rfItem._status = fItem._status;
+                        needItems.SaveTreeToSql(TemplateStatus.Export);
+                    }
+                    finally {
+                        SQLiteAccessor.localDatabaseFileName = oldDatabaseFileName;
+                    }
                 }
             }
         }
