@@ -127,6 +127,7 @@ namespace olTemplatePhrases {
 							// don't touch the following code!
 							TemplateItem template = frmAddTemplateRibbon.Template;
 							shared.AddChildTemplate(frmAddTemplateRibbon.Template);
+							template._status = TemplateStatus.Shared;
 
 							replaceShortCut(template);
 
@@ -586,7 +587,7 @@ namespace olTemplatePhrases {
 									}
 
 									folder.TreeId = SQLiteAccessor.insertRow(new RawTemplateItem(folder), parentFolder._status);
-									SQLiteAccessor.reindexRowsBk(parentFolder.Items, status);
+									SQLiteAccessor.reindexRowsBk(parentFolder.Items, parentFolder._status);
 
 									newFolder.Tag = folder;
 
