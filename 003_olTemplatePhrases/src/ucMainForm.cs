@@ -480,7 +480,10 @@ namespace olTemplatePhrases
                         panelBottom.Height = captionHeight;
                         splitter.Visible =
                         panelPreview.Visible = false;
-                        richEditPreview.Text = string.Empty;
+                        if (IsInitRichEdit)
+                        {
+                            richEditPreview.Text = string.Empty;
+                        }
                     }
                 }
             }
@@ -524,7 +527,7 @@ namespace olTemplatePhrases
                 InitRichEdit();
             }
             // On host major version 12 or higher, this replaces the font set in InitRichEdit.
-            if (AddinModule.CurrentInstance.HostMajorVersion >= 12)
+            if (IsInitRichEdit && AddinModule.CurrentInstance.HostMajorVersion >= 12)
             {
                 this.richEditPreview.Appearance.Text.Font = new Font("Calibri", 11.25F, FontStyle.Regular, GraphicsUnit.Point);
                 this.richEditPreview.Appearance.Text.Options.UseFont = true;
