@@ -91,12 +91,15 @@ namespace olTemplatePhrases
                 if (explorer != null)
                     Marshal.ReleaseComObject(explorer);
                 explorer = null;
-                // Runs on every path, including after the prompt, so the editor is never left
-                // marked dirty or still subscribed to HtmlTextChanged after focus leaves. Whoever
-                // starts editing must subscribe the handler again.
-                contentChanged = false;
-                if (richEditPreview != null)
-                    richEditPreview.HtmlTextChanged -= onPreviewHtmlTextChanged;
+                // Runs on every path where focus leaves the panel, including after the prompt, so
+                // the editor is never left marked dirty or still subscribed to HtmlTextChanged
+                // after focus leaves. Whoever starts editing must subscribe the handler again.
+                if (!r.Contains(pt))
+                {
+                    contentChanged = false;
+                    if (richEditPreview != null)
+                        richEditPreview.HtmlTextChanged -= onPreviewHtmlTextChanged;
+                }
             }
         }
         private void onPreviewHtmlTextChanged(object sender, EventArgs e)
