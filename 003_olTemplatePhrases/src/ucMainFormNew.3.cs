@@ -231,12 +231,12 @@ namespace olTemplatePhrases
                         {
                             TemplateItem tpl = dlgAddTemplateRibbon.Template;
                             folder.Items.AddChildTemplate(dlgAddTemplateRibbon.Template);
-                            // need this thing to avoid small and big case shortcuts
-                            replaceShortCut(tpl);
                             // The template inherits the folder's info, so a folder inside a shared
                             // database writes to that database and not the local one.
                             tpl.ParentId = folder.TreeId;
                             tpl.info = folder.info;
+                            // need this thing to avoid small and big case shortcuts
+                            replaceShortCut(tpl);
 
                             tpl.RtfId = SQLiteAccessor.insertRtf(tpl._rtfText, tpl.info);
                             tpl.TreeId = SQLiteAccessor.insertRow(new RawTemplateItem(tpl), tpl.info);
@@ -307,9 +307,9 @@ namespace olTemplatePhrases
                                     dlgAddTemplateRibbon.Template.Used, dlgAddTemplateRibbon.Template.Modified, dlgAddTemplateRibbon.Template.ShortCutIndex, 
                                     dlgAddTemplateRibbon.Template.Favorite, dlgAddTemplateRibbon.Template._rtfText);
                                 parentItems = connObj.Templates;
-                                // This info carries no file name, unlike the level-0 shared branch
-                                // above.
-                                tpl.info = new TemplateInfo(TemplateStatus.Shared);
+                                // This info carries the database file name, like the level-0 shared
+                                // branch above.
+                                tpl.info = new TemplateInfo(TemplateStatus.Shared, connObj.FileName);
                                 tpl.Position = tpl_pos;
                             }
                             else
@@ -566,9 +566,9 @@ namespace olTemplatePhrases
                         node.StateImageIndex = -1;
 
                         // The row is written with parentFolder.info, so the folder goes to the
-                        // same database as its parent. The reindex call uses inf.
+                        // same database as its parent. The reindex call uses the same info.
                         newItem.TreeId = SQLiteAccessor.insertRow(new RawTemplateItem(newItem), parentFolder.info);
-                        SQLiteAccessor.reindexRowsBk(parentFolder.Items, inf);
+                        SQLiteAccessor.reindexRowsBk(parentFolder.Items, parentFolder.info);
 
                         node.Tag = newItem;
 
@@ -594,6 +594,7 @@ namespace olTemplatePhrases
                     if (parentFolder != null)
                     {
                         parentItems = parentFolder.Items;
+                        inf = parentFolder.info;
                     } else
                     if (ConnectedBases.IsSharedRootNode(focusedNode.ParentNode))
                     {
