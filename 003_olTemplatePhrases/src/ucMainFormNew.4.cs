@@ -24,6 +24,8 @@ namespace olTemplatePhrases
 {
   partial class ucMainFormNew : UserControl
   {
+    private bool favoritesRemovalConfirmed;
+
     private void doDeleteFolderOrTemplate()
     {
       if (IsReadFile == 16)
@@ -80,8 +82,11 @@ namespace olTemplatePhrases
             TabTemplates.DeleteNode(node);
           // Removal spreads to Favorites and Recent. The tree node is deleted only when the
           // backing collection reports that it removed the item, so tree and collection stay in
-          // step.
-          if (favorites.DeleteItem(ID, new TemplateInfo(TemplateStatus.Favorite, ""), false))
+          // step. A template of a shared file may be a favorite of that file; its stored row is
+          // already gone with the template, so only the list drops it.
+          var sharedBase = ConnectedBases.GetItem((focusedNode.Tag as TemplateItem).info.FileName);
+          if (favorites.DeleteItem(ID, new TemplateInfo(TemplateStatus.Favorite, ""), false) ||
+              (sharedBase != null && sharedBase.Favorites.DeleteItem(ID, new TemplateInfo(TemplateStatus.Virtual, ""), false)))
           {
             node = TabFavorites.FindNodeByID(ID);
             if (node != null)
@@ -104,10 +109,12 @@ namespace olTemplatePhrases
           if (mainTabControl.ActiveTabIndex == 1)
           {
             var sourceGuid = (focusedNode.Tag as FolderItem).ID;
-            // The node is looked up before doRemoveFromFavorites runs, because that call can
-            // delete the same node. The later null check covers a node that is already gone.
-            var sourceNode = TabFavorites.FindNodeByID(sourceGuid);
+            // The node is looked up after doRemoveFromFavorites, and only when its question was
+            // answered Yes, because that call can delete the same node. The null check covers a
+            // node that is already gone.
+            favoritesRemovalConfirmed = false;
             doRemoveFromFavorites();
+            var sourceNode = favoritesRemovalConfirmed ? TabFavorites.FindNodeByID(sourceGuid) : null;
             if (sourceNode != null)
               TabFavorites.DeleteNode(sourceNode);
           }
@@ -295,6 +302,7 @@ namespace olTemplatePhrases
         }// if (!Settings.DontShowDelete)
       }
       //
+      favoritesRemovalConfirmed = dlgResult == DialogResult.Yes;
       if (dlgResult == DialogResult.Yes)
       {
         if (focusedNode.Tag is FolderItem)
@@ -493,10 +501,17 @@ namespace olTemplatePhrases
         Thread.Sleep(1);
         // Any existing target file is deleted first, because File.Copy without overwrite throws
         // when the target exists.
-        if (File.Exists(saveFile.FileName))
-          File.Delete(saveFile.FileName);
-        File.Copy(SQLiteAccessor.FullDatabaseFileName(new TemplateInfo()), saveFile.FileName);
-        showExportMessage();
+        try
+        {
+          if (File.Exists(saveFile.FileName))
+            File.Delete(saveFile.FileName);
+          File.Copy(SQLiteAccessor.FullDatabaseFileName(new TemplateInfo()), saveFile.FileName);
+          showExportMessage();
+        }
+        catch (Exception e)
+        {
+          AddinManager.Logger.AddException("DoExportAllSQL", e);
+        }
       });
       backgroundThread.Start();
     }
@@ -525,15 +540,22 @@ namespace olTemplatePhrases
       var backgroundThread = new Thread((state) => 
       {
         Thread.Sleep(1);
-        if (File.Exists(saveFile.FileName))
-          File.Delete(saveFile.FileName);
-        SQLiteAccessor.CreateDatabase(new TemplateInfo(TemplateStatus.Export, saveFile.FileName));
-        var Items = new Templates();
-        // Added as it is: AddChildFolder would make the folder a top-level one in the tree too,
-        // and its next save would move it there.
-        Items.Add(state);
-        Items.SaveTreeToSql(new TemplateInfo(TemplateStatus.Export, saveFile.FileName));
-        showExportMessage();
+        try
+        {
+          if (File.Exists(saveFile.FileName))
+            File.Delete(saveFile.FileName);
+          SQLiteAccessor.CreateDatabase(new TemplateInfo(TemplateStatus.Export, saveFile.FileName));
+          var Items = new Templates();
+          // Added as it is: AddChildFolder would make the folder a top-level one in the tree too,
+          // and its next save would move it there.
+          Items.Add(state);
+          Items.SaveTreeToSql(new TemplateInfo(TemplateStatus.Export, saveFile.FileName));
+          showExportMessage();
+        }
+        catch (Exception e)
+        {
+          AddinManager.Logger.AddException("DoExportSQL", e);
+        }
       });
       backgroundThread.Start(fItem);
     }
@@ -582,6 +604,13 @@ namespace olTemplatePhrases
       {
         // Marshals the completion to the UI thread before touching trees or dialogs.
         Invoke(new Action<object, RunWorkerCompletedEventArgs>(bw_RunWorkerCompleted), sender, e);
+        return;
+      }
+      if (e.Error != null)
+      {
+        TabTemplates.ShowProgress = false;
+        AddinManager.Logger.AddException("ImportSQLBase", e.Error);
+        Messages.ShowWarning(this, AddinImages.template_phrases, e.Error.Message, Localization.strings.ProductNameShort);
         return;
       }
       // The focused node is read before LoadSQLData and then expanded, so it must not be null when
