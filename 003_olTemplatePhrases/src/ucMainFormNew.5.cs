@@ -222,7 +222,7 @@ namespace olTemplatePhrases
               // snippet. This assumes the Recent tree has a focused node whenever that tab is
               // active.
               object oldFocusedNodeId = null;
-              if (mainTabControl.ActiveTabIndex == 2)
+              if (mainTabControl.ActiveTabIndex == 2 && TabRecent.FocusedNode != null)
                 oldFocusedNodeId = TabRecent.FocusedNode.GetValue("ID");
               AddinManager.Logger.AddMessage("DoAddToRecent() TabRecent.BuildTree(this.recent);");
               TabRecent.BuildTree(this.recent);
@@ -252,7 +252,7 @@ namespace olTemplatePhrases
                 this.recent.SortBy(Settings.SortRecentBy);
 
                 object oldFocusedNodeId = null;
-                if (mainTabControl.ActiveTabIndex == 2)
+                if (mainTabControl.ActiveTabIndex == 2 && TabRecent.FocusedNode != null)
                   oldFocusedNodeId = TabRecent.FocusedNode.GetValue("ID");
 
                 TabRecent.BuildTree(this.recent);
