@@ -403,6 +403,10 @@ namespace olTemplatePhrases
 
             try
             {
+                // a node cannot be dropped onto its own row
+                if (dropNode == dragNode)
+                { e.Effect = DragDropEffects.None; return; }
+
                 // ban shared base root node drag-N-drop
                 if (Owner.ConnectedBases.Count > 0)
                 {
