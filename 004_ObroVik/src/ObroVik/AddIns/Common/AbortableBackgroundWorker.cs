@@ -21,6 +21,10 @@ namespace ObroVik.AddIns.Common
                 e.Cancel = true; //We must set Cancel property to true!
                 Thread.ResetAbort(); //Prevents ThreadAbortException propagation
             }
+            finally
+            {
+                _workerThread = null;
+            }
         }
 
         public virtual void Abort()
