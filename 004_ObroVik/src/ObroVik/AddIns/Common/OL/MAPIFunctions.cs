@@ -185,7 +185,7 @@ namespace ObroVik.AddIns.Common.OL
 										}
 										finally
 										{
-											if (PR_SMTP_ADDRESS != System.IntPtr.Zero) Marshal.Release(PR_SMTP_ADDRESS);
+											if (PR_SMTP_ADDRESS != System.IntPtr.Zero) MAPI.MAPIFreeBuffer(PR_SMTP_ADDRESS);
 											if (PR_EMAIL_ADDRESS != System.IntPtr.Zero) Marshal.Release(PR_EMAIL_ADDRESS);
 										}
 									}
