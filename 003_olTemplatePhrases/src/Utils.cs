@@ -9,6 +9,9 @@ namespace olTemplatePhrases
 {
 	internal static class Utils
 	{
+		[DllImport("ole32.dll")]
+		private static extern void ReleaseStgMedium(ref STGMEDIUM pmedium);
+
 		/// <summary>
 		/// Walks the formats the data object offers and returns the first whose registered
 		/// clipboard name is "Rich Text Format".
@@ -79,7 +82,8 @@ namespace olTemplatePhrases
 				}
 				finally
 				{
-					Win32MemoryAPI.GlobalFree(ptr);
+					Win32MemoryAPI.GlobalUnlock(theSTGMedium.unionmember);
+					ReleaseStgMedium(ref theSTGMedium);
 				}
 			}
 			return result;
