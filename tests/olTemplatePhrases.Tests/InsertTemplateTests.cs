@@ -55,7 +55,8 @@ namespace olTemplatePhrases.Tests
         {
             StartWith(Template("Order", "~%FILLSUBJECT=Order ~%SUBJECT\n~%ADDCC=Ben Carter\n~%SET_HIGH_IMPORTANCE\n"
                 + "~%REQUEST_READ_RECEIPT\n~%REQUEST_DELIVERY_RECEIPT\n~%FROM_ACCOUNT=alex.morgan@example.com\n"
-                + "~%BEHALF_OF_NAME=Sales Team\n~%SWITCH_TO_HTML\n~%CLEAR_SIGNATURE\nHello ~%TO, about ~%SUBJECT"));
+                + "~%BEHALF_OF_NAME=Sales Team\n~%SWITCH_TO_HTML\n~%CLEAR_SIGNATURE\nHello ~%TO, about ~%SUBJECT"),
+                Template("Re", "~%FILLSUBJECT=Re: ~%SUBJECT\n"));
             using (AddinSession session = AddinSession.Start())
             {
                 ComposeWindow mail = session.NewMail();
@@ -78,6 +79,12 @@ namespace olTemplatePhrases.Tests
                     Assert.Equal("Sales Team", mail.Mail.SentOnBehalfOfName);
                     Assert.Equal(Microsoft.Office.Interop.Outlook.OlBodyFormat.olFormatHTML, mail.Mail.BodyFormat);
                 });
+
+                // A subject that holds the macro's own text is taken in once.
+                ComposeWindow other = session.NewMail();
+                Ui.Run(() => other.Subject.Text = "Notes on ~%SUBJECT");
+                Insert.Paste(session.PaneOf(other.Inspector), "Re");
+                Assert.Equal("Re: Notes on ~%SUBJECT", Ui.Run(() => other.Subject.Text));
             }
         }
 

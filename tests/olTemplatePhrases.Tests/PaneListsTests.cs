@@ -111,7 +111,7 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void PastedTemplatesGoToTheTopOfRecentUntilTheOptionsClearIt()
         {
-            StartWith(Template("A", "Alpha"), Template("B", "Beta"));
+            StartWith(Template("A", "Alpha", shortCutIndex: 2), Template("B", "Beta"));
             using (AddinSession session = AddinSession.Start())
             {
                 ComposeWindow mail = session.NewMail();
@@ -131,7 +131,17 @@ namespace olTemplatePhrases.Tests
                 Assert.Equal("", Ui.Run(() => Shape(recent.Nodes)));
             }
             using (AddinSession session = AddinSession.Start())
-                Assert.Equal("", Ui.Run(() => Shape(TreeOf(session.PaneOfNewMail().TabRecent).Nodes)));
+            {
+                ComposeWindow mail = session.NewMail();
+                ucMainFormNew pane = session.PaneOf(mail.Inspector);
+                Assert.Equal("", Ui.Run(() => Shape(TreeOf(pane.TabRecent).Nodes)));
+
+                // A shortcut used while the empty Recent tab is shown puts its template there.
+                Tab(pane, 2);
+                Ui.Run(() => session.Host.KeyDown(Keys.Control | Keys.Shift | Keys.D1));
+                Assert.True(Ui.WaitUntil(() => mail.Body.Text.Contains("Alpha")));
+                Assert.Equal("A", Ui.Run(() => Shape(TreeOf(pane.TabRecent).Nodes)));
+            }
         }
 
         [Fact]
@@ -363,7 +373,18 @@ namespace olTemplatePhrases.Tests
             Assert.True(Ui.WaitUntil(() => Shape(Load(TemplateStatus.Favorite | TemplateStatus.Shared, team)) == "Lunch,Tea"));
             Assert.Equal("", Ui.Run(() => Shape(Load(TemplateStatus.Favorite, ""))));
             using (AddinSession session = AddinSession.Start())
-                Assert.Equal("team(Lunch,Tea)", Ui.Run(() => Shape(TreeOf(session.PaneOfNewMail().TabFavorites).Nodes)));
+            {
+                ucMainFormNew pane = session.PaneOfNewMail();
+                Assert.Equal("team(Lunch,Tea)", Ui.Run(() => Shape(TreeOf(pane.TabFavorites).Nodes)));
+
+                // A deleted template of the shared file leaves its favorites too.
+                Tab(pane, 0);
+                IAsyncResult deleted = Ui.Begin(() => Press(pane, pane.TabTemplates.Tree, "Lunch", Keys.Delete));
+                Ui.Answer<MessageBoxForm>(DialogResult.Yes);
+                Ui.End(deleted);
+                Assert.Equal("team(Tea)", Ui.Run(() => Shape(TreeOf(pane.TabFavorites).Nodes)));
+            }
+            Assert.True(Ui.WaitUntil(() => Shape(Load(TemplateStatus.Favorite | TemplateStatus.Shared, team)) == "Tea"));
         }
 
         // ---- helpers ----

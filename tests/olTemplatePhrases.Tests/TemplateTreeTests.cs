@@ -202,6 +202,9 @@ namespace olTemplatePhrases.Tests
                 Assert.Equal("D,B,F(C),A", Ui.Run(() => Shape(tree.Nodes)));
                 Drag(tree, "B", "F", 0);
                 Assert.Equal("D,F(B,C),A", Ui.Run(() => Shape(tree.Nodes)));
+                // A folder dropped onto its own row stays where it is.
+                Drag(tree, "F", "F", 0);
+                Assert.Equal("D,F(B,C),A", Ui.Run(() => Shape(tree.Nodes)));
             }
             Assert.Equal("D,F(B,C),A", Restarted());
         }
@@ -253,7 +256,7 @@ namespace olTemplatePhrases.Tests
         [Fact]
         public void AShortcutGivenToATemplateIsTakenFromTheOneThatHadIt()
         {
-            StartWith(Template("A", "a", shortCutIndex: 2), Template("B", "b"));
+            StartWith(Template("A", "a", shortCutIndex: 2, rtf: @"{\rtf1 a}"), Template("B", "b"));
             using (AddinSession session = AddinSession.Start())
             {
                 ucMainFormNew pane = session.PaneOfNewMail();
@@ -267,6 +270,8 @@ namespace olTemplatePhrases.Tests
             {
                 ucMainFormNew pane = session.PaneOfNewMail();
                 Assert.Equal(new[] { "", "Ctrl+Shift+1" }, Ui.Run(() => pane.TabTemplates.Nodes.Select(n => ((TemplateItem)n.Tag).ShortCut).ToArray()));
+                // A keeps its formatted text.
+                Assert.Equal(@"{\rtf1 a}", Ui.Run(() => ((TemplateItem)pane.TabTemplates.Nodes[0].Tag).RtfText));
             }
         }
 
