@@ -370,6 +370,9 @@ namespace olTemplatePhrases
             if (new RawTemplateItem(dragNode.Tag).info != new RawTemplateItem(dropNode.Tag).info) {
                 e.Effect = DragDropEffects.None; 
             }
+            // a node cannot be dropped onto its own row
+            if (dropNode == dragNode)
+                e.Effect = DragDropEffects.None;
             // Templates may become children only of folders. Folders never become children, and
             // cannot be dropped next to a template below the top level.
             if (dragNode.Tag is TemplateItem)

@@ -39,6 +39,9 @@ namespace olTemplatePhrases.Tests
                 Drag(favorites, "A", "C", -1);
                 Assert.Equal("A,C,B", Ui.Run(() => Shape(favorites.Nodes)));
                 Assert.True(Ui.WaitUntil(() => Shape(Load(TemplateStatus.Favorite, "")) == "A,C,B"));
+                // C dropped onto its own row stays where it is.
+                Drag(favorites, "C", "C", -1);
+                Assert.Equal("A,C,B", Ui.Run(() => Shape(favorites.Nodes)));
 
                 // Go to original shows the template in the Templates tab.
                 Ui.Run(() =>
