@@ -1049,7 +1049,7 @@ namespace olTemplatePhrases
                         // Paste handling is turned off while a modal dialog is up and turned back
                         // on afterwards. Both the OK path and the cancel path must restore the
                         // flag, or paste stays disabled.
-                        AddinManager.ProcessPaste = true; // See issue #665, processing Paste not expected here
+                        AddinManager.ProcessPaste = true; // processing Paste not expected here
 
                         if (ofDialog.ShowDialogEx() == DialogResult.OK)
                             fileName = ofDialog.FileName;
@@ -1059,7 +1059,7 @@ namespace olTemplatePhrases
                             return;
                         }
 
-                        AddinManager.ProcessPaste = false; // See issue #665, restore processing Paste
+                        AddinManager.ProcessPaste = false; // restore processing Paste
                     }
 
                     if (File.Exists(fileName))
