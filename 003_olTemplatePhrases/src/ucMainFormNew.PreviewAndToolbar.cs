@@ -528,7 +528,7 @@ namespace olTemplatePhrases
 						// fails, Guid.Empty is looked up.
 						if (sharedItem != null && sharedItem.ReadOnly && sharedItem.SharedNode != null && mainTabControl.ActiveTabIndex != 0)
 						{
-							// td1187-467 if target item exists in shared info -> disable edit
+							// if target item exists in shared info -> disable edit
 							Guid ID = Guid.Empty;
 							try
 							{
@@ -682,7 +682,7 @@ namespace olTemplatePhrases
                 }
                 else
                 {
-                    // TD1187-316 root shared node rename disabaled
+                    // root shared node rename disabled
                     bool isEditAllowed = treeListNode.Level != 0
                         || !(treeListNode.Tag is FolderItem)
                         || ((treeListNode.Tag as FolderItem).info.Status.HasFlag(TemplateStatus.Shared)) == false;
