@@ -7,7 +7,6 @@ using ObroVik.NativeMethods;
 using System.Threading;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using DDEX = Microsoft.Office.Interop.Outlook;
 using WORD = Microsoft.Office.Interop.Word;
 using System.IO;
 using System.Runtime.InteropServices;
