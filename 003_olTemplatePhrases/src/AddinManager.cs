@@ -522,7 +522,7 @@ namespace olTemplatePhrases
         }
 
         string s = "";
-        int size = ((IntPtr)e.LParam).ToInt32();
+        int size = e.LParam.ToInt32();
         // Reads exactly LParam characters, so the text needs no terminator.
         s = Marshal.PtrToStringAuto(e.WParam, size);
 
@@ -630,7 +630,7 @@ namespace olTemplatePhrases
             Logger.AddMessage("Consts.WM_DOPASTE ok");
             // LParam is 1 when the pasted text contained CursorMarker, set by clickPasteButton.
             // The marker is removed only after the paste has landed.
-            if (((IntPtr)e.LParam).ToInt32() == 1)
+            if (e.LParam.ToInt32() == 1)
             {
               doSetCursor();
             }
@@ -652,7 +652,7 @@ namespace olTemplatePhrases
               ProcessPaste = false;
 
               IntPtr hwnd = IntPtr.Zero;
-              if (((IntPtr)e.LParam).ToInt32() == 1)
+              if (e.LParam.ToInt32() == 1)
               {
                 doSetCursor();
               }
@@ -2069,7 +2069,7 @@ namespace olTemplatePhrases
         // sibling. Without this, sibling names would pile up into one path.
         prevWindowPath = FoundWindowPath;
 
-        if (NativeWinAPI.GetClassName((IntPtr)hw, sbuf, 255) > 0)
+        if (NativeWinAPI.GetClassName(hw, sbuf, 255) > 0)
         {
           FoundWindowPath += sbuf.ToString() + "\\";
         }
@@ -2090,7 +2090,7 @@ namespace olTemplatePhrases
 
         // The recursion shares FoundWindowPath, so the child search starts from the path that
         // already includes this window's class.
-        recdres = findWindowFromPath((IntPtr)hw, FindWindowPath, ref FoundWindowPath, ChildAssist);
+        recdres = findWindowFromPath(hw, FindWindowPath, ref FoundWindowPath, ChildAssist);
         // A result from a deeper level is taken only if it is visible. An invisible match at that
         // level lets the walk move on to the next sibling.
         if (((int)recdres > 0) && NativeWinAPI.IsWindowVisible(recdres)) // Skip Invisible windows

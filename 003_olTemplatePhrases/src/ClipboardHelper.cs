@@ -83,7 +83,7 @@ namespace olTemplatePhrases
                                 // The lookup copies at most 999 characters plus a terminator, so
                                 // longer names are cut.
                                 StringBuilder formatName = new StringBuilder(1000);
-                                if (Win32ClipboardAPI.GetClipboardFormatName((uint)format, formatName, formatName.Capacity) > 0)
+                                if (Win32ClipboardAPI.GetClipboardFormatName(format, formatName, formatName.Capacity) > 0)
                                 {
                                     dbFormatName = formatName.ToString();
                                     // Data in this registered format is never saved.

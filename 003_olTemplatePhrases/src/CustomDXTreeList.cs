@@ -621,7 +621,7 @@ namespace olTemplatePhrases
                 brush = null;
             }
 
-            Rectangle r = new Rectangle(e.Bounds.X + 3, e.Bounds.Y + Convert.ToInt32((e.Bounds.Height - paste.Size.Height) / 2), paste.Width, paste.Height);
+            Rectangle r = new Rectangle(e.Bounds.X + 3, e.Bounds.Y + (e.Bounds.Height - paste.Size.Height) / 2, paste.Width, paste.Height);
             TreeListViewInfo tlve = node.TreeList.ViewInfo;
             RowInfo Info = (RowInfo)tlve.RowsInfo[node];
             e.Graphics.DrawImage(paste, r);
@@ -653,7 +653,7 @@ namespace olTemplatePhrases
                 brush = null;
             }
 
-            Rectangle r = new Rectangle(e.Bounds.X + e.Bounds.Width - eclipse.Width - 3, e.Bounds.Y + Convert.ToInt32((e.Bounds.Height - eclipse.Size.Height) / 2), eclipse.Width, eclipse.Height);
+            Rectangle r = new Rectangle(e.Bounds.X + e.Bounds.Width - eclipse.Width - 3, e.Bounds.Y + (e.Bounds.Height - eclipse.Size.Height) / 2, eclipse.Width, eclipse.Height);
             TreeListViewInfo tlve = node.TreeList.ViewInfo;
             RowInfo Info = (RowInfo)tlve.RowsInfo[node];
             e.Graphics.DrawImage(eclipse, r);
@@ -1244,7 +1244,7 @@ namespace olTemplatePhrases
                 progressBox.Size = new Size(gif.Width, gif.Height);
                 // Centred in the client area. For example, a 200 by 100 control with a 32 by 32
                 // image puts it at (84, 34).
-                progressBox.Location = new Point(Convert.ToInt32((Width - progressBox.Width) / 2), Convert.ToInt32((Height - progressBox.Height) / 2));
+                progressBox.Location = new Point((Width - progressBox.Width) / 2, (Height - progressBox.Height) / 2);
                 progressBox.BringToFront();
                 progressBox.Visible = true;
             }

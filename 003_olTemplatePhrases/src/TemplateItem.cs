@@ -914,7 +914,7 @@ namespace olTemplatePhrases
                                                     {
                                                         // A resolved contact supplies a display name for
                                                         // on-behalf-of; otherwise the raw address is used.
-                                                        mail.SentOnBehalfOfName = ((ContactItem)(contact as ContactItem)).FullName;
+                                                        mail.SentOnBehalfOfName = ((ContactItem)contact).FullName;
                                                     }
                                                     else
                                                     {

@@ -547,7 +547,7 @@ namespace olTemplatePhrases
 			catch (Exception ex)
 			{
 				AddinManager.Logger.AddException("DoEnableTreeTemplatesToolbarAndContextMenu", ex);
-				AddinManager.Logger.AddMessage(ex.StackTrace.ToString());
+				AddinManager.Logger.AddMessage(ex.StackTrace);
 			}
         }
 

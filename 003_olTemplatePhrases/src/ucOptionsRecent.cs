@@ -20,7 +20,7 @@ namespace olTemplatePhrases
       InitializeComponent();
       setDPI();
       buttonClearHistory.Text = Localization.ui.checkBoxClearRecentCaption;
-      comboBoxSortRecentBy.Value = Localization.ui.comboBoxSortRecentByLast as string;
+      comboBoxSortRecentBy.Value = Localization.ui.comboBoxSortRecentByLast;
       // The items are replaced with localized captions in this order because the position of each
       // entry is the value stored in Settings.SortRecentBy: 0 is last used, 1 is frequency and 2
       // is name.

@@ -436,7 +436,7 @@ namespace olTemplatePhrases
                         // The folder SELECT statements at the top of the class use the same test.
                         if (Convert.ToInt16(reader["imageindex"]) == 1 || Convert.ToInt16(reader["imageindex"]) == 0) //it is a folder
                         {
-                            item = new FolderItem(Guid.Empty, reader["name"].ToString(), Convert.ToBoolean(reader["expanded"]), (int)Convert.ToInt32(reader["parentId"]), (int)Convert.ToInt32(reader["id"]), Convert.ToInt32(reader["position"]), info);
+                            item = new FolderItem(Guid.Empty, reader["name"].ToString(), Convert.ToBoolean(reader["expanded"]), Convert.ToInt32(reader["parentId"]), Convert.ToInt32(reader["id"]), Convert.ToInt32(reader["position"]), info);
 
                             // An empty hint would make new Guid throw. On import, fresh ids are
                             // made so that imported items never collide with the GUIDs of items
@@ -456,7 +456,7 @@ namespace olTemplatePhrases
                             // created, used and modified are stored as DateTime.ToBinary() longs
                             // and are rebuilt here with FromBinary. Those columns must therefore
                             // always hold values written by ToBinary.
-                            item = new TemplateItem(new Guid(reader["hint"].ToString()), reader["name"].ToString(), reader["content"].ToString(), reader["smartTag"].ToString(), reader["shortCut"].ToString(), DateTime.FromBinary(Convert.ToInt64(reader["created"])), DateTime.FromBinary(Convert.ToInt64(reader["used"])), DateTime.FromBinary(Convert.ToInt64(reader["modified"])), Convert.ToInt32(reader["id"]), Convert.ToInt32(reader["parentId"]), Convert.ToInt32(reader["position"]), (int)Convert.ToInt32(reader["rtfid"]), (int)Convert.ToInt32(reader["id"]), (int)Convert.ToInt32(reader["parentId"]), Convert.ToInt32(reader["position"]), info);
+                            item = new TemplateItem(new Guid(reader["hint"].ToString()), reader["name"].ToString(), reader["content"].ToString(), reader["smartTag"].ToString(), reader["shortCut"].ToString(), DateTime.FromBinary(Convert.ToInt64(reader["created"])), DateTime.FromBinary(Convert.ToInt64(reader["used"])), DateTime.FromBinary(Convert.ToInt64(reader["modified"])), Convert.ToInt32(reader["id"]), Convert.ToInt32(reader["parentId"]), Convert.ToInt32(reader["position"]), Convert.ToInt32(reader["rtfid"]), Convert.ToInt32(reader["id"]), Convert.ToInt32(reader["parentId"]), Convert.ToInt32(reader["position"]), info);
 
                             if (reader["hint"].ToString() == "" || info.Status == TemplateStatus.Import) // This condition we need to have the answer the first time we import
                             {

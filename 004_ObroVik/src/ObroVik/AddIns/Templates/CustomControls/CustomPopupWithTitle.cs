@@ -238,7 +238,7 @@ namespace ObroVik.AddIns.Templates.CustomControls
                 int displayedRowCount = view.DisplayedRowCount(true);
                 int lastDisplayedScrollingRowIndex = firstDisplayedScrollingRowIndex + displayedRowCount;
                 if (itemIndex >= lastDisplayedScrollingRowIndex)
-                    view.FirstDisplayedScrollingRowIndex = itemIndex - Convert.ToInt32(displayedRowCount / 2);
+                    view.FirstDisplayedScrollingRowIndex = itemIndex - displayedRowCount / 2;
             }
         }
 
@@ -476,7 +476,7 @@ namespace ObroVik.AddIns.Templates.CustomControls
                 Image bi = Common.DPIImages.Outlook.Check;
                 // Centred horizontally in the indent column and vertically in the row, then moved
                 // down 1 px.
-                Rectangle imageRect = new Rectangle(bounds.X + Convert.ToInt32((Common.DPIUtils.GetSizeFromDpiInt(viewRowIndent) - bi.Width) / 2), bounds.Y + Convert.ToInt32((bounds.Height - bi.Height) / 2) + 1, bi.Width, bi.Height);
+                Rectangle imageRect = new Rectangle(bounds.X + (Common.DPIUtils.GetSizeFromDpiInt(viewRowIndent) - bi.Width) / 2, bounds.Y + (bounds.Height - bi.Height) / 2 + 1, bi.Width, bi.Height);
                 e.Graphics.DrawImage(bi, imageRect);
             }
 
