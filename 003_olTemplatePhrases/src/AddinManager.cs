@@ -2056,7 +2056,6 @@ namespace olTemplatePhrases
     /// </summary>
     private IntPtr findWindowFromPath(IntPtr HWNDParent, string FindWindowPath, ref string FoundWindowPath, bool ChildAssist)
     {
-      IntPtr winResult = IntPtr.Zero;
       IntPtr recdres = IntPtr.Zero;
       StringBuilder sbuf = new StringBuilder(255);
       string prevWindowPath = string.Empty;
@@ -2105,15 +2104,12 @@ namespace olTemplatePhrases
         FoundWindowPath = prevWindowPath;
       }
 
-      winResult = freeWindow;
-
-      return winResult;
+      return freeWindow;
     }
 
     private static IntPtr findAnyChildWindow(IntPtr HWNDParent, string WindowName, string WindowClass, bool detail)
     {
       IntPtr result = IntPtr.Zero;
-      IntPtr tmp = IntPtr.Zero;
       string realClass;
       string realName;
 
@@ -2127,7 +2123,6 @@ namespace olTemplatePhrases
         if (classIsGood && nameIsGood)
         {
           result = hw;
-          tmp = result;
           break;
         }
 
@@ -2135,14 +2130,9 @@ namespace olTemplatePhrases
         {
           result = findAnyChildWindow(hw, WindowName, WindowClass, true);
           if (result != IntPtr.Zero)
-          {
-            tmp = result;
             break;
-          }
         }
       }
-
-      result = tmp;
 
       return result;
     }

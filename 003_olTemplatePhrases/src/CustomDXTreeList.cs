@@ -622,8 +622,6 @@ namespace olTemplatePhrases
             }
 
             Rectangle r = new Rectangle(e.Bounds.X + 3, e.Bounds.Y + (e.Bounds.Height - paste.Size.Height) / 2, paste.Width, paste.Height);
-            TreeListViewInfo tlve = node.TreeList.ViewInfo;
-            RowInfo Info = (RowInfo)tlve.RowsInfo[node];
             e.Graphics.DrawImage(paste, r);
         }
 
@@ -654,8 +652,6 @@ namespace olTemplatePhrases
             }
 
             Rectangle r = new Rectangle(e.Bounds.X + e.Bounds.Width - eclipse.Width - 3, e.Bounds.Y + (e.Bounds.Height - eclipse.Size.Height) / 2, eclipse.Width, eclipse.Height);
-            TreeListViewInfo tlve = node.TreeList.ViewInfo;
-            RowInfo Info = (RowInfo)tlve.RowsInfo[node];
             e.Graphics.DrawImage(eclipse, r);
 
             return eclipserect;

@@ -463,8 +463,7 @@ namespace olTemplatePhrases
                     // left in the text.
                     if (startpos == 0) // Str found
                     {
-                        int macrostrLen = macroString.Length;
-                        processText = txt.Remove(startpos, macrostrLen);
+                        processText = txt.Remove(startpos, macroString.Length);
                         try
                         {
                             AddinManager.Logger.AddMessage("Macro " + macroString + " " + processText);

@@ -143,8 +143,7 @@ namespace olTemplatePhrases
 		{
 			System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
 			System.Version version = assembly.GetName().Version;
-			String strVersion = String.Format("{0}.{1}.{2}.{3}", version.Major, version.Minor, version.Build, version.Revision);
-			return strVersion;
+			return String.Format("{0}.{1}.{2}.{3}", version.Major, version.Minor, version.Build, version.Revision);
 		}
 	}
 }

@@ -267,8 +267,7 @@ namespace olTemplatePhrases
         {
             get
             {
-                bool bRet = ConnectedBases != null && ConnectedBases.Count > 0;
-                return bRet;
+                return ConnectedBases != null && ConnectedBases.Count > 0;
             }
         }
         /// <summary>
