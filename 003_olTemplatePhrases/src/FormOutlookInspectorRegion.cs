@@ -15,7 +15,7 @@ namespace olTemplatePhrases
     [ComVisible(false)]
     public partial class FormOutlookInspectorRegion : ADXOlForm
     {
-        private const int FIRST_SHOWN_FORM_WINDOWS_MESSAGE = 1127;
+        private const int FIRST_SHOWN_FORM_WINDOWS_MESSAGE = Consts.WM_INSERT_DEFAULT_TEMPLATES;
         private const int MASTERPLUS_LIMITATION_PRESET = 16;
 
         internal ucMainFormNew userControl;

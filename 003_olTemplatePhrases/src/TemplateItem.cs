@@ -1136,7 +1136,7 @@ namespace olTemplatePhrases
                 control.Document.Replace(ranges[i], DateTime.Now.ToLongTimeString());
 
             // A second, case-sensitive pass catches any "~%TIME" the first search left behind.
-            var srch = control.Document.StartSearch("~%TIME", SearchOptions.CaseSensitive, SearchDirection.Forward, control.Document.Range);
+            var srch = control.Document.StartSearch(Macros.TIME, SearchOptions.CaseSensitive, SearchDirection.Forward, control.Document.Range);
             while (srch.FindNext())
                 srch.Replace(DateTime.Now.ToLongTimeString());
 
@@ -1346,7 +1346,7 @@ namespace olTemplatePhrases
                                         {
                                             // Type 1 is To, 2 is CC and 3 is BCC
                                             // (OlMailRecipientType).
-                                            if (recipient.Type == 1)
+                                            if (recipient.Type == (int)OlMailRecipientType.olTo)
                                             {
                                                 sname = recipient.Name;
 
@@ -1442,7 +1442,7 @@ namespace olTemplatePhrases
                                             // BCC recipients are skipped. The continue still
                                             // passes through finally, so the recipient is
                                             // released.
-                                            if (recipient.Type == 3)
+                                            if (recipient.Type == (int)OlMailRecipientType.olBCC)
                                                 continue;
 
                                             // Recipients are matched against the cached contacts
@@ -1561,7 +1561,7 @@ namespace olTemplatePhrases
                                     {
                                         try
                                         {
-                                            if (recipient.Type == 2)
+                                            if (recipient.Type == (int)OlMailRecipientType.olCC)
                                             {
                                                 email = recipient.Name;
 
@@ -1645,7 +1645,7 @@ namespace olTemplatePhrases
                                     {
                                         try
                                         {
-                                            if (recipient.Type == 3)
+                                            if (recipient.Type == (int)OlMailRecipientType.olBCC)
                                             {
                                                 email = recipient.Name;
 
