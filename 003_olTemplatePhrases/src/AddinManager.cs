@@ -1171,19 +1171,19 @@ namespace olTemplatePhrases
       {
         bool result = false;
         Outlook.Explorer explorer = null;
-        object tempObject = null;
+        object inlineResponse = null;
         try
         {
           explorer = adxOutlookUtils.Application.outlookApp.ActiveExplorer();
           try
           {
-            tempObject = explorer.GetType().InvokeMember("ActiveInlineResponse", BindingFlags.Instance | BindingFlags.GetProperty, null, explorer, new object[] { });
+            inlineResponse = explorer.GetType().InvokeMember("ActiveInlineResponse", BindingFlags.Instance | BindingFlags.GetProperty, null, explorer, new object[] { });
           }
           catch (Exception)
           {
             //skip excepiton
           }
-          if (tempObject != null)
+          if (inlineResponse != null)
           {
             result = true;
           }
@@ -1198,11 +1198,11 @@ namespace olTemplatePhrases
         }
         finally
         {
-          if (tempObject != null)
+          if (inlineResponse != null)
           {
-            Marshal.ReleaseComObject(tempObject);
+            Marshal.ReleaseComObject(inlineResponse);
           }
-          tempObject = null;
+          inlineResponse = null;
           if (explorer != null)
           {
             Marshal.ReleaseComObject(explorer);
@@ -1449,29 +1449,29 @@ namespace olTemplatePhrases
         {
           Logger.AddMessage("        accessContactsGAL load addressLists");
 
-          Outlook.AddressLists olAdrList1 = olNS.AddressLists;
-          if (olAdrList1 != null)
+          Outlook.AddressLists addressLists = olNS.AddressLists;
+          if (addressLists != null)
           {
             try
             {
               // Progress counts address lists, not entries. Cancel is checked after each whole
               // list.
-              ex.MaxValue = olAdrList1.Count;
-              Logger.AddMessage("        accessContactsGAL load adrLists count = " + olAdrList1.Count.ToString());
+              ex.MaxValue = addressLists.Count;
+              Logger.AddMessage("        accessContactsGAL load adrLists count = " + addressLists.Count.ToString());
 
-              for (int i = 1; i <= olAdrList1.Count; i++)
+              for (int i = 1; i <= addressLists.Count; i++)
               {
                 ex.UpdatePosition(i);
 
-                Outlook.AddressList olAdrList2 = olAdrList1[i];
+                Outlook.AddressList addressList = addressLists[i];
                 try
                 {
-                  Logger.AddMessage("        accessContactsGAL load adrList = " + olAdrList2.Name);
-                  ContactArr.AddRange(processAddresList(olAdrList2));
+                  Logger.AddMessage("        accessContactsGAL load adrList = " + addressList.Name);
+                  ContactArr.AddRange(processAddressList(addressList));
                 }
                 finally
                 {
-                  Marshal.ReleaseComObject(olAdrList2);
+                  Marshal.ReleaseComObject(addressList);
                 }
                 if (ex.Cancel)
                   break;
@@ -1479,7 +1479,7 @@ namespace olTemplatePhrases
             }
             finally
             {
-              Marshal.ReleaseComObject(olAdrList1);
+              Marshal.ReleaseComObject(addressLists);
             }
           }
         }
@@ -1496,34 +1496,34 @@ namespace olTemplatePhrases
     /// Takes only entries of the Exchange user type. Email2Address holds the entry's own address,
     /// and Email3Address is always empty.
     /// </summary>
-    private static List<OlContact> processAddresList(Microsoft.Office.Interop.Outlook.AddressList addresList)
+    private static List<OlContact> processAddressList(Microsoft.Office.Interop.Outlook.AddressList addressList)
     {
       List<OlContact> ContactArr = new List<OlContact>();
-      Outlook.AddressEntries olAdrEnts2 = null;
+      Outlook.AddressEntries addressEntries = null;
 
       try
       {
-        olAdrEnts2 = addresList.AddressEntries;
-        Logger.AddMessage("            accessContactsGAL processAddresList = " + olAdrEnts2.Count);
-        for (int j = 1; j <= olAdrEnts2.Count; j++)
+        addressEntries = addressList.AddressEntries;
+        Logger.AddMessage("            accessContactsGAL processAddressList = " + addressEntries.Count);
+        for (int j = 1; j <= addressEntries.Count; j++)
         {
-          Outlook.AddressEntry olAdrEnt3 = null;
+          Outlook.AddressEntry addressEntry = null;
           try
           {
-            olAdrEnt3 = olAdrEnts2[j];
+            addressEntry = addressEntries[j];
             // These members are read by late binding.
-            if ((int)olAdrEnt3.GetType().InvokeMember("AddressEntryUserType", BindingFlags.GetProperty, null, olAdrEnt3, null) == (int)Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
+            if ((int)addressEntry.GetType().InvokeMember("AddressEntryUserType", BindingFlags.GetProperty, null, addressEntry, null) == (int)Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
             {
               OlContact item;
-              Object o = olAdrEnt3.GetType().InvokeMember("GetExchangeUser", BindingFlags.InvokeMethod, null, olAdrEnt3, null);
+              Object o = addressEntry.GetType().InvokeMember("GetExchangeUser", BindingFlags.InvokeMethod, null, addressEntry, null);
               try
               {
                 item.Email1Address = (String)o.GetType().InvokeMember("PrimarySmtpAddress", BindingFlags.GetProperty, null, o, null);
                 item.FirstName = (String)o.GetType().InvokeMember("FirstName", BindingFlags.GetProperty, null, o, null);
                 item.FullName = (String)o.GetType().InvokeMember("Name", BindingFlags.GetProperty, null, o, null);
                 item.LastName = (String)o.GetType().InvokeMember("LastName", BindingFlags.GetProperty, null, o, null);
-                item.EntryId = olAdrEnt3.ID;
-                item.Email2Address = olAdrEnt3.Address;
+                item.EntryId = addressEntry.ID;
+                item.Email2Address = addressEntry.Address;
                 item.Email3Address = "";
 
                 ContactArr.Add(item);
@@ -1539,18 +1539,18 @@ namespace olTemplatePhrases
           }
           finally
           {
-            if (olAdrEnt3 != null)
+            if (addressEntry != null)
             {
-              Marshal.ReleaseComObject(olAdrEnt3);
+              Marshal.ReleaseComObject(addressEntry);
             }
           }
         }
       }
       finally
       {
-        if (olAdrEnts2 != null)
+        if (addressEntries != null)
         {
-          Marshal.ReleaseComObject(olAdrEnts2);
+          Marshal.ReleaseComObject(addressEntries);
         }
       }
       return ContactArr;
@@ -2056,10 +2056,10 @@ namespace olTemplatePhrases
     /// </summary>
     private IntPtr findWindowFromPath(IntPtr HWNDParent, string FindWindowPath, ref string FoundWindowPath, bool ChildAssist)
     {
-      IntPtr recdres = IntPtr.Zero;
+      IntPtr childMatch = IntPtr.Zero;
       StringBuilder sbuf = new StringBuilder(255);
       string prevWindowPath = string.Empty;
-      IntPtr freeWindow = IntPtr.Zero;
+      IntPtr foundWindow = IntPtr.Zero;
 
       IntPtr hw = NativeWinAPI.GetWindow(HWNDParent, GwChild);
       while ((int)hw > 0)
@@ -2079,22 +2079,22 @@ namespace olTemplatePhrases
         {
           if ((int)hw > 0)
           {
-            freeWindow = hw;
+            foundWindow = hw;
             // With ChildAssist, a matching window that has no child window of its own is passed
             // over, and the search goes on to its descendants and siblings.
-            if (!ChildAssist || ((int)NativeWinAPI.GetWindow(freeWindow, GwChild) > 0))
+            if (!ChildAssist || ((int)NativeWinAPI.GetWindow(foundWindow, GwChild) > 0))
               break;
           }
         }
 
         // The recursion shares FoundWindowPath, so the child search starts from the path that
         // already includes this window's class.
-        recdres = findWindowFromPath(hw, FindWindowPath, ref FoundWindowPath, ChildAssist);
+        childMatch = findWindowFromPath(hw, FindWindowPath, ref FoundWindowPath, ChildAssist);
         // A result from a deeper level is taken only if it is visible. An invisible match at that
         // level lets the walk move on to the next sibling.
-        if (((int)recdres > 0) && NativeWinAPI.IsWindowVisible(recdres)) // Skip Invisible windows
+        if (((int)childMatch > 0) && NativeWinAPI.IsWindowVisible(childMatch)) // Skip Invisible windows
         {
-          freeWindow = recdres;
+          foundWindow = childMatch;
           break;
         }
 
@@ -2104,7 +2104,7 @@ namespace olTemplatePhrases
         FoundWindowPath = prevWindowPath;
       }
 
-      return freeWindow;
+      return foundWindow;
     }
 
     private static IntPtr findAnyChildWindow(IntPtr HWNDParent, string WindowName, string WindowClass, bool detail)

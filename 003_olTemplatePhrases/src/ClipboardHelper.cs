@@ -230,10 +230,10 @@ namespace olTemplatePhrases
         private static string getClipboardOwner()
         {
             StringBuilder lpszClassName = new StringBuilder(256);
-            IntPtr forWindow = Win32ClipboardAPI.GetClipboardOwner();
-            if (forWindow != IntPtr.Zero)
+            IntPtr ownerWindow = Win32ClipboardAPI.GetClipboardOwner();
+            if (ownerWindow != IntPtr.Zero)
             {
-                Win32ClipboardAPI.GetClassName(forWindow, lpszClassName, lpszClassName.Capacity);
+                Win32ClipboardAPI.GetClassName(ownerWindow, lpszClassName, lpszClassName.Capacity);
             }
             return lpszClassName.ToString();
         }

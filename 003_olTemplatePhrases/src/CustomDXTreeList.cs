@@ -166,24 +166,24 @@ namespace olTemplatePhrases
             }
         }
 
-        private TreeListNode _eclipseHighlightedNode;
+        private TreeListNode _ellipsisHighlightedNode;
 
-        private TreeListNode eclipseHighlightedNode
+        private TreeListNode ellipsisHighlightedNode
         {
-            get { return _eclipseHighlightedNode; }
+            get { return _ellipsisHighlightedNode; }
             set
             {
-                if (_eclipseHighlightedNode == value)
+                if (_ellipsisHighlightedNode == value)
                     return;
 
-                TreeListNode lastNode = _eclipseHighlightedNode;
-                _eclipseHighlightedNode = value;
+                TreeListNode lastNode = _ellipsisHighlightedNode;
+                _ellipsisHighlightedNode = value;
 
                 if (lastNode != null)
                     this.InvalidateNode(lastNode);
 
-                if (_eclipseHighlightedNode != null)
-                    this.InvalidateNode(_eclipseHighlightedNode);
+                if (_ellipsisHighlightedNode != null)
+                    this.InvalidateNode(_ellipsisHighlightedNode);
             }
         }
 
@@ -630,14 +630,14 @@ namespace olTemplatePhrases
             if (highlightedNode != node)
                 return Rectangle.Empty;
 
-            Image eclipse = AddinDPISprites.Dots.GetImage(DPI);
+            Image ellipsis = AddinDPISprites.Dots.GetImage(DPI);
 
             // The ellipsis hit area is the icon width plus 6, flush with the right edge.
             // OnMouseMove uses the scaled 16-pixel size plus 6 for the same zones.
-            Rectangle eclipserect = new Rectangle(e.Bounds.X + e.Bounds.Width - (eclipse.Width + 6), e.Bounds.Y, eclipse.Width + 6, e.Bounds.Height);
+            Rectangle ellipsisRect = new Rectangle(e.Bounds.X + e.Bounds.Width - (ellipsis.Width + 6), e.Bounds.Y, ellipsis.Width + 6, e.Bounds.Height);
 
-            //draw eclipse button bg
-            if (eclipseHighlightedNode == node)
+            //draw ellipsis button bg
+            if (ellipsisHighlightedNode == node)
             {
                 Color backColor = Color.White;
                 if (highlightedNode == node && isMouseIn)
@@ -646,15 +646,15 @@ namespace olTemplatePhrases
                 }
 
                 SolidBrush brush = new SolidBrush(backColor);
-                e.Graphics.FillRectangle(brush, eclipserect);
+                e.Graphics.FillRectangle(brush, ellipsisRect);
                 brush.Dispose();
                 brush = null;
             }
 
-            Rectangle r = new Rectangle(e.Bounds.X + e.Bounds.Width - eclipse.Width - 3, e.Bounds.Y + (e.Bounds.Height - eclipse.Size.Height) / 2, eclipse.Width, eclipse.Height);
-            e.Graphics.DrawImage(eclipse, r);
+            Rectangle r = new Rectangle(e.Bounds.X + e.Bounds.Width - ellipsis.Width - 3, e.Bounds.Y + (e.Bounds.Height - ellipsis.Size.Height) / 2, ellipsis.Width, ellipsis.Height);
+            e.Graphics.DrawImage(ellipsis, r);
 
-            return eclipserect;
+            return ellipsisRect;
         }
 
         protected override void OnMouseEnter(EventArgs e)
@@ -704,11 +704,11 @@ namespace olTemplatePhrases
 
                 if (e.Location.X >= info.RowInfo.Bounds.Width - (paste + 6))
                 {
-                    eclipseHighlightedNode = info.Node;
+                    ellipsisHighlightedNode = info.Node;
                 }
                 else
                 {
-                    eclipseHighlightedNode = null;
+                    ellipsisHighlightedNode = null;
                 }
             }
             else

@@ -1121,10 +1121,10 @@ namespace olTemplatePhrases
             DocumentRange[] ranges = new DocumentRange[0];
             string dateMacro;
             string toEnter;
-            int indexof;
-            int indexcl;
+            int openBracket;
+            int closeBracket;
             string key;
-            string valq;
+            string answer;
             FormWhatEnter whatToInsertForm;
 
             //Теперь встречающееся посде '~%TIME' и '~%' не будет заменяться, что аналогично '~%DATE'
@@ -1144,12 +1144,12 @@ namespace olTemplatePhrases
             for (int i = 0; i < ranges.Length; i++)
             {
                 string currText = control.Document.GetText(ranges[i]);
-                indexof = currText.IndexOf("[");
-                indexcl = currText.IndexOf("]");
+                openBracket = currText.IndexOf("[");
+                closeBracket = currText.IndexOf("]");
                 // The text between the brackets is a .NET custom format string. For example,
                 // ~%DATEFMT[yyyy-MM-dd] becomes 2024-03-07 on that day. An invalid format is
                 // logged and replaced with an empty string instead of failing the whole insertion.
-                dateMacro = currText.Substring((indexof + 1), (indexcl - indexof - 1));
+                dateMacro = currText.Substring((openBracket + 1), (closeBracket - openBracket - 1));
                 try
                 {
                     dateMacro = DateTime.Now.ToString(dateMacro);
@@ -1202,29 +1202,29 @@ namespace olTemplatePhrases
             for (int i = 0; i < ranges.Length; i++)
             {
                 string currText = control.Document.GetText(ranges[i]);
-                indexof = currText.IndexOf("[");
-                indexcl = currText.IndexOf("]");
-                key = currText.Substring((indexof + 1), (indexcl - indexof - 1));
+                openBracket = currText.IndexOf("[");
+                closeBracket = currText.IndexOf("]");
+                key = currText.Substring((openBracket + 1), (closeBracket - openBracket - 1));
 
-                valq = string.Empty;
+                answer = string.Empty;
 
                 // A prompt key that was already answered reuses its saved value, so the same key
                 // asked in several places is prompted for only once. The values persist on this
                 // instance across later insertions.
                 if (_whatToEnterValues.ContainsKey(key))
                 {
-                    _whatToEnterValues.TryGetValue(key, out valq);
+                    _whatToEnterValues.TryGetValue(key, out answer);
                 }
 
                 // An empty saved answer prompts again, and cancelling stores an empty string. That
                 // same key will therefore be prompted again the next time it comes up.
-                if (string.IsNullOrEmpty(valq))
+                if (string.IsNullOrEmpty(answer))
                 {
                     whatToInsertForm = new FormWhatEnter(key);
                     if (whatToInsertForm.ShowDialogEx() == DialogResult.OK)
-                        valq = whatToInsertForm.Value;
+                        answer = whatToInsertForm.Value;
                     else
-                        valq = "";
+                        answer = "";
 
                     if (whatToInsertForm != null)
                     {
@@ -1233,10 +1233,10 @@ namespace olTemplatePhrases
                     }
                 }
 
-                control.Document.Replace(ranges[i], valq);
-                AddinManager.Logger.AddMessage("Macro ~%WHAT_TO_ENTER: " + valq);
+                control.Document.Replace(ranges[i], answer);
+                AddinManager.Logger.AddMessage("Macro ~%WHAT_TO_ENTER: " + answer);
                 if (!_whatToEnterValues.ContainsKey(key))
-                    _whatToEnterValues.Add(key, valq);
+                    _whatToEnterValues.Add(key, answer);
             }
             AddinManager.Logger.AddMessage("TemplateItem -> ParseMacrosBefore ok");
         }
@@ -1433,7 +1433,7 @@ namespace olTemplatePhrases
                                     recipient = recipients[i];
 
                                     //To AddRecipients may earlier be added as BCC
-                                    bool isNew = false;
+                                    bool foundInContacts = false;
 
                                     if (recipient != null)
                                     {
@@ -1458,7 +1458,7 @@ namespace olTemplatePhrases
                                                     AddinManager.Getinstance().ContactArr[j].Email2Address == recipient.Address ||
                                                     AddinManager.Getinstance().ContactArr[j].Email3Address == recipient.Address)
                                                 {
-                                                    isNew = true;
+                                                    foundInContacts = true;
 
                                                     if (string.IsNullOrEmpty(recFullName))
                                                         recFullName = AddinManager.Getinstance().ContactArr[j].FullName;
@@ -1479,7 +1479,7 @@ namespace olTemplatePhrases
                                                 }
                                             }
 
-                                            if (!isNew)
+                                            if (!foundInContacts)
                                             {
                                                 if (string.IsNullOrEmpty(recFullName))
                                                     recFullName = recipient.Name;

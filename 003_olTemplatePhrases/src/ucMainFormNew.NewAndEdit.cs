@@ -76,8 +76,8 @@ namespace olTemplatePhrases
                                         {
                                             // Outlook collections are 1-based, so index 1 is the
                                             // first selected item.
-                                            const int olSelectionInspector = 1;
-                                            object olSelectionObj = slCur[olSelectionInspector];
+                                            const int firstSelectedItemIndex = 1;
+                                            object olSelectionObj = slCur[firstSelectedItemIndex];
                                             if (olSelectionObj != null)
                                             {
                                                 try
@@ -687,13 +687,13 @@ namespace olTemplatePhrases
 
         void doRenameTemplateOrFolder()
         {
-            DevExpress.XtraTreeList.Nodes.TreeListNode foucedNode = this.getFocusedNode();
+            DevExpress.XtraTreeList.Nodes.TreeListNode focusedNode = this.getFocusedNode();
 
             // The favorites root of a shared database cannot be renamed.
-            if (ConnectedBases.IsSharedRootFavoriteNode(foucedNode))
+            if (ConnectedBases.IsSharedRootFavoriteNode(focusedNode))
                 return;
 
-            DevExpress.XtraTreeList.Nodes.TreeListNode nodeToEdit = foucedNode;
+            DevExpress.XtraTreeList.Nodes.TreeListNode nodeToEdit = focusedNode;
 
             BaseTemplateItem itemBase = nodeToEdit.Tag as BaseTemplateItem;
             // The Tag is cast without a null check, so every node that reaches here must carry a

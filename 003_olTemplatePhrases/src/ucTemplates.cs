@@ -194,8 +194,8 @@ namespace olTemplatePhrases
                 // shared templates
                 if (Owner.ConnectedBases != null)
                 {
-                    Templates ctfound = Owner.ConnectedBases.SearchText(textToFilter, inBody);
-                    BuildTree(ctfound, false, false);
+                    Templates sharedResults = Owner.ConnectedBases.SearchText(textToFilter, inBody);
+                    BuildTree(sharedResults, false, false);
 
                     allTemplates.AddRange(Owner.ConnectedBases.SearchText(textToFilter, inBody));
                 }

@@ -71,7 +71,7 @@ namespace olTemplatePhrases
         private static string sql_delete = @"DELETE FROM {0} WHERE id=@id";
         private static string sql_delete_by_guid = @"DELETE FROM {0} WHERE hint=@hint";
 
-        private static string sql_clear_recernt_stat = "update tree set count=0";
+        private static string sql_clear_recent_stat = "update tree set count=0";
 
         /// <summary>
         /// Rows whose parent folder no longer exists are moved to the root (-1), so they show up
@@ -2066,7 +2066,7 @@ namespace olTemplatePhrases
                     connection = getConnection(new TemplateInfo(TemplateStatus.Active, ""), false);
                     connection.Open();
 
-                    SQLiteCommand command = new SQLiteCommand(sql_clear_recernt_stat, connection);
+                    SQLiteCommand command = new SQLiteCommand(sql_clear_recent_stat, connection);
                     res = command.ExecuteNonQuery();
 
                 }

@@ -460,19 +460,19 @@ namespace olTemplatePhrases
 
             if (searchInBody)
             {
-                Templates tmpList2 = searchByTextContains(searchStr);
+                Templates bodyMatches = searchByTextContains(searchStr);
 
                 // The by-words body search needs at least two words, since it returns nothing for
                 // fewer.
-                Templates tmpList3 = searchByTextContains(searchStr, true);
-                foreach (BaseTemplateItem item in tmpList2)
+                Templates bodyWordMatches = searchByTextContains(searchStr, true);
+                foreach (BaseTemplateItem item in bodyMatches)
                 {
                     if (res.LookForItem(item.ID) == null)
                     {
                         res.Add(item);
                     }
                 }
-                foreach (BaseTemplateItem item in tmpList3)
+                foreach (BaseTemplateItem item in bodyWordMatches)
                 {
                     if (res.LookForItem(item.ID) == null)
                     {
@@ -1011,14 +1011,14 @@ namespace olTemplatePhrases
         /// <returns>a new template with Guid and empty RTF</returns>
         internal TemplateItem AddNewChildTemplate(TemplateItem template)
         {
-            TemplateItem aTeplate = new TemplateItem();
+            TemplateItem newTemplate = new TemplateItem();
 
-            aTeplate.FillContent(template.ID,
+            newTemplate.FillContent(template.ID,
                 template.Name, template.Text,
                 template.SmartTag, template.ShortCut, template.Created, template.Used, template.Modified, template.ShortCutIndex, template.Favorite, template.RtfText, template.RtfId);
-            aTeplate.info = new TemplateInfo(template);
-            this.Add(aTeplate);
-            return aTeplate;
+            newTemplate.info = new TemplateInfo(template);
+            this.Add(newTemplate);
+            return newTemplate;
 
         }
 
@@ -1061,10 +1061,10 @@ namespace olTemplatePhrases
 
         internal TemplateItem InsertChildTemplate(int index, Guid id, string name, string text, string smartTag, string shortCut, DateTime created, DateTime used, DateTime modified, int imageIndex, int imageIndex2, string rtfText)
         {
-            TemplateItem aTeplate = new TemplateItem();
-            aTeplate.FillContent(id, name, text, smartTag, shortCut, created, used, modified, imageIndex, imageIndex2, rtfText, -1);
-            this.Insert(index, aTeplate);
-            return aTeplate;
+            TemplateItem newTemplate = new TemplateItem();
+            newTemplate.FillContent(id, name, text, smartTag, shortCut, created, used, modified, imageIndex, imageIndex2, rtfText, -1);
+            this.Insert(index, newTemplate);
+            return newTemplate;
         }
         internal TemplateItem InsertChildTemplate(int index,TemplateItem template)
         {
@@ -1117,10 +1117,10 @@ namespace olTemplatePhrases
                 int imageIndex, int imageIndex2, int count,
                 string rtfText)
         {
-            TemplateItem aTeplate = new TemplateItem(id, name, text, smartTag, shortCut, created, used, modified,
+            TemplateItem newTemplate = new TemplateItem(id, name, text, smartTag, shortCut, created, used, modified,
                 imageIndex, imageIndex2, count, rtfText);
-            this.Add(aTeplate);
-            return aTeplate;
+            this.Add(newTemplate);
+            return newTemplate;
         }
 
         #region Load from XML
@@ -1140,8 +1140,8 @@ namespace olTemplatePhrases
             int imageIndex = -1;
             int imageIndex2 = -1;
             string rtfText = string.Empty;
-            FolderItem fTemp1 = null;
-            TemplateItem fTemp2 = null;
+            FolderItem childFolder = null;
+            TemplateItem childTemplate = null;
             foreach (System.Xml.XmlNode childNode in folderNode)
             {
                 // A missing or empty "hint" attribute gets a fresh Guid; any other value must
@@ -1179,13 +1179,13 @@ namespace olTemplatePhrases
                     }
                     // The "name" attribute is required on every node; a missing one gives a
                     // NullReferenceException.
-                    fTemp1 = folder.AddChildFolder(aID, childNode.Attributes["name"].Value, expanded);
+                    childFolder = folder.AddChildFolder(aID, childNode.Attributes["name"].Value, expanded);
                     if (childNode.Attributes["fullpath"] != null)
                     {
-                        fTemp1.RecycleFullPath = childNode.Attributes["fullpath"].Value;
+                        childFolder.RecycleFullPath = childNode.Attributes["fullpath"].Value;
                     }
                     //further recursion into folders
-                    LoadFolder(childNode, fTemp1.Items, isShared);
+                    LoadFolder(childNode, childFolder.Items, isShared);
 
                 }
                 else
@@ -1279,11 +1279,11 @@ namespace olTemplatePhrases
                     {
                         rtfText = childNode.Attributes["RTF"].Value;
                     }
-                    fTemp2 = folder.AddChildTemplate(aID,
+                    childTemplate = folder.AddChildTemplate(aID,
                         childNode.Attributes["name"].Value, text, smartTag, shortCut, created, used, modified, imageIndex, imageIndex2, count, rtfText);
                     if (childNode.Attributes["fullpath"] != null)
                     {
-                        fTemp2.RecycleFullPath = childNode.Attributes["fullpath"].Value;
+                        childTemplate.RecycleFullPath = childNode.Attributes["fullpath"].Value;
                     }
                 }
             }
