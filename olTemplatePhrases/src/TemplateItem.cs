@@ -501,28 +501,24 @@ namespace olTemplatePhrases
             if (pos >= 0)
             {
                 value = value.Replace(Macros.SUBJECT, (mail.Subject != null ? mail.Subject : ""));
-                pos = value.IndexOf(Macros.SUBJECT);
             }
 
             pos = value.IndexOf(Macros.TO);
             if (pos >= 0)
             {
                 value = value.Replace(Macros.TO, (mail.To != null ? mail.To : ""));
-                pos = value.IndexOf(Macros.TO);
             }
 
             pos = value.IndexOf(Macros.CC);
             if (pos >= 0)
             {
                 value = value.Replace(Macros.CC, (mail.CC != null ? mail.CC : ""));
-                pos = value.IndexOf(Macros.CC);
             }
 
             pos = value.IndexOf(Macros.BCC);
             if (pos >= 0)
             {
                 value = value.Replace(Macros.BCC, (mail.BCC != null ? mail.BCC : ""));
-                pos = value.IndexOf(Macros.BCC);
             }
 
             // Attachment file names are joined with ", ", and the trailing separator is cut off.
@@ -567,7 +563,6 @@ namespace olTemplatePhrases
             if (pos >= 0)
             {
                 value = value.Replace(Macros.ATTACHMENTS, attached);
-                pos = value.IndexOf(Macros.ATTACHMENTS);
             }
 
             return value;
