@@ -297,7 +297,7 @@ namespace olTemplatePhrases
             tree.FocusedNodeChanged -= new FocusedNodeChangedEventHandler(Owner.CommonTree_FocusedNodeChanged);
             try
             {
-                BuildBranch(phrases, rootNode);
+                tree.BuildBranch(phrases, rootNode);
             }
             finally
             {

@@ -64,8 +64,8 @@ namespace olTemplatePhrases
         {
             InitializeComponent();
 
-            initControls();
             textBoxSearch.EditValue = null;
+            initControls();
             updateSearchState();
 
             // Handlers are attached only after the initial value is set, so loading doesn't start

@@ -178,6 +178,9 @@ namespace olTemplatePhrases.Tests
                 ucMainFormNew pane = session.PaneOfNewMail();
                 ComboBoxEdit box = SearchBox(pane);
                 Assert.Equal(new object[] { "bye" }, Ui.Run(() => HistoryOf(box)));
+                // The text saved when the box last lost focus is back, and filters the tree.
+                Assert.Equal("bye", Ui.Run(() => box.Text));
+                Assert.True(Ui.WaitUntil(() => Shape(pane.TabTemplates.Nodes) == "Bye"));
 
                 // Options, Search page: Clear the list, then OK; the drop-down opens empty.
                 ClearHistoryInOptions<ucOptionsSearch>(pane, 2);
@@ -366,6 +369,14 @@ namespace olTemplatePhrases.Tests
                     Tab(pane, 1);
                 });
                 Assert.Equal("team(Tea,Lunch)", Ui.Run(() => Shape(favorites.Nodes)));
+
+                // A cleared filter rebuilds the file's root; the pane's focus handler stays attached once.
+                Ui.Run(() => SearchBox(pane).Text = "tea");
+                Assert.True(Ui.WaitUntil(() => Shape(favorites.Nodes) == "Tea"));
+                Ui.Run(() => Escape(SearchBox(pane)));
+                Assert.True(Ui.WaitUntil(() => Shape(favorites.Nodes) == "team(Tea,Lunch)"));
+                Delegate handlers = Ui.Run(() => (Delegate)typeof(TreeList).GetField("FocusedNodeChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(favorites));
+                Assert.Single(handlers.GetInvocationList(), handler => handler.Method.Name == "CommonTree_FocusedNodeChanged");
 
                 // Tea dropped on the lower part of Lunch's row goes below it.
                 Assert.True(Ui.WaitUntil(() => favorites.ViewInfo.RowsInfo[Node(favorites, "Lunch")] != null));

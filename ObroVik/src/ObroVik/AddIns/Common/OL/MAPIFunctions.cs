@@ -367,14 +367,14 @@ namespace ObroVik.AddIns.Common.OL
 
 					MAPI.SPropValue mapiPropVal = (MAPI.SPropValue)Marshal.PtrToStructure(mapiProp, typeof(MAPI.SPropValue));
 
-					// A zero value maps to true and any nonzero value to false.
+					// A zero value maps to false and any nonzero value to true.
 					if (mapiPropVal.Value == 0)
 					{
-						mapiPropertyVal = true;
+						mapiPropertyVal = false;
 					}
 					else
 					{
-						mapiPropertyVal = false;
+						mapiPropertyVal = true;
 					}
 				}
 				catch (Exception ex)
